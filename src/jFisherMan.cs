@@ -652,6 +652,9 @@ public class jFisherMan : MonoBehaviour {
 				
 				break;
 			case Item_Type.Item_Type_SpecialMaterial : {
+				if( IsInvoking( "clickedButton_Bubble" ) ){
+					CancelInvoke( "clickedButton_Bubble" );
+				}
 				int count = 1;
 				if( jUserDefine.OfficeItemLevel[1] > 0 ){
 					int[] officeRatio = new int[]{ 2, 3, 4, 5 };

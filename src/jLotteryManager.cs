@@ -401,11 +401,11 @@ public class jLotteryManager : MonoBehaviour
             }
             else if (item_Type[i] == 1)
             {
-                item_Lottery[i].setItem(item1Index, 1);
+                item_Lottery[i].setItem(item1Index, 1, true);
             }
             else
             {
-                item_Lottery[i].setItem(item2Index, 2);
+                item_Lottery[i].setItem(item2Index, 2, true);
             }
         }
     }
@@ -754,6 +754,7 @@ public class jLotteryManager : MonoBehaviour
 
         // The handler is added just before the ad and removes itself when it runs, so one finished
         // ad gives exactly one retry.
+        BecomeVideoAds.BecomeVideoAdsFinished -= becomeVideoAdsFinished;
         BecomeVideoAds.BecomeVideoAdsFinished += becomeVideoAdsFinished;
         BecomeVideoAds.Instance.showUnityAd();
     }

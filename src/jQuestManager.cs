@@ -51,14 +51,13 @@ public class jQuestManager : MonoSingleton<jQuestManager>
 
 	public void resetQuestData()
 	{
-		// Deletes per-line keys only; the unsuffixed request-index key is left in place.
 		for (int i = 0; i < questButtons.Length; i++)
 		{
 			ES2.Delete(UserData_Quest_State + (i + 1));
 			ES2.Delete(UserData_Quest_Count + (i + 1));
 			ES2.Delete(UserData_Quest_Request + (i + 1));
-			ES2.Delete(UserData_Quest_RequestIndex + (i + 1));
 		}
+		ES2.Delete(UserData_Quest_RequestIndex);
 	}
 
 	public void refreshQuestState()

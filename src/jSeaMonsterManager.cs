@@ -485,14 +485,14 @@ public class jSeaMonsterManager : MonoBehaviour
 		// the frame, so monsterData and the singletons are still reachable.
 		hideSeaMonster(string.Empty);
 		MonoSingleton<jAchievementManager>.inst.addAchievementCount(1, jAchievementManager.AchieveType.AchieveType_SeaMonster);
-		MonoSingleton<jQuestManager>.inst.completeQuest3(3);
+		MonoSingleton<jQuestManager>.inst.completeQuest3(1);
 	}
 
 	void clickedButton_MoveToFishBowl_OK(object obj)
 	{
 		hideSeaMonster(string.Empty);
 		MonoSingleton<jAchievementManager>.inst.addAchievementCount(1, jAchievementManager.AchieveType.AchieveType_SeaMonster);
-		MonoSingleton<jQuestManager>.inst.completeQuest3(3);
+		MonoSingleton<jQuestManager>.inst.completeQuest3(2);
 	}
 	
 	void clickedButton_MoveToFishBowl(object obj)

@@ -951,12 +951,12 @@ public class jUserData : MonoSingleton<jUserData> {
         if (isMaterial)
         {
             float[] newMarket = new float[Material_Index_Max];
-            ES2.Save<float>(newMarket, UserData_Fishery_MarketPrice);
+            ES2.Save<float>(newMarket, keyStr);
             return newMarket;
         }
 
         float[] newValue = new float[Fish_Index_Max];
-		ES2.Save<float>(newValue, UserData_Fishery_MarketPrice);
+		ES2.Save<float>(newValue, keyStr);
 		return newValue;
 	}
 	public void setMarketPriceTime()
