@@ -52,10 +52,10 @@ public class jCommonManager : MonoSingleton<jCommonManager>
 	}
 	public void closeCouponQuiz()
 	{
-		jEncyclopediaManager insEncyclopedia = FindObjectOfType(typeof(jEncyclopediaManager)) as jEncyclopediaManager;
-		if(insEncyclopedia != null)
+		jCouponQuizPopupManager insCouponQuiz = FindObjectOfType(typeof(jCouponQuizPopupManager)) as jCouponQuizPopupManager;
+		if(insCouponQuiz != null)
 		{
-			insEncyclopedia.hideEncyclopedia();
+			insCouponQuiz.hideCouponQuiz();
 		}
 	}	
 	#endregion
