@@ -1,5 +1,7 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 /// <summary>
 /// Account save screen. Login flag, ID and last backup time live in Easy Save under the three keys
@@ -15,6 +17,11 @@ public class jDataBackupManager : MonoBehaviour
 	private static string DataBackup_Is_Login = "DataBackup_Is_Login";
 	private static string DataBackup_LoginID = "DataBackup_LoginID";
 	private static string DataBackup_LoginTime = "DataBackup_LoginTime";
+
+	public static string ServerURL_RegUser = "http://fisherman.example/becomeFisherman/backup/excuteRegUser.ctv";
+	public static string ServerURL_Backup = "http://fisherman.example/becomeFisherman/backup/excuteBackup.ctv";
+	public static string ServerURL_Restore = "http://fisherman.example/becomeFisherman/backup/excuteRestore.ctv";
+	public static string ServerURL_Logout = "http://fisherman.example/becomeFisherman/backup/excuteLogout.ctv";
 	
 	public GameObject object_Reg;
 	public GameObject object_Backup;
@@ -187,6 +194,16 @@ public class jDataBackupManager : MonoBehaviour
 		{
 			return;
 		}
+		if( input_Reg_Pw1.value != input_Reg_Pw2.value )
+		{
+			MonoSingleton<jCommonManager>.inst.showSimplePopup( "비밀번호가 일치하지 않습니다.", 2f, jSimplePopupManager.PopupType.PopupType_Normal, null, string.Empty );
+			return;
+		}
+
+		WWWForm form = new WWWForm();
+		form.AddField( "id", input_Reg_Id.value );
+		form.AddField( "pw", input_Reg_Pw1.value );
+		StartCoroutine( BackupVerification( ServerURL_RegUser, form, regUserCallBack ) );
 	}
 
 	public void clickedButton_Logout()
@@ -212,6 +229,9 @@ public class jDataBackupManager : MonoBehaviour
 
 	private void logoutPopupCallback( string param )
 	{
+		WWWForm form = new WWWForm();
+		form.AddField( "id", getLoginID() );
+		StartCoroutine( BackupVerification( ServerURL_Logout, form, logoutCallBack ) );
 	}
 
 	public void clickedButton_Backup()
@@ -222,6 +242,69 @@ public class jDataBackupManager : MonoBehaviour
 		{
 			return;
 		}
+
+		// The start screen has not loaded these arrays yet; the main screen saved them on leaving.
+		jUserData_Fish.loadFish();
+		jUserData_Material.loadMaterial();
+		jUserData_SpecialMaterial.loadSpecialMaterial();
+
+		// Every field restoreCallBack reads, under the same names; maps as {"1":"5",...}.
+		jUserData user = MonoSingleton<jUserData>.inst;
+		jAchievementManager achievement = MonoSingleton<jAchievementManager>.inst;
+		List<string> coupons = MonoSingleton<jCouponQuizManager>.inst.getUsedCouponQuiz();
+		Dictionary<string, int> monsters = user.getFishBowlMonster();
+		List<string> monsterKeys = new List<string>( monsters.Keys );
+		int[] offices = jOfficeManager.getOfficeItemsLevel();
+
+		WWWForm form = new WWWForm();
+		form.AddField( "id", getLoginID() );
+		form.AddField( "userData_Name", user.getName() );
+		form.AddField( "userData_Distance", user.getDistance().ToString() );
+		form.AddField( "userData_DistanceLevel", user.getLevel().ToString() );
+		form.AddField( "userData_Level_Fishery", user.getFisheryLevel().ToString() );
+		form.AddField( "userData_Level_Fishboat", user.getFishBoatLevel().ToString() );
+		form.AddField( "userData_Level_SpecialFisherman", System.Array.FindAll( user.getSpecialFisherman_All(), owned => owned ).Length.ToString() );
+		form.AddField( "userData_Level_Fisherman", user.getFisherManLevel().ToString() );
+		form.AddField( "userData_Level_Fishnet", user.getFishNetLevel().ToString() );
+		form.AddField( "userData_Level_Bait", user.getBaitLevel().ToString() );
+		form.AddField( "userData_Level_Fishbowl", user.getFishBowlLevel().ToString() );
+		form.AddField( "userData_Level_Puzzle", user.getPuzzle().ToString() );
+		form.AddField( "userData_Gold", user.getGold().ToString() );
+		form.AddField( "userData_Jewel", user.getJewel().ToString() );
+		form.AddField( "userData_Blackpearl", user.getBlackPearl().ToString() );
+		form.AddField( "userData_Lottery", user.getLottery().ToString() );
+		form.AddField( "userData_ResetCount", user.getResetCount().ToString() );
+		form.AddField( "userData_Level_Pet", jsonMap( jPetManager.PetData_Count, i => jPetManager.getPetLevel( (jPetManager.PetType)i ) ) );
+		form.AddField( "userData_Level_GhostShop", jsonMap( jUserData.GhostShopItem_Index_Max, i => user.getGhostShopItemLevel( i ) ) );
+		form.AddField( "userData_Level_GhostShopValue", jsonMap( jUserData.GhostShopItem_Index_Max, i => user.getGhostShopItemValue( i ) ) );
+		form.AddField( "userData_Level_Quest", jsonMap( 3, i => jQuestManager.getRequest( i ) ) );
+		form.AddField( "userData_Posion", jsonMap( 4, i => user.getPosionCount( i ) ) );
+		form.AddField( "userData_Fish", jsonMap( jUserData.Fish_Index_Max, i => user.getFishCount( i ) ) );
+		form.AddField( "userData_Material", jsonMap( jUserData.Material_Index_Max, i => user.getMaterialCount( i ) ) );
+		form.AddField( "userData_Reward_Puzzle", jsonMap( 5, i => user.getPuzzleRewardState( i ) ? 1 : 0 ) );
+		form.AddField( "userData_Achievement", jsonMap( achievement.achievementState.Length, i => achievement.achievementState[ i - 1 ] ) );
+		form.AddField( "userData_AchievementCount", jsonMap( achievement.achievementCount.Length, i => achievement.achievementCount[ i - 1 ] ) );
+		form.AddField( "userData_Seamonster", jsonMap( monsterKeys.Count, i => monsters[ monsterKeys[ i - 1 ] ], i => monsterKeys[ i - 1 ] ) );
+		form.AddField( "userData_Reward_Coupon", jsonMap( coupons.Count, i => coupons[ i - 1 ] ) );
+		form.AddField( "userData_MastersItem_Level", jsonMap( 3, i => user.getMastersItemLevel( i ) ) );
+		form.AddField( "userData_MastersItem_Value", jsonMap( 3, i => user.getMastersItemValue( i ) ) );
+		form.AddField( "userData_Captain", jsonMap( 3, i => jPremiumItemManager.isPurchased_Captain( i ) ? 1 : 0 ) );
+		form.AddField( "userData_Office", jsonMap( offices.Length, i => offices[ i - 1 ] ) );
+		form.AddField( "userData_SpecialMaterial_White", jsonMap( jUserData.SpecialMaterial_Index_Max, i => jUserData_SpecialMaterial.getSpecialMaterialCount_WhiteSea( i ) ) );
+		form.AddField( "userData_SpecialMaterial_Deep", jsonMap( jUserData.SpecialMaterial_Index_Max, i => jUserData_SpecialMaterial.getSpecialMaterialCount_DeepSea( i ) ) );
+		form.AddField( "userData_LastTimeEvent", user.getLastTimeEventKey() );
+		StartCoroutine( BackupVerification( ServerURL_Backup, form, backupCallBack ) );
+	}
+
+	// Writes the values of keys 1 to count (or of the keys given) as a JSON map of strings.
+	private static string jsonMap( int count, System.Func<int, object> value, System.Func<int, string> key = null )
+	{
+		List<string> pairs = new List<string>();
+		for( int i = 1; i <= count; ++i )
+		{
+			pairs.Add( "\"" + ( key == null ? i.ToString() : key( i ) ) + "\":\"" + value( i ) + "\"" );
+		}
+		return "{" + string.Join( ",", pairs.ToArray() ) + "}";
 	}
 
 	public void clickedButton_Restore()
@@ -242,6 +325,28 @@ public class jDataBackupManager : MonoBehaviour
 		{
 			return;
 		}
+
+		WWWForm form = new WWWForm();
+		form.AddField( "id", input_Restore_Id.value );
+		form.AddField( "pw", input_Restore_Pw.value );
+		StartCoroutine( BackupVerification( ServerURL_Restore, form, restoreCallBack ) );
+	}
+
+	public IEnumerator BackupVerification( string url, WWWForm form, BackupCallBack callback )
+	{
+		WWW www = new WWW( url, form );
+
+		yield return www;
+
+		Debug.Log( "www.error : " + www.error );
+
+		if( www.error != null )
+		{
+			MonoSingleton<jCommonManager>.inst.showSimplePopup( "인터넷에 연결할 수 없습니다.\n인터넷상태가 원활한 곳에서 다시 시도해주십시오.", 2f );
+			yield break;
+		}
+
+		callback( Regex.Unescape( www.text ) );
 	}
 
 	private void regUserCallBack( string packet )
@@ -326,6 +431,20 @@ public class jDataBackupManager : MonoBehaviour
 
 	private void backupCallBack( string packet )
 	{
+		Debug.LogError( "backupCallBack : " + packet );
+		JSONObject mr = new JSONObject( packet );
+		if( mr == null )
+		{
+			Debug.LogError( "Failed Result:" + packet );
+			return;
+		}
+
+		if( mr.GetField( "code" ).str.Equals( "Y" ) )
+		{
+			setLoginTime( mr.GetField( "data" ).GetField( "dataRegDt" ).str );
+			label_Backup_LastTime.text = getLoginTime();
+		}
+		MonoSingleton<jCommonManager>.inst.showSimplePopup( mr.GetField( "desc" ).str, 2f, jSimplePopupManager.PopupType.PopupType_Normal, null, string.Empty );
 	}
 
 	private void loginCallBack( string packet )

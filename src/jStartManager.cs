@@ -458,6 +458,8 @@ public class jStartManager : MonoSingleton<jStartManager> {
 	{
 		Input_Name.gameObject.SetActive(false);
 		object_RestoreButton.SetActive(false);
+		object_IAPRestoreButton.SetActive(true);
+		object_BackupButton.SetActive(true);
 		object_StartButton.transform.localPosition = new Vector3(0, -110);
 		object_StartButton.GetComponent<UIButton>().enabled = true;
 		object_StartButton.GetComponent<UIButton>().SetState(UIButtonColor.State.Normal, true);
@@ -466,6 +468,7 @@ public class jStartManager : MonoSingleton<jStartManager> {
 	public void setButtonLogoutState()
 	{
 		Input_Name.gameObject.SetActive(true);
+		object_RestoreButton.SetActive(true);
 		object_IAPRestoreButton.SetActive(false);
 		object_BackupButton.SetActive(false);
 		object_StartButton.transform.localPosition = new Vector3(0, -144);
