@@ -3,6 +3,26 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
 /// <summary>
+/// The special fisherman on sale is the first one not yet owned, at its SpecialFisherManData
+/// price, as in the lottery's purchase.
+/// </summary>
+public class jEventSpecialItem : jEventPremiumItem
+{
+	void OnEnable()
+	{
+		bool[] owned = MonoSingleton<jUserData>.inst.getSpecialFisherman_All();
+		for( int i = 0; i < jUserData.SpecialFisherMan_Count; i++ )
+		{
+			if( owned[i] == false ){
+				itemIndex = i + 1;
+				itemPrice = XmlParser.Read<SpecialFisherManData>("SpecialFisherManData")[i].price;
+				return;
+			}
+		}
+	}
+}
+
+/// <summary>
 /// itemIndex 3 to 5 map to masters items 1 to 3 (itemIndex - 2). itemIndex 6 maps to ghost shop
 /// item 13.
 /// </summary>

@@ -16,6 +16,7 @@ public class jMidCheckManager : MonoBehaviour {
 		MidCheckType_FreeCharge = 0,
 		MidCheckType_Ghostshop,
 		MidCheckType_Fisherman,
+		MidCheckType_Offerwall = MidCheckType_FreeCharge,	// the free-charge popup opens an offerwall
 	}
 
 	/// <summary>

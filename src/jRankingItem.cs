@@ -3,6 +3,10 @@ using UnityEngine.UI;
 
 public class jRankingItem : MonoBehaviour
 {
+    public const int RANKING_INDEX_DISTANCE = 1;
+    public const int RANKING_INDEX_BLACKPEARL = 2;
+    public const int RANKING_INDEX_SHIPSELL = 3;
+
     public int itemIndex;
 
     public UISprite sprite_Box1;
