@@ -53,7 +53,7 @@ public static class GameMain
 		Player.ArrayLength(typeof(jEventManager), "object_Captain_Items", 3);
 		Player.ArrayLength(typeof(jEventManager), "object_Pet_Items", 4);
 
-		Player.Prefab("CommonScene/Object_CouponQuiz", typeof(jCouponQuizManager));
+		Player.Prefab("CommonScene/Object_CouponQuiz", typeof(jCouponQuizPopupManager));
 		Player.Prefab("MainScene/Object_Review", typeof(jReviewManager));
 		Player.Prefab("MainScene/Object_BackButtonPopup", typeof(jBackButtonPopupManager));
 	}

@@ -97,6 +97,15 @@ public class jCouponQuizManager : MonoSingleton<jCouponQuizManager>
 	}
 
 	/// <summary>
+	/// The used answers, as a backup sends them.
+	/// </summary>
+	public List<string> getUsedCouponQuiz()
+	{
+		getSavedQuizData();
+		return new List<string>(usedCoupon);
+	}
+
+	/// <summary>
 	/// Replaces the used answers, as a restore does, and saves them.
 	/// </summary>
 	public void setUsedCouponQuiz(List<string> list)
