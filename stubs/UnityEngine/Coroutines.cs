@@ -71,8 +71,8 @@ namespace UnityEngine {
 				object y = co.routine.Current;
 				co.wait = y;
 				co.frame = Time.frameCount;
-				if (y is WaitForSeconds) co.resumeAt = Time.timeD + ((WaitForSeconds)y).seconds;
-				else if (y is Coroutine) { if (!((Coroutine)y).done) return; }
+				if (y is WaitForSeconds) { co.resumeAt = Time.timeD + ((WaitForSeconds)y).seconds; return; }
+				if (y is Coroutine) { if (!((Coroutine)y).done) return; }
 				else if (y is CustomYieldInstruction) { if (((CustomYieldInstruction)y).keepWaiting) return; }
 				else if (y is IEnumerator) {
 					Coroutine n = new Coroutine { owner = co.owner, routine = (IEnumerator)y };

@@ -5,6 +5,7 @@ using System.Collections;
 namespace UnityEngine {
 	public class MonoBehaviour : Behaviour {
 		internal bool awoken, onEnabled, startQueued, started, waking;
+		internal System.Reflection.MethodInfo update, lateUpdate;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }

@@ -18,11 +18,13 @@ namespace UnityEngine {
 		internal static List<MonoBehaviour> Behaviours() { return behaviours; }
 
 		// Live components of a type, oldest object first; only on active objects unless asked.
+		// (Callers run no game code while they walk it.)
 		internal static IEnumerable<Component> LiveComponents(Type type, bool includeInactive) {
-			foreach (GameObject go in objects.ToArray()) {
+			for (int i = 0; i < objects.Count; i++) {
+				GameObject go = objects[i];
 				if (go.destroyed || (!includeInactive && !go.activeInHierarchy)) continue;
-				foreach (Component c in go.components.ToArray())
-					if (!c.destroyed && type.IsInstanceOfType(c)) yield return c;
+				for (int j = 0; j < go.components.Count; j++)
+					if (type.IsInstanceOfType(go.components[j]) && !go.components[j].destroyed) yield return go.components[j];
 			}
 		}
 		internal static IEnumerable<Component> OnObject(GameObject go, Type type) {
@@ -53,8 +55,12 @@ namespace UnityEngine {
 			c.owner = go;
 			go.components.Add(c);
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb != null && !go.asset) behaviours.Add(mb);
-			if (fill) Placeholders.Fill(c);
+			if (mb != null && !go.asset) {
+				mb.update = FindMethod(type, "Update", 0);
+				mb.lateUpdate = FindMethod(type, "LateUpdate", 0);
+				behaviours.Add(mb);
+			}
+			if (fill && go.placeholder) Placeholders.Fill(c);
 			if (mb != null) {
 				if (batchDepth > 0) { mb.waking = true; batch.Add(mb); }
 				else Refresh(mb);
@@ -280,10 +286,10 @@ namespace UnityEngine {
 			Time.Advance();
 			Scenes.RunPending();
 			RunStarts();
-			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.started && mb.onEnabled && !mb.destroyed) Call(mb, "Update");
+			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.update != null && mb.started && mb.onEnabled && !mb.destroyed) Invoke(mb.update, mb, null);
 			Coroutines.Run(false);
 			Invokes.Run();
-			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.started && mb.onEnabled && !mb.destroyed) Call(mb, "LateUpdate");
+			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.lateUpdate != null && mb.started && mb.onEnabled && !mb.destroyed) Invoke(mb.lateUpdate, mb, null);
 			Coroutines.Run(true);
 			Player.EndOfFrame();
 			DestroyMarked();
