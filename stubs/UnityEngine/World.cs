@@ -291,7 +291,7 @@ namespace UnityEngine {
 			Invokes.Run();
 			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.lateUpdate != null && mb.started && mb.onEnabled && !mb.destroyed) Invoke(mb.lateUpdate, mb, null);
 			Coroutines.Run(true);
-			Player.EndOfFrame();
+			Input.EndFrame();
 			DestroyMarked();
 		}
 
