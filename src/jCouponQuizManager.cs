@@ -31,11 +31,11 @@ public class jCouponQuizManager : MonoSingleton<jCouponQuizManager>
 	}
 
 	/// <summary>
-	/// Spaces are dropped, so "황금 거북" matches "황금거북".
+	/// Spaces and case are dropped, so "Black Pearl" matches "blackpearl".
 	/// </summary>
 	private static string normalize(string answer)
 	{
-		return answer.Replace(" ", string.Empty).Trim();
+		return answer.Replace(" ", string.Empty).Trim().ToLowerInvariant();
 	}
 
 	/// <summary>
@@ -107,6 +107,15 @@ public class jCouponQuizManager : MonoSingleton<jCouponQuizManager>
 			usedCoupon.Add(normalize(coupon));
 		}
 		setSavedQuizData();
+	}
+
+	/// <summary>
+	/// The used answers as saved, for the account backup.
+	/// </summary>
+	public List<string> getUsedCouponQuiz()
+	{
+		getSavedQuizData();
+		return usedCoupon;
 	}
 
 	/// <summary>
