@@ -119,15 +119,6 @@ public class jCouponQuizManager : MonoSingleton<jCouponQuizManager>
 	}
 
 	/// <summary>
-	/// The used answers as saved, for the account backup.
-	/// </summary>
-	public List<string> getUsedCouponQuiz()
-	{
-		getSavedQuizData();
-		return usedCoupon;
-	}
-
-	/// <summary>
 	/// Reads the used answers from the default save location; none when nothing is saved there.
 	/// </summary>
 	public void getSavedQuizData()
