@@ -28,7 +28,7 @@ public class jAchievementManager : MonoSingleton<jAchievementManager>
 	/// </summary>
 	public int[] achievementCount;
 	/// <summary>
-	/// Element i is the state of the achievement with index i + 1.
+	/// Element i is the state of AchievementData row i + 1; a restore fills it by that 1-based key.
 	/// </summary>
 	public int[] achievementState;
 
