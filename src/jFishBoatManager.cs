@@ -126,7 +126,8 @@ public class jFishBoatManager : MonoBehaviour
 
 		MonoSingleton<jAudioManager>.inst.playButtonSfx();
 		MonoSingleton<jUserData>.inst.addGold(-1 * item.requireGold, true);
-		MonoSingleton<jUserData>.inst.addMaterialCount(currentData.materialIndex, -1 * item.requireMaterial, true);
+		MonoSingleton<jUserData>.inst.addMaterialCount(currentData.materialIndex, -1 * item.requireMaterial, false);
+		MonoSingleton<jMainManager>.inst.refreshFisheryPercent();
 		manufactureFishBoat();
 	}
 
@@ -137,12 +138,11 @@ public class jFishBoatManager : MonoBehaviour
 	{
 		MonoSingleton<jUserData>.inst.addFishBoatLevel();
 		MonoSingleton<jUserData>.inst.setUsedFishBoat(MonoSingleton<jUserData>.inst.getFishBoatLevel());
+		refreshFishBoat();
 
 		MonoSingleton<jAudioManager>.inst.playSfx("upgrade");
 		MonoSingleton<jMainManager>.inst.dripPopupManager.showDripPopup("어선을 제작 하였습니다.", jDripPopupManager.FaceType.FaceType_Pleasure, jDripPopupManager.DurationType.DurationType_Short, 0f);
 		MonoSingleton<jMainManager>.inst.upgradeBadgeManager.setUpgradeReq();
-
-		refreshFishBoat();
 	}
 
 	/// <summary>
