@@ -49,9 +49,12 @@ public static class GameMain
 		Player.ArrayLength(typeof(jShip), "object_Engine", 4);
 		Player.ArrayLength(typeof(jShip), "object_Sail", jUserData.FishBoat_Level_Max);
 		Player.ArrayLength(typeof(jShip), "object_Oar", 4);
-		Player.ArrayLength(typeof(jFishMapManager), "object_Points", jUserData.Spot_Index_Max);
+		Player.ArrayLength(typeof(jFishMapManager), "object_Points", jUserData.Spot_Index_Max + 3);
 		Player.ArrayLength(typeof(jEventManager), "object_Captain_Items", 3);
 		Player.ArrayLength(typeof(jEventManager), "object_Pet_Items", 4);
+		Player.ArrayLength(typeof(jItemBagManager), "potions_Icon", 4);
+		Player.ArrayLength(typeof(jItemBagManager), "itemBagItems", 4);
+		Player.ArrayLength(typeof(jItemBagManager), "itemSpecialMaterial", jUserData.SpecialMaterial_Index_Max * 2);
 
 		Player.Prefab("CommonScene/Object_CouponQuiz", typeof(jCouponQuizPopupManager));
 		Player.Prefab("MainScene/Object_Review", typeof(jReviewManager));

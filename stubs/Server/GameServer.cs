@@ -259,7 +259,10 @@ public class GameServer
 
 	JsonNode ProductList(NameValueCollection fields)
 	{
-		JsonArray products = Catalog()[Field(fields, "packageName")] as JsonArray;
+		// The package name comes from the scene, which is not written here: one game is served, so
+		// a name the catalog lacks gets its first list.
+		JsonObject catalog = Catalog();
+		JsonArray products = (catalog[Field(fields, "packageName")] ?? catalog.Select(p => p.Value).FirstOrDefault()) as JsonArray;
 		return products == null ? Billing("20000", new JsonArray()) : Billing("10000", products.DeepClone().AsArray());
 	}
 
