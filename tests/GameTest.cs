@@ -1,0 +1,109 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test plays the game from the start, in-process, as the console does: a fresh data folder,
+/// the server stand-in on a free port, the engine and the game's statics as at a new launch.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	static bool setUp;
+	protected readonly string dataDir;
+	protected GameServer server;
+
+	protected GameTest()
+	{
+		if (!setUp) {
+			GameMain.Setup();
+			setUp = true;
+		}
+		dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+		Environment.SetEnvironmentVariable("GAME_SEED", "7");
+		server = GameServer.Start(0);
+		Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+		Player.Reset();
+		ResetGameStatics();
+	}
+
+	public virtual void Dispose()
+	{
+		Player.Reset();
+		if (server != null) server.Stop();
+		try { Directory.Delete(dataDir, true); } catch (IOException) { }
+	}
+
+	/// <summary>A new launch: every static field of the game's own classes back to its first value.</summary>
+	static void ResetGameStatics()
+	{
+		if (statics == null) {
+			statics = new List<KeyValuePair<FieldInfo, object>>();
+			foreach (Type type in typeof(GameMain).Assembly.GetTypes()) {
+				if (type.IsGenericTypeDefinition) continue;
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly) statics.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
+			}
+		}
+		foreach (KeyValuePair<FieldInfo, object> s in statics) s.Key.SetValue(null, Copy(s.Value));
+	}
+
+	static List<KeyValuePair<FieldInfo, object>> statics;
+
+	static object Copy(object value)
+	{
+		if (value is Array) return ((Array)value).Clone();
+		if (value is ICollection && !(value is string)) return Activator.CreateInstance(value.GetType(), value);
+		return value;
+	}
+
+	/// <summary>Stops the server, so requests fail as with no network.</summary>
+	protected void ServerDown()
+	{
+		server.Stop();
+		server = null;
+	}
+
+	/// <summary>Runs console lines; returns what they printed.</summary>
+	protected string Run(params string[] lines)
+	{
+		string output = string.Empty;
+		foreach (string line in lines) output += Player.Command(line);
+		return output;
+	}
+
+	/// <summary>Launches the game at scLogo and waits until the start screen is up.</summary>
+	protected string Boot()
+	{
+		Player.Load("scLogo");
+		return Run("wait 4", "show");
+	}
+
+	/// <summary>A new player: boots, registers the nickname and enters the main screen.</summary>
+	protected string EnterMain(string name = "Tester")
+	{
+		Boot();
+		return Run("type jStartManager.Input_Name " + name, "tap jStartManager.nameFieldChanged",
+			"tap jStartManager.clickedButton_Start", "wait 4", "show");
+	}
+
+	/// <summary>Quits (the game saves) and launches again on the same data folder.</summary>
+	protected string Restart()
+	{
+		Player.Quit();
+		Player.Reset();
+		ResetGameStatics();
+		return Boot();
+	}
+
+	protected static T Find<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
+	}
+}
