@@ -27,10 +27,13 @@ public static class GameMain
 		Player.ArrayLength(typeof(jQuestManager), "questButtons", 3);
 		Player.ArrayLength(typeof(jMainManager), "object_SpecialCharacter", jUserData.SpecialFisherMan_Count);
 		Player.ArrayLength(typeof(jMainManager), "object_Captain", 3);
+		Player.ArrayLength(typeof(jFisherManManager), "fisherMan_Normal", jUserData.NormalFisherMan_Count);
 		Player.ArrayLength(typeof(jFisherManManager), "fisherMan_Special", jUserData.SpecialFisherMan_Count);
 		Player.ArrayLength(typeof(jFisheryManager), "fisheryItem_Fish", jUserData.Fish_Index_Max);
 		Player.ArrayLength(typeof(jFisheryManager), "fisheryItem_Material", jUserData.Material_Index_Max);
 		Player.ArrayLength(typeof(jFishBoatManager), "boatItems", jUserData.FishBoat_Level_Max);
+		Player.ArrayLength(typeof(jMatTransformerManager), "transformerItems", jUserData.Material_Index_Max);
+		Player.Numbered(typeof(jMatTransformerManager), "transformerItems", "itemIndex", 1);
 		Player.ArrayLength(typeof(jFishingManager), "sprite_TabImage", 3);
 		Player.ArrayLength(typeof(jFishingManager), "object_ButtonBlind", 4);
 		Player.ArrayLength(typeof(jFishingManager), "label_TabLevel", 3);
@@ -55,6 +58,8 @@ public static class GameMain
 		Player.ArrayLength(typeof(jItemBagManager), "potions_Icon", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemBagItems", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemSpecialMaterial", jUserData.SpecialMaterial_Index_Max * 2);
+
+		Player.Hidden(typeof(jPopupMenuManager), "object_PopupMenu", "object_Map", "object_Fishery", "object_FishBoat", "object_Fishing", "object_MatTransformer");
 
 		Player.Prefab("CommonScene/Object_CouponQuiz", typeof(jCouponQuizPopupManager));
 		Player.Prefab("MainScene/Object_Review", typeof(jReviewManager));

@@ -26,10 +26,12 @@ namespace UnityEngine {
 							int n = Player.ArrayLengthOf(c.GetType(), t, f.Name);
 							Array arr = Array.CreateInstance(et, n);
 							for (int i = 0; i < n; i++) arr.SetValue(Make(c, et, f.Name + i, false), i);
+							Player.Number(c.GetType(), t, f.Name, arr);
 							f.SetValue(c, arr);
 						} else if (typeof(Object).IsAssignableFrom(ft) && (f.GetValue(c) as Object) == null) {
 							Object made = Make(c, ft, f.Name, true);
 							if (made != null) f.SetValue(c, made);
+							if (made is GameObject && Player.IsHidden(c.GetType(), t, f.Name)) ((GameObject)made).SetActive(false);
 						}
 					}
 			} finally {
