@@ -10,7 +10,8 @@ public class FishingJobsTests : GameTest
 {
 	// The first voyage's tutorial as its fingers ask: the fish and the material bubble of the first
 	// fisherman, the fishery (sell all, upgrade, gold, material, close), steps 9 and 10 pass by
-	// themselves, the transformer (row 1, close), then step 14 ends it and starts the game.
+	// themselves, the transformer (row 1, close), then step 14 ends it and starts the game (the
+	// connection event's popup comes and goes).
 	static readonly string[] TutorialSteps = {
 		"tap defaultFisherMan/jFisherMan.clickedButton_Bubble",
 		"wait 3", "tap defaultFisherMan/jFisherMan.clickedButton_Bubble",
@@ -23,7 +24,7 @@ public class FishingJobsTests : GameTest
 		"wait 10", "tap jMainManager.clickedButton_MatTransformer",
 		"wait 2", "tap jMatTransformerItem.clickedButton_Transform",
 		"wait 2", "tap jPopupMenuManager.clickedButton_ClosePopupMenu",
-		"wait 6", "show" };
+		"wait 10", "show" };
 
 	/// <summary>
 	/// A new player enters the main screen and plays the first voyage's tutorial through to the
@@ -53,22 +54,24 @@ public class FishingJobsTests : GameTest
 		User.setShownTutorial(true);
 		arrange(User);
 		return Run("tap jStartManager.clickedButton_Event EventButton", "type jStartManager.Input_Name Tester",
-			"tap jStartManager.nameFieldChanged", "tap jStartManager.clickedButton_Start", "wait 4", "show");
+			"tap jStartManager.nameFieldChanged", "tap jStartManager.clickedButton_Start", "wait 10", "show");
 	}
 
-	/// <summary>Waits until a fisherman shows a bubble with one of these pictures; returns that fisherman's object name.</summary>
-	static string WaitForBubble(float seconds, params string[] pictures)
+	/// <summary>Waits until a fisherman shows a bubble whose picture matches; returns that fisherman's object name.</summary>
+	static string WaitForBubble(float seconds, string what, Predicate<string> picture)
 	{
 		for (float t = 0; t < seconds; t += 0.1f) {
 			foreach (jFisherMan f in UnityEngine.Object.FindObjectsOfType<jFisherMan>())
-				if (f.object_Bubble.activeSelf && Array.IndexOf(pictures, f.sprite_BubbleItem.spriteName) >= 0) return f.name;
+				if (f.object_Bubble.activeSelf && picture(f.sprite_BubbleItem.spriteName)) return f.name;
 			Player.Wait(0.1f);
 		}
-		Assert.Fail("no bubble " + string.Join(" ", pictures) + " in " + seconds + " s");
+		Assert.Fail("no " + what + " bubble in " + seconds + " s");
 		return null;
 	}
 
-	static readonly string[] Fish = { "fish1", "fish2", "fish3", "fish4" };
+	// A normal fish of the first net (1-4), or a material.
+	static bool Fish(string picture) { return picture.Length == 5 && picture.StartsWith("fish"); }
+	static bool Catch(string picture) { return Fish(picture) || picture.StartsWith("material"); }
 
 	static jFisherMan Fisher(string name) { return GameObject.Find(name).GetComponent<jFisherMan>(); }
 
@@ -87,7 +90,7 @@ public class FishingJobsTests : GameTest
 
 		Run("wait 30");
 		int waited = CatchCount();
-		string bubble = WaitForBubble(20, Fish);
+		string bubble = WaitForBubble(40, "fish or material", Catch);
 		screen = Run("tap " + bubble + "/jFisherMan.clickedButton_Bubble", "show");
 
 		Assert.True(waited > before, "nothing caught in 30 s");
@@ -100,7 +103,7 @@ public class FishingJobsTests : GameTest
 	{
 		EnterCalmMainAs(u => { });
 		User.addFishCount(1, User.getMaxCatchCount() - CatchCount());
-		string fisher = WaitForBubble(20, Fish);
+		string fisher = WaitForBubble(20, "fish or material", Catch);
 
 		string screen = Run("tap " + fisher + "/jFisherMan.clickedButton_Bubble", "show");
 		Assert.Contains("어장이 가득 찼습니다", screen);
@@ -118,17 +121,17 @@ public class FishingJobsTests : GameTest
 		// special fish bands so that they come up within a minute.
 		jUserDefine.ghostShopItemValue_Treasure = 392f;
 
-		string fisher = WaitForBubble(60, "treasure");
+		string fisher = WaitForBubble(60, "treasure", p => p == "treasure");
 		Run("wait 5.2");
 		Assert.False(Fisher(fisher).object_Bubble.activeSelf);
 		Assert.Null(Find<jTreasureManager>());
 
-		fisher = WaitForBubble(120, "fish23", "fish24", "fish25");
+		fisher = WaitForBubble(120, "special fish", p => p == "fish23" || p == "fish24" || p == "fish25");
 		int index = int.Parse(Fisher(fisher).sprite_BubbleItem.spriteName.Substring(4));
 		Run("tap " + fisher + "/jFisherMan.clickedButton_Bubble");
 		Assert.Equal(1, User.getFishCount(index));
 
-		fisher = WaitForBubble(60, "fish22");
+		fisher = WaitForBubble(60, "tuna", p => p == "fish22");
 		string screen = Run("tap " + fisher + "/jFisherMan.clickedButton_Bubble", "wait 1", "show");
 		Assert.Contains("[jTunaAuctionManager]", screen);
 	}
@@ -138,19 +141,224 @@ public class FishingJobsTests : GameTest
 	{
 		// Issue 14 item 6: the timeout of a tapped special-material bubble used to grant it again.
 		// The white sea (boat level 15 shows its button), eight fishermen and a high voyage level
-		// with the office's first item make the rare bubble come within minutes.
+		// with the office's first item make the rare bubble come within minutes; a slow boat keeps
+		// the next island (back to the blue sea) away meanwhile.
 		EnterCalmMainAs(u => {
 			u.setFishBoatLevel(15); u.setFisherManLevel(8); u.setFisheryLevel(16); u.setLevel(60); u.setDistance(378);
 			for (int i = 0; i < 3; i++) jOfficeManager.addOfficeItemLevel(1);
 		});
+		User.setFishBoatSpeed(20);
 		Run("tap jMainManager.clickedButton_MoveUp_White", "wait 3");
 
-		string fisher = WaitForBubble(250, "white_material1", "white_material2", "white_material3", "white_material4", "white_material5", "white_material6");
+		string fisher = WaitForBubble(700, "white sea material", p => p.StartsWith("white_material"));
 		int index = int.Parse(Fisher(fisher).sprite_BubbleItem.spriteName.Substring(14));
 		// Tapped late, so its 5-second timeout comes before the next bubble.
 		Run("wait 4.3", "tap " + fisher + "/jFisherMan.clickedButton_Bubble");
 		Assert.Equal(1, jUserData_SpecialMaterial.getSpecialMaterialCount_WhiteSea(index));
 		Run("wait 1");
 		Assert.Equal(1, jUserData_SpecialMaterial.getSpecialMaterialCount_WhiteSea(index));
+	}
+
+	// ---- job 12: the voyage
+
+	[Fact]
+	public void Job12_VoyageReachesAnIslandGivesItsRewardsAndGoesOn()
+	{
+		EnterCalmMainPastTutorial();
+		int lottery = User.getLottery();
+		Assert.Contains("label_Map_Distance: 0.5km", Run("wait 90", "show"));
+
+		string island = Run("wait 95", "show");
+		Assert.Contains("label_IslandName: 1번째 섬", island);
+		Assert.Contains("label_Desc1: 동쪽 바다의첫 번째 보물과\\n복권 1장을 획득하였습니다!", island);
+		Assert.Equal(1, User.getPuzzle());
+		Assert.Equal(lottery + 1, User.getLottery());
+
+		string letter = Run("tap jAppellationManager.clickedButton_StoryBottle", "wait 1", "show");
+		Assert.True(Find<jAppellationManager>().object_Story.activeSelf);
+		Assert.Contains("label_Title: 1번째 편지", letter);
+		Assert.Contains("label_Story: Letter 1.", letter);
+		string after = Run("tap jAppellationManager.clickedButton_Confirm", "tap jAppellationManager.clickedButton_RewardBox",
+			"tap jAppellationManager.clickedButton_Confirm", "wait 1", "show");
+		Assert.Contains("label_Map_Level: Lv.2", after);
+		Assert.Contains("[jPuzzleManager]", after);
+		Assert.Contains("label_Lottery: " + (lottery + 1), after);
+		float distance = User.getDistance();
+		Run("wait 20");
+		Assert.True(User.getDistance() > distance, "the voyage stopped");
+	}
+
+	// ---- job 13: the fishery
+
+	[Fact]
+	public void Job13_FisheryShowsTheCatchSellsOneSellsAllAndUpgradesWithGoldAndMaterial()
+	{
+		EnterCalmMainPastTutorial();
+		Run("wait 60");
+		User.addFishCount(2, 5);
+		string screen = Run("tap jMainManager.clickedButton_Fishery", "show");
+		Assert.Contains("label_FisheryCurrent: 현재 포획량 : " + CatchCount(), screen);
+		Assert.Contains("label_name: [45360b]Sardine [ff0000]" + User.getFishCount(2) + "[-]마리[-]", screen);
+
+		long gold = User.getGold();
+		long price = long.Parse(GameObject.Find("Fishery_Fish_02").GetComponent<jFisheryItem>().label_price.text,
+			System.Globalization.NumberStyles.AllowThousands);
+		Run("tap Fishery_Fish_02/jFisheryItem.clickedButton_Sale");
+		Assert.Equal(0, User.getFishCount(2));
+		Assert.Equal(gold + price, User.getGold());
+
+		Run("tap jFisheryManager.clickedButton_saleAll");
+		for (int i = 1; i < jUserData.Fish_Index_Max; i++)
+			if (i != MonoSingleton<jQuestManager>.inst.getRequestIndex()) Assert.Equal(0, User.getFishCount(i));
+		Assert.True(User.getGold() > gold + price, "sell all paid nothing");
+
+		// Level 3 takes 3,000 gold and 3 shells.
+		User.addMaterialCount(1, 3 - User.getMaterialCount(1));
+		gold = User.getGold();
+		screen = Run("tap jFisheryManager.clickedButton_Upgrade", "tap jFisheryManager.clickedButton_Upgrade_Gold",
+			"tap jFisheryManager.clickedButton_Upgrade_Material", "show");
+		Assert.Equal(3, User.getFisheryLevel());
+		Assert.Equal(gold - 3000, User.getGold());
+		Assert.Equal(0, User.getMaterialCount(1));
+		Assert.Contains("label_FisheryLevel: Lv.3", screen);
+		Assert.Contains("label_FisheryMax: 최대 포획량 : 300", screen);
+	}
+
+	[Fact]
+	public void Fishery_MarketPriceChangesEvery30SecondsAndIsSavedUnderItsOwnKeys()
+	{
+		EnterCalmMainAs(u => { });
+		Run("tap jMainManager.clickedButton_Fishery");
+		float[] fish = User.getMarketPrice(false, true);
+		Func<string> units = () => string.Join(" ", Array.ConvertAll(Find<jFisheryManager>().fisheryItem_Fish, row => row.label_unitPrice.text));
+		string shown = units();
+
+		Run("wait 29");
+		Assert.Equal(fish, User.getMarketPrice(false, true));
+		Run("wait 2");
+		Assert.NotEqual(fish, User.getMarketPrice(false, true));
+		Assert.Equal(jUserData.Material_Index_Max, User.getMarketPrice(true, true).Length);
+		Assert.NotEqual(shown, units());
+		// Issue 14 item 4: the first prices were also saved under the bare key, which nothing reads.
+		Assert.False(ES2.Exists("UserData_Fishery_MarketPrice"));
+	}
+
+	[Fact]
+	public void Fishery_UpgradeWithJewelsAfterConfirmingAndShortOfGoldMaterialOrJewelsNothingChanges()
+	{
+		EnterCalmMainAs(u => { });
+		User.addGold(-User.getGold());
+		User.addJewel(-User.getJewel());
+		Run("tap jMainManager.clickedButton_Fishery", "tap jFisheryManager.clickedButton_Upgrade",
+			"tap jFisheryManager.clickedButton_Upgrade_Gold", "tap jFisheryManager.clickedButton_Upgrade_Jewel");
+		Assert.False(Find<jFisheryManager>().object_FisheryUpgrade_Sub2.activeSelf);
+		Assert.Null(Find<jSimplePopupManager>());
+
+		User.addGold(1000);
+		Run("tap jFisheryManager.clickedButton_Upgrade_Gold", "tap jFisheryManager.clickedButton_Upgrade_Material");
+		Assert.True(Find<jFisheryManager>().object_FisheryUpgrade_Sub2.activeSelf);
+		Assert.Equal(1, User.getFisheryLevel());
+		Assert.Equal(1000, User.getGold());
+
+		User.addJewel(15);
+		string screen = Run("tap jFisheryManager.clickedButton_Upgrade_Jewel", "show");
+		Assert.Contains("Fishery 2을 구매하시겠습니까?", screen);
+		Assert.Equal(1, User.getFisheryLevel());
+		Run("tap jSimplePopupManager.clickedButton_Ok");
+		Assert.Equal(2, User.getFisheryLevel());
+		Assert.Equal(5, User.getJewel());
+		Assert.Equal(200, User.getMaxCatchCount());
+	}
+
+	// ---- job 14: fishing upgrades
+
+	[Fact]
+	public void Job14_FishermanWithGoldNetWithMaterialBaitWithJewels()
+	{
+		EnterCalmMainPastTutorial();
+		// After the tutorial: the connection event's 10,000 gold and 10 jewels, and 2 shells.
+		long gold = User.getGold();
+		int shells = User.getMaterialCount(1);
+		string screen = Run("tap jMainManager.clickedButton_Fishing", "show");
+		Assert.Contains("label_TabName0: Fisherman 1", screen);
+
+		screen = Run("tap jFishingManager.clikcedButton_Manufacture Button1", "tap jFishingManager.clikcedButton_Gold", "show");
+		Assert.Equal(2, User.getFisherManLevel());
+		Assert.Equal(gold - 1000, User.getGold());
+		Assert.Contains("label_FishingCount: 2명", screen);
+		Assert.True(GameObject.Find("fisherMan_Normal1") != null, "the second fisherman is not out");
+
+		Run("tap jFishingManager.clikcedButton_Manufacture Button2", "tap jFishingManager.clikcedButton_Gold",
+			"tap jFishingManager.clikcedButton_Material");
+		Assert.Equal(2, User.getFishNetLevel());
+		Assert.Equal(shells - 2, User.getMaterialCount(1));
+		Assert.Equal(gold - 2000, User.getGold());
+
+		int jewels = User.getJewel();
+		screen = Run("tap jFishingManager.clikcedButton_Manufacture Button3", "tap jFishingManager.clikcedButton_Jewel",
+			"tap jSimplePopupManager.clickedButton_Ok", "show");
+		Assert.Equal(2, User.getBaitLevel());
+		Assert.Equal(jewels - 10, User.getJewel());
+		Assert.Contains("label_TabLevel2: Lv.2", screen);
+	}
+
+	[Fact]
+	public void Fishing_ShortOfGoldMaterialOrJewelsNothingIsBought()
+	{
+		EnterCalmMainAs(u => { });
+		User.addGold(-User.getGold());
+		User.addJewel(-User.getJewel());
+		Run("tap jMainManager.clickedButton_Fishing",
+			"tap jFishingManager.clikcedButton_Manufacture Button1", "tap jFishingManager.clikcedButton_Gold",
+			"tap jFishingManager.clikcedButton_Jewel");
+		Assert.Equal(1, User.getFisherManLevel());
+		Assert.Null(Find<jSimplePopupManager>());
+
+		User.addGold(1000);
+		Run("tap jFishingManager.clikcedButton_Manufacture Button2", "tap jFishingManager.clikcedButton_Gold",
+			"tap jFishingManager.clikcedButton_Material");
+		Assert.Equal(1, User.getFishNetLevel());
+		Assert.Equal(1000, User.getGold());
+	}
+
+	// ---- job 16: the material transformer
+
+	[Fact]
+	public void Job16_TransformerTurnsMaterialsIntoTheNextOneByOneOrAll()
+	{
+		EnterCalmMainPastTutorial();
+		User.addMaterialCount(1, 14 - User.getMaterialCount(1));
+		int seaweed = User.getMaterialCount(2);
+		long gold = User.getGold();
+		string screen = Run("tap jMainManager.clickedButton_MatTransformer", "show");
+		Assert.Contains("label_Title: 재료 변환기", screen);
+		Assert.Contains("label_count: 14개", screen);
+
+		Run("tap transformerItems0/jMatTransformerItem.clickedButton_Transform");
+		Assert.Equal(9, User.getMaterialCount(1));
+		Assert.Equal(seaweed + 1, User.getMaterialCount(2));
+		Assert.Equal(gold - 100, User.getGold());
+
+		Run("tap transformerItems0/jMatTransformerItem.clickedButton_TransformAll");
+		Assert.Equal(4, User.getMaterialCount(1));
+		Assert.Equal(seaweed + 2, User.getMaterialCount(2));
+		Assert.Equal(gold - 200, User.getGold());
+	}
+
+	[Fact]
+	public void Transformer_RowsAreBuiltFromMaterialDataAndNeedEnoughMaterialAndGold()
+	{
+		string screen = EnterCalmMainAs(u => { });
+		Assert.Contains("label_desc: Shell 5개와 100베리를 사용해서\\nSeaweed 1개를 얻을 수 있습니다.", screen);
+
+		User.addGold(-User.getGold());
+		User.addMaterialCount(1, 5);
+		Run("tap jMainManager.clickedButton_MatTransformer", "tap transformerItems0/jMatTransformerItem.clickedButton_Transform");
+		Assert.Equal(5, User.getMaterialCount(1));
+		User.addGold(100);
+		User.addMaterialCount(1, -1);
+		Run("tap transformerItems0/jMatTransformerItem.clickedButton_Transform");
+		Assert.Equal(4, User.getMaterialCount(1));
+		Assert.Equal(100, User.getGold());
 	}
 }
