@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The start: the game's scenes as the engine stand-in builds them (the scenes themselves are not
-/// written), the lengths of the serialized arrays the code indexes, the root components of the
-/// prefabs the code instantiates without asking for them, then the console player from scLogo.
+/// written), the lengths of the serialized arrays the code indexes (and the rows the scene numbers),
+/// the panels the scene keeps hidden until shown, the root components of the prefabs the code
+/// instantiates without asking for them, then the console player from scLogo.
 /// </summary>
 public static class GameMain
 {

@@ -335,6 +335,7 @@ public class FishingJobsTests : GameTest
 		Assert.Contains("label_count: 14개", screen);
 
 		Run("tap transformerItems0/jMatTransformerItem.clickedButton_Transform");
+		Assert.True(Find<jMatTransformerItem>().object_AllButton.activeSelf, "no button to turn all");
 		Assert.Equal(9, User.getMaterialCount(1));
 		Assert.Equal(seaweed + 1, User.getMaterialCount(2));
 		Assert.Equal(gold - 100, User.getGold());
@@ -348,12 +349,14 @@ public class FishingJobsTests : GameTest
 	[Fact]
 	public void Transformer_RowsAreBuiltFromMaterialDataAndNeedEnoughMaterialAndGold()
 	{
-		string screen = EnterCalmMainAs(u => { });
-		Assert.Contains("label_desc: Shell 5개와 100베리를 사용해서\\nSeaweed 1개를 얻을 수 있습니다.", screen);
-
+		EnterCalmMainAs(u => { });
 		User.addGold(-User.getGold());
 		User.addMaterialCount(1, 5);
-		Run("tap jMainManager.clickedButton_MatTransformer", "tap transformerItems0/jMatTransformerItem.clickedButton_Transform");
+		string screen = Run("tap jMainManager.clickedButton_MatTransformer", "show");
+		Assert.Contains("label_desc: Shell 5개와 100베리를 사용해서\\nSeaweed 1개를 얻을 수 있습니다.", screen);
+		Assert.Contains("label_desc: Sapphire 5개와 1,300베리를 사용해서\\nRuby 1개를 얻을 수 있습니다.", screen);
+
+		Run("tap transformerItems0/jMatTransformerItem.clickedButton_Transform");
 		Assert.Equal(5, User.getMaterialCount(1));
 		User.addGold(100);
 		User.addMaterialCount(1, -1);
