@@ -37,6 +37,7 @@ public static class GameMain
 		Player.ArrayLength(typeof(jFishingManager), "label_TabName", 3);
 		Player.ArrayLength(typeof(jFishingManager), "label_TabDesc", 3);
 		Player.ArrayLength(typeof(jFishingManager), "object_State", 3);
+		Player.ArrayLength(typeof(jMatTransformerManager), "transformerItems", jUserData.Material_Index_Max);
 		Player.ArrayLength(typeof(jUpgradeBadgeManager), "object_UpgradeBadge", 3);
 		Player.ArrayLength(typeof(jLotteryManager), "item_Lottery", 25);
 		Player.ArrayLength(typeof(jLotteryManager), "examItem_Lottery", 2);
@@ -55,6 +56,8 @@ public static class GameMain
 		Player.ArrayLength(typeof(jItemBagManager), "potions_Icon", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemBagItems", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemSpecialMaterial", jUserData.SpecialMaterial_Index_Max * 2);
+
+		Player.Hidden(typeof(jPopupMenuManager), "object_PopupMenu", "object_Map", "object_Fishery", "object_FishBoat", "object_Fishing", "object_MatTransformer");
 
 		Player.Prefab("CommonScene/Object_CouponQuiz", typeof(jCouponQuizPopupManager));
 		Player.Prefab("MainScene/Object_Review", typeof(jReviewManager));

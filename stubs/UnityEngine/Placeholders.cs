@@ -30,6 +30,7 @@ namespace UnityEngine {
 						} else if (typeof(Object).IsAssignableFrom(ft) && (f.GetValue(c) as Object) == null) {
 							Object made = Make(c, ft, f.Name, true);
 							if (made != null) f.SetValue(c, made);
+							if (made is GameObject && Player.IsHidden(c.GetType(), t, f.Name)) ((GameObject)made).SetActive(false);
 						}
 					}
 			} finally {
