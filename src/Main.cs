@@ -27,6 +27,7 @@ public static class GameMain
 		Player.ArrayLength(typeof(jQuestManager), "questButtons", 3);
 		Player.ArrayLength(typeof(jMainManager), "object_SpecialCharacter", jUserData.SpecialFisherMan_Count);
 		Player.ArrayLength(typeof(jMainManager), "object_Captain", 3);
+		Player.ArrayLength(typeof(jFisherManManager), "fisherMan_Normal", jUserData.NormalFisherMan_Count);
 		Player.ArrayLength(typeof(jFisherManManager), "fisherMan_Special", jUserData.SpecialFisherMan_Count);
 		Player.ArrayLength(typeof(jFisheryManager), "fisheryItem_Fish", jUserData.Fish_Index_Max);
 		Player.ArrayLength(typeof(jFisheryManager), "fisheryItem_Material", jUserData.Material_Index_Max);
@@ -57,6 +58,9 @@ public static class GameMain
 		Player.ArrayLength(typeof(jItemBagManager), "itemBagItems", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemSpecialMaterial", jUserData.SpecialMaterial_Index_Max * 2);
 
+		Player.SameObject(typeof(jFisherManManager), "defaultFisherMan", "fisherMan_Normal", 0);
+		Player.RowNumbers(typeof(jMatTransformerManager), "transformerItems", "itemIndex", 1);
+		Player.Hidden(typeof(jMainManager), "object_Button_GoldTurtle", "object_Button_SpecialCharacter");
 		Player.Hidden(typeof(jPopupMenuManager), "object_PopupMenu", "object_Map", "object_Fishery", "object_FishBoat", "object_Fishing", "object_MatTransformer");
 
 		Player.Prefab("CommonScene/Object_CouponQuiz", typeof(jCouponQuizPopupManager));

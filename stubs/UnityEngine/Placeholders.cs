@@ -27,10 +27,13 @@ namespace UnityEngine {
 							Array arr = Array.CreateInstance(et, n);
 							for (int i = 0; i < n; i++) arr.SetValue(Make(c, et, f.Name + i, false), i);
 							f.SetValue(c, arr);
+							object rows = Player.SceneFact("rows", c.GetType(), t, f.Name);
+							if (rows != null) Number(arr, (KeyValuePair<string, int>)rows);
 						} else if (typeof(Object).IsAssignableFrom(ft) && (f.GetValue(c) as Object) == null) {
-							Object made = Make(c, ft, f.Name, true);
+							object same = Player.SceneFact("same", c.GetType(), t, f.Name);
+							Object made = same != null ? Element(c, ft, (KeyValuePair<string, int>)same) : Make(c, ft, f.Name, true);
 							if (made != null) f.SetValue(c, made);
-							if (made is GameObject && Player.IsHidden(c.GetType(), t, f.Name)) ((GameObject)made).SetActive(false);
+							if (made is GameObject && Player.SceneFact("hidden", c.GetType(), t, f.Name) != null) ((GameObject)made).SetActive(false);
 						}
 					}
 			} finally {
@@ -61,6 +64,27 @@ namespace UnityEngine {
 			Object asset = (Object)Activator.CreateInstance(type);
 			asset.name = name;
 			return asset;
+		}
+
+		// The object of an array element filled before (an array field declared earlier), as type.
+		static Object Element(Component owner, Type type, KeyValuePair<string, int> at) {
+			FieldInfo f = null;
+			for (Type t = owner.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(at.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			Array arr = f == null ? null : f.GetValue(owner) as Array;
+			Object e = arr == null || at.Value >= arr.Length ? null : arr.GetValue(at.Value) as Object;
+			GameObject go = e is GameObject ? (GameObject)e : e is Component ? ((Component)e).gameObject : null;
+			if (go == null) return Make(owner, type, at.Key + at.Value, true);
+			if (type == typeof(GameObject)) return go;
+			return go.GetComponent(type) ?? World.Attach(go, type, true);
+		}
+
+		// Sets the int field named at.Key of each element's script to at.Value + its index.
+		static void Number(Array arr, KeyValuePair<string, int> at) {
+			for (int i = 0; i < arr.Length; i++) {
+				object e = arr.GetValue(i);
+				FieldInfo f = e == null ? null : e.GetType().GetField(at.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (f != null) f.SetValue(e, at.Value + i);
+			}
 		}
 
 		// A live one (or, while a prefab is filled, one being filled), not among the placeholders this object made.
