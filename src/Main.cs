@@ -44,6 +44,7 @@ public static class GameMain
 		Player.ArrayLength(typeof(jLotteryManager), "examItem_Lottery", 2);
 		Player.ArrayLength(typeof(jLotteryManager), "prefab_SpecialCharacter", jUserData.SpecialFisherMan_Count);
 		Player.ArrayLength(typeof(jLotteryManager), "sprite_bg", jUserData.SpecialFisherMan_Count);
+		Player.ArrayLength(typeof(jGhostShopManager), "items", jUserData.GhostShopItem_Level_Max.Length);
 		Player.ArrayLength(typeof(jPirateShipManager), "particle_Cards", 3);
 		Player.ArrayLength(typeof(jPirateShipManager), "renderer_Cards", 3);
 		Player.ArrayLength(typeof(jRankingManager), "object_TabButton", 3);
@@ -60,6 +61,11 @@ public static class GameMain
 
 		Player.SameObject(typeof(jFisherManManager), "defaultFisherMan", "fisherMan_Normal", 0);
 		Player.RowNumbers(typeof(jMatTransformerManager), "transformerItems", "itemIndex", 1);
+		Player.RowNumbers(typeof(jLotteryManager), "item_Lottery", "itemIndex", 1);
+		Player.RowNumbers(typeof(jGhostShopManager), "items", "index", 1);
+		Player.Hidden(typeof(jDialogueManager), "object_Dialogue");
+		Player.Hidden(typeof(jDripPopupManager), "sprite_Bg");
+		Player.Hidden(typeof(jLotteryManager), "object_Lottery");
 		Player.Hidden(typeof(jMainManager), "object_Button_GoldTurtle", "object_Button_SpecialCharacter");
 		Player.Hidden(typeof(jPopupMenuManager), "object_PopupMenu", "object_Map", "object_Fishery", "object_FishBoat", "object_Fishing", "object_MatTransformer");
 
