@@ -45,6 +45,8 @@ public static class GameMain
 		Player.ArrayLength(typeof(jLotteryManager), "prefab_SpecialCharacter", jUserData.SpecialFisherMan_Count);
 		Player.ArrayLength(typeof(jLotteryManager), "sprite_bg", jUserData.SpecialFisherMan_Count);
 		Player.ArrayLength(typeof(jGhostShopManager), "items", jUserData.GhostShopItem_Level_Max.Length);
+		Player.ArrayLength(typeof(jPuzzleManager), "object_puzzleTab", jUserData.Puzzle_Reward_Jewel.Length);
+		Player.ArrayLength(typeof(jPuzzleManager), "object_puzzleButton", jUserData.Puzzle_Reward_Jewel.Length);
 		Player.ArrayLength(typeof(jPirateShipManager), "particle_Cards", 3);
 		Player.ArrayLength(typeof(jPirateShipManager), "renderer_Cards", 3);
 		Player.ArrayLength(typeof(jRankingManager), "object_TabButton", 3);
