@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +8,20 @@ using Xunit;
 /// </summary>
 public class ProgressJobsTests : GameTest
 {
-	/// <summary>On a new player's main screen, plays the first voyage's tutorial to its end; returns the screen.</summary>
+	static jUserData User { get { return MonoSingleton<jUserData>.inst; } }
+
+	/// <summary>A new player enters the main screen (after toggles on the start screen, e.g. "Event") and plays the tutorial.</summary>
+	string Voyage(params string[] toggles)
+	{
+		Boot();
+		foreach (string t in toggles) Run("tap jStartManager.clickedButton_" + t + " button_" + t);
+		Run("type jStartManager.Input_Name Tester", "tap jStartManager.nameFieldChanged", "tap jStartManager.clickedButton_Start", "wait 4");
+		string screen = PlayTutorial();
+		Run("tap jSimplePopupManager.clickedButton_Ok");
+		return screen;
+	}
+
+	/// <summary>The tutorial's steps, from its first hint on the main screen; returns the screen.</summary>
 	string PlayTutorial()
 	{
 		return Run("wait 2", "tap jFisherMan.clickedButton_Bubble", "wait 3", "tap jFisherMan.clickedButton_Bubble", "wait 2",
@@ -18,26 +32,69 @@ public class ProgressJobsTests : GameTest
 			"tap jPopupMenuManager.clickedButton_ClosePopupMenu", "wait 10", "show");
 	}
 
-	static jUserData User { get { return MonoSingleton<jUserData>.inst; } }
+	/// <summary>Builds the next boat with jewels from the boat list; returns the screen.</summary>
+	string BuildBoat()
+	{
+		int next = User.getFishBoatLevel() + 1;
+		User.addJewel(next * 10);
+		return Run("tap jMainManager.clickedButton_FishBoat", "tap jFishBoatManager.clikcedButton_Manufacture Button_FishBoat" + next.ToString("00"),
+			"tap jFishBoatManager.clikcedButton_ManufactureOk", "tap jSimplePopupManager.clickedButton_Ok",
+			"tap jPopupMenuManager.clickedButton_ClosePopupMenu", "wait 1", "show");
+	}
+
+	// ---- 36: tutorial, beginner guide, review
 
 	[Fact]
-	public void Job36_TutorialLeadsTheFirstVoyageOnce()
+	public void Job36_TutorialLeadsTheFirstVoyageThenGuideTipsFollow()
 	{
-		Assert.Contains("label_Ment: 말풍선을 터치해서 물고기를 낚으세요.", EnterMain());
+		Boot();
+		Assert.Contains("label_Ment: 말풍선을 터치해서 물고기를 낚으세요.", Run("tap jStartManager.clickedButton_Event button_Event",
+			"type jStartManager.Input_Name Tester", "tap jStartManager.nameFieldChanged", "tap jStartManager.clickedButton_Start", "wait 4", "show"));
 
 		string screen = PlayTutorial();
 
 		Assert.Contains("label_Ment: 게임 중 궁금한 점이 있다면", screen);
 		Assert.Equal(2, User.getFisheryLevel());
 		Assert.True(User.getShownTutorial());
+		string tip = Run("wait 80", "show");
+		// A tip, or now and then a coupon quiz question in red.
+		Assert.True(XmlParser.Read<GuideMent>("BiginnerGuideMent").Any(g => tip.Contains("label_Ment: " + g.ment)) || tip.Contains("label_Ment: [ff0000]"));
+		Restart();
+		Run("tap jStartManager.clickedButton_Start", "wait 4");
 		Assert.False(Find<jTutorialManager>().isTutorial);
+		Assert.True(Find<jMainManager>().enableMenuButton);
 	}
 
 	[Fact]
-	public void Job22_GoldTurtleStartsFeverTime()
+	public void NoGuideTipsWhenTheGuideIsTurnedOff()
 	{
-		EnterMain();
-		PlayTutorial();
+		Voyage("Event", "Guide");
+
+		Assert.Contains("label_Ment: 게임 중 궁금한 점이 있다면", Run("wait 80", "show"));
+	}
+
+	[Fact]
+	public void ReviewPromptAtTheThirdBoatOpensTheStorePage()
+	{
+		Voyage("Event");
+		BuildBoat();
+		string screen = BuildBoat();
+		Assert.Contains("Object_Review(Clone) [jReviewManager]", screen);
+
+		Run("tap jReviewManager.ClickedButton_reviewOk");
+
+		Assert.Contains(Player.OpenedUrls, u => u.Contains("play.google.com/store/apps/details"));
+		Run("tap jReviewManager.ClickedButton_reviewCancel");
+		Assert.DoesNotContain("Object_Review", Run("show"));
+		Assert.False(User.getShownReview());
+	}
+
+	// ---- 22: gold turtle, fever time, special fisherman
+
+	[Fact]
+	public void Job22_GoldTurtleOnTheThirdCatchStartsFeverTime()
+	{
+		Voyage();
 		Run("wait 40");
 		Assert.True(Find<jMainManager>().object_Button_GoldTurtle.activeSelf);
 
@@ -48,5 +105,20 @@ public class ProgressJobsTests : GameTest
 		string after = Run("wait 20", "show");
 		Assert.DoesNotContain("Object_FeverTime", after);
 		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void SpecialFishermanComesAboardAndItsButtonOpensTheShop()
+	{
+		Voyage();
+		jMainManager main = Find<jMainManager>();
+		Run("tap jMainManager.showGoldTurtle 110");
+		Assert.True(main.object_Button_SpecialCharacter.activeSelf);
+		Assert.True(main.object_SpecialCharacter[0].activeSelf);
+
+		string shop = Run("tap jMainManager.clickedButton_SpecialChar", "show");
+
+		Assert.Contains("Object_EventShop(Clone) [jEventManager]", shop);
+		Assert.False(main.object_Button_SpecialCharacter.activeSelf);
 	}
 }
