@@ -121,4 +121,82 @@ public class ProgressJobsTests : GameTest
 		Assert.Contains("Object_EventShop(Clone) [jEventManager]", shop);
 		Assert.False(main.object_Button_SpecialCharacter.activeSelf);
 	}
+
+	// ---- 23: quests
+
+	[Fact]
+	public void Job23_QuestLineOnePaysForTheRequestedFishAndAdvances()
+	{
+		Voyage("Event");
+		jQuestManager quests = MonoSingleton<jQuestManager>.inst;
+		Assert.True(quests.questButtons[0].object_ExclamationMark.activeSelf);
+		Assert.Contains("label_Name: Old Fisher", Run("tap jMainManager.clickedButton_Quest1", "show"));
+		Run("tap jDialogueManager.clickedButton_Next", "tap jDialogueManager.clickedButton_Button2");
+		int fish = quests.getRequestIndex(), had = User.getFishCount(fish);
+		Assert.Contains("마리\\n(" + had + "/10)", Run("tap jMainManager.clickedButton_Quest1", "show"));
+		Run("tap jDialogueManager.clickedButton_Button2");
+
+		User.addFishCount(fish, 10);		// ten more of them, caught
+		Assert.True(quests.questButtons[0].object_QuestionMark.activeSelf);
+		long gold = User.getGold();
+		Assert.Contains("Thank you, these are fine fish!", Run("tap jMainManager.clickedButton_Quest1", "show"));
+		string result = Run("tap jDialogueManager.clickedButton_Next", "show");
+
+		Assert.Contains("보상으로 [ffff00]" + (User.getGold() - gold).ToString("N0") + "[-]베리를 획득하였습니다!", result);
+		Assert.True(User.getGold() > gold);
+		Assert.Equal(had, User.getFishCount(fish));
+		Run("tap jDialogueManager.clickedButton_Button2");
+		Assert.Equal(jQuestManager.QuestState.QuestState_2_Standby, quests.currentQuestState[0]);
+		Assert.True(quests.questButtons[0].object_ExclamationMark.activeSelf);
+	}
+
+	[Fact]
+	public void QuestLineTwoAdvancesOnAMysteryIslandVisit()
+	{
+		Voyage();
+		Assert.Contains("Visit the mystery island 1 times.", Run("tap jMainManager.clickedButton_Quest2", "tap jDialogueManager.clickedButton_Next", "show"));
+		Run("tap jDialogueManager.clickedButton_Button2");
+
+		Run("tap jMainManager.showSeaEvent 30", "tap jDialogueManager.clickedButton_Skip", "tap jDialogueManager.clickedButton_Button2");
+
+		Assert.Equal(jQuestManager.QuestState.QuestState_1_Done, MonoSingleton<jQuestManager>.inst.currentQuestState[1]);
+		long gold = User.getGold();
+		Run("tap jMainManager.clickedButton_Quest2", "tap jDialogueManager.clickedButton_Next");
+		Assert.True(User.getGold() > gold);
+	}
+
+	// ---- 24: puzzle
+
+	[Fact]
+	public void Job24_IslandArrivalFillsAPuzzleTab()
+	{
+		Voyage("Event");
+		Assert.Contains("label_IslandName: 1번째 섬", Run("wait 180", "show"));
+
+		string puzzle = Run("tap jAppellationManager.clickedButton_StoryBottle", "wait 2", "tap jAppellationManager.clickedButton_Confirm",
+			"tap jAppellationManager.clickedButton_RewardBox", "tap jAppellationManager.clickedButton_Confirm", "show");
+
+		Assert.Contains("Object_Puzzle(Clone) [jPuzzleManager]", puzzle);
+		Assert.Contains("label_RewardState: 퍼즐 10% 완료", puzzle);
+		Assert.True(Find<jPuzzleManager>().object_Blind.activeSelf);
+		Assert.Equal(1, User.getPuzzleCount(1));
+	}
+
+	[Fact]
+	public void AFinishedPuzzleTabPaysItsJewelsOnce()
+	{
+		Voyage("Event");
+		User.setPuzzle(10);		// ten islands reached
+		int jewels = User.getJewel();
+		Run("tap jMainManager.clickedButton_Puzzle");
+		Assert.False(Find<jPuzzleManager>().object_Blind.activeSelf);
+
+		string paid = Run("tap jPuzzleManager.clickedButton_Reward", "show");
+
+		Assert.Contains("label_Ment: 보상으로 보석 10개를 지급받았습니다.", paid);
+		Assert.Equal(jewels + 10, User.getJewel());
+		Run("tap jPuzzleManager.clickedButton_Close", "tap jMainManager.clickedButton_Puzzle");
+		Assert.True(Find<jPuzzleManager>().object_Complete.activeSelf);
+		Assert.True(User.getPuzzleRewardState(1));
+	}
 }
