@@ -42,6 +42,7 @@ public static class GameMain
 		Player.ArrayLength(typeof(jUpgradeBadgeManager), "object_UpgradeBadge", 3);
 		Player.ArrayLength(typeof(jLotteryManager), "item_Lottery", 25);
 		Player.ArrayLength(typeof(jLotteryManager), "examItem_Lottery", 2);
+		Player.ArrayLength(typeof(jLotteryExamItem), "object_Star", 4);
 		Player.ArrayLength(typeof(jLotteryManager), "prefab_SpecialCharacter", jUserData.SpecialFisherMan_Count);
 		Player.ArrayLength(typeof(jLotteryManager), "sprite_bg", jUserData.SpecialFisherMan_Count);
 		Player.ArrayLength(typeof(jGhostShopManager), "items", jUserData.GhostShopItem_Level_Max.Length);

@@ -199,4 +199,85 @@ public class ProgressJobsTests : GameTest
 		Assert.True(Find<jPuzzleManager>().object_Complete.activeSelf);
 		Assert.True(User.getPuzzleRewardState(1));
 	}
+
+	// ---- 25: lottery
+
+	/// <summary>Opens the lottery and uses a ticket; returns the board.</summary>
+	jLotteryItem[] UseTicket()
+	{
+		Run("tap jMainManager.clickedButton_LotteryTicket", "tap jLotteryManager.clickedButton_UseLottery");
+		return MonoSingleton<jMainManager>.inst.lotteryManager.item_Lottery;
+	}
+
+	/// <summary>Opens the unopened cells that do (or do not) hold part of a treasure, at most count of them.</summary>
+	string OpenCells(jLotteryItem[] board, bool treasure, int count)
+	{
+		foreach (jLotteryItem cell in board.Where(c => !c.isOpened && (c.examIndex != 0) == treasure).Take(count).ToArray())
+			Run("tap " + cell.name + "/jLotteryItem.clickedButton_Open");
+		return Run("wait 2", "show");
+	}
+
+	[Fact]
+	public void Job25_LotteryTicketFindsTheTreasureAndTakesThePrize()
+	{
+		Voyage("Event");		// the connection event gave a ticket
+		jLotteryItem[] board = UseTicket();
+		Assert.Equal(0, User.getLottery());
+		Assert.Contains("label_Chance: 남은 기회 : 12", Run("show"));
+
+		// issue 14, 2: the treasure's cells are found (they were set as misses)
+		OpenCells(board, true, 7);
+		jLotteryManager lottery = MonoSingleton<jMainManager>.inst.lotteryManager;
+		Assert.True(lottery.object_Lottery_Success.activeSelf);
+		long[] had = { User.getGold(), User.getJewel(), User.getLottery(), User.getBlackPearl(), User.getPosionCount(1) + User.getPosionCount(2) + User.getPosionCount(3) };
+		string prize = Run("tap jLotteryManager.clickedButton_Gift button_Gift0", "show");
+		Assert.True(lottery.object_Lottery_Result.activeSelf);
+
+		Run("tap jLotteryManager.clickedButton_Reward");
+
+		long[] has = { User.getGold(), User.getJewel(), User.getLottery(), User.getBlackPearl(), User.getPosionCount(1) + User.getPosionCount(2) + User.getPosionCount(3) };
+		Assert.Contains(Enumerable.Range(0, 5), i => has[i] > had[i]);
+		Assert.Contains("label_Reward: " + (has[0] - had[0]).ToString("N0"), has[0] > had[0] ? prize : "label_Reward: 0");
+		Assert.False(lottery.object_Lottery.activeSelf);
+	}
+
+	[Fact]
+	public void AFailedLotteryIsRetriedByAdOrForAJewel()
+	{
+		Voyage("Event");
+		jLotteryItem[] board = UseTicket();
+		jLotteryManager lottery = MonoSingleton<jMainManager>.inst.lotteryManager;
+		OpenCells(board, false, 12);
+		Assert.True(lottery.object_Lottery_Fail.activeSelf);
+
+		Assert.Contains("label_Chance: 남은 기회 : 5", Run("tap jLotteryManager.clickedButton_TryAgain_Ad", "show"));
+		OpenCells(board, false, 5);
+		User.addJewel(-User.getJewel());
+		Assert.Contains("label_Chance: 남은 기회 : 0", Run("tap jLotteryManager.clickedButton_TryAgain_Jewel", "show"));
+		User.addJewel(1);
+		Assert.Contains("label_Chance: 남은 기회 : 5", Run("tap jLotteryManager.clickedButton_TryAgain_Jewel", "show"));
+		Assert.Equal(0, User.getJewel());
+		Run("tap jLotteryManager.clickedButton_GiveUp");
+		Assert.False(lottery.object_Lottery.activeSelf);
+	}
+
+	[Fact]
+	public void TheLotteryRecruitsTheNextSpecialFishermanForJewels()
+	{
+		Voyage("Event");
+		Run("tap jMainManager.clickedButton_LotteryTicket");
+		Assert.Contains("label_LotteryPurchaseJewel: 300", Run("tap jLotteryManager.clickedButton_PurchaseSpecialCharacter", "show"));
+		Assert.DoesNotContain("jSimplePopupManager", Run("tap jLotteryManager.clickedButton_PurchaseNow", "show"));
+
+		User.addJewel(300);
+		int jewels = User.getJewel();
+		Run("tap jLotteryManager.clickedButton_PurchaseNow", "tap jSimplePopupManager.clickedButton_Ok");
+		string talk = "";
+		for (int i = 0; i < 5 && !talk.Contains("동료가 되었습니다"); i++) talk = Run("tap jDialogueManager.clickedButton_Next", "show");
+		Run("tap jDialogueManager.clickedButton_Button2");
+
+		Assert.Contains("핑핑이가 당신의 동료가 되었습니다.", talk);
+		Assert.Equal(jewels - 300, User.getJewel());
+		Assert.True(User.getSpecialFisherman_All()[0]);
+	}
 }
