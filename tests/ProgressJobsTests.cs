@@ -280,4 +280,96 @@ public class ProgressJobsTests : GameTest
 		Assert.Equal(jewels - 300, User.getJewel());
 		Assert.True(User.getSpecialFisherman_All()[0]);
 	}
+
+	// ---- 26: ghost shop
+
+	/// <summary>Opens the ghost shop and offers the boat; returns the captain's answer.</summary>
+	string OfferTheBoat()
+	{
+		return Run("tap jMainManager.clickedButton_GhostShop", "tap jDialogueManager.clickedButton_Button1",
+			"tap jDialogueManager.clickedButton_Next", "tap jDialogueManager.clickedButton_Next", "show");
+	}
+
+	[Fact]
+	public void Job26_SellingTheBoatStartsTheVoyageAgainForBlackPearls()
+	{
+		Voyage("Event");
+		User.setFishBoatLevel(8);		// seven boats built
+		int pearls = User.getBlackPearl();
+		Assert.Contains("흑진주 10개", OfferTheBoat());
+
+		string reborn = Run("tap jDialogueManager.clickedButton_Button1", "wait 2", "show");
+
+		Assert.Contains("label_Title: 2번째 항해", reborn);
+		Assert.Contains("label_Map_Distance: 0.0km", reborn);
+		Assert.Equal(pearls + 10, User.getBlackPearl());
+		Assert.Equal(1, User.getFishBoatLevel());
+		long gold = User.getGold();
+		Assert.Contains("첫 거래를 해보니 어떤가?", Run("wait 4", "show"));
+		Run("tap jDialogueManager.clickedButton_Next", "tap jDialogueManager.clickedButton_Button1");
+		Assert.Equal(gold + 100000, User.getGold());
+	}
+
+	[Fact]
+	public void TheGhostShopBuysNoBoatBelowLevelEight()
+	{
+		Voyage("Event");
+
+		Assert.Contains("최소 [ff0000]Lv.8[-]은 되야지", OfferTheBoat());
+		Run("tap jDialogueManager.clickedButton_Button2");
+
+		Assert.Null(Find<jGhostShopManager>());
+		Assert.Equal(0, User.getResetCount());
+	}
+
+	[Fact]
+	public void DoubleSaleCostsAHundredJewels()
+	{
+		Voyage("Event");
+		User.setFishBoatLevel(8);
+		int pearls = User.getBlackPearl();
+		OfferTheBoat();
+		Run("tap jDialogueManager.clickedButton_GhostShop");
+		Assert.Equal(0, User.getResetCount());
+
+		User.addJewel(100);
+		int jewels = User.getJewel();
+		Run("tap jDialogueManager.clickedButton_GhostShop", "wait 2");
+
+		Assert.Equal(1, User.getResetCount());
+		Assert.Equal(pearls + 20, User.getBlackPearl());
+		Assert.Equal(jewels - 100, User.getJewel());
+	}
+
+	[Fact]
+	public void GhostShopUpgradesAreBoughtWithBlackPearls()
+	{
+		Voyage("Event");		// the connection event gave 5 black pearls
+		Run("tap jMainManager.clickedButton_GhostShop", "tap jDialogueManager.clickedButton_Button2");
+		Assert.Contains("label_Price: 5", Run("tap jGhostShopManager.clickedButton_Item Item01", "show"));
+
+		string bought = Run("tap jGhostShopManager.clickedButton_Purchase", "show");
+
+		Assert.Equal(1, User.getGhostShopItemLevel(1));
+		Assert.Contains("label_BlackPearlCount: 0", bought);
+		Assert.Contains("label_Price: 10", bought);
+		Run("tap jGhostShopManager.clickedButton_Purchase");
+		Assert.Equal(1, User.getGhostShopItemLevel(1));
+	}
+
+	[Fact]
+	public void RebirthDropsTheQuestFishRequest()
+	{
+		// issue 14, 5: the request index was kept under its unsuffixed key
+		Voyage("Event");
+		Run("tap jMainManager.clickedButton_Quest1", "tap jDialogueManager.clickedButton_Next", "tap jDialogueManager.clickedButton_Button2");
+		Assert.NotEqual(0, MonoSingleton<jQuestManager>.inst.getRequestIndex());
+		User.setFishBoatLevel(8);
+
+		OfferTheBoat();
+		Run("tap jDialogueManager.clickedButton_Button1", "wait 2");
+
+		Assert.Equal(0, MonoSingleton<jQuestManager>.inst.getRequestIndex());
+		Assert.True(MonoSingleton<jQuestManager>.inst.questButtons[0].object_ExclamationMark.activeSelf);
+	}
 }
