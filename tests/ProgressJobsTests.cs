@@ -372,4 +372,65 @@ public class ProgressJobsTests : GameTest
 		Assert.Equal(0, MonoSingleton<jQuestManager>.inst.getRequestIndex());
 		Assert.True(MonoSingleton<jQuestManager>.inst.questButtons[0].object_ExclamationMark.activeSelf);
 	}
+
+	// ---- 34: mid-check popups
+
+	[Fact]
+	public void Job34_FifthBoatBringsTheFreeChargePopup()
+	{
+		Voyage("Event");
+		User.setFishBoatLevel(4);
+
+		string screen = BuildBoat();
+
+		Assert.Contains("Object_MidCheck(Clone) [jMidCheckManager]", screen);
+		Assert.True(Find<jMidCheckManager>().object_FreeCharge.activeSelf);
+		Assert.DoesNotContain("Object_MidCheck", Run("tap jMidCheckManager.clickedButton_FreeCharge", "show"));
+		Assert.False(jUserDefine.isPlayingEvent);
+	}
+
+	[Fact]
+	public void FreeChargePopupOnlyOnTheFirstTwoVoyages()
+	{
+		// MidCheckType_Offerwall is the free-charge popup: its offerwall rule applies to it
+		Voyage("Event");
+		User.addResetCount();
+		User.addResetCount();
+		User.setFishBoatLevel(4);
+
+		Assert.DoesNotContain("Object_MidCheck", BuildBoat());
+	}
+
+	[Fact]
+	public void EighthBoatBringsTheGhostShopPopupOnce()
+	{
+		Voyage("Event");
+		User.setFishBoatLevel(7);
+		BuildBoat();
+		Assert.True(Find<jMidCheckManager>().object_GhostShop.activeSelf);
+
+		Assert.Contains("나는 바다 유령선의 오징어 선장이다.", Run("tap jMidCheckManager.clickedButton_GhostShop", "show"));
+
+		Run("tap jGhostShopManager.clickedButton_Close");
+		User.setFishBoatLevel(7);
+		Assert.DoesNotContain("Object_MidCheck", BuildBoat());
+	}
+
+	[Fact]
+	public void NetAndBaitAtSixBringTheFishermanPopup()
+	{
+		Voyage("Event");
+		User.setFishNetLevel(5);
+		User.setBaitLevel(6);
+		User.addJewel(1000);
+		Run("tap jMainManager.clickedButton_Fishing", "tap jFishingManager.clikcedButton_Manufacture Button2",
+			"tap jFishingManager.clikcedButton_Jewel", "tap jSimplePopupManager.clickedButton_Ok");
+		Assert.Equal(6, User.getFishNetLevel());
+
+		Assert.Contains("저 사람의 낚시 실력 보셨습니까?", Run("show"));
+		Run("tap jDialogueManager.clickedButton_Next", "tap jDialogueManager.clickedButton_Button2");
+		Assert.True(Find<jMidCheckManager>().object_MidCheck.activeSelf);
+
+		Assert.Contains("Object_EventShop(Clone) [jEventManager]", Run("tap jMidCheckManager.clickedButton_Fisherman", "show"));
+	}
 }
