@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The start: the game's scenes as the engine stand-in builds them (the scenes themselves are not
-/// written), the lengths of the serialized arrays the code indexes, the root components of the
-/// prefabs the code instantiates without asking for them, then the console player from scLogo.
+/// written), the lengths of the serialized arrays the code indexes, the scripts and values the
+/// scenes give some objects, the root components of the prefabs the code instantiates without
+/// asking for them, then the console player from scLogo.
 /// </summary>
 public static class GameMain
 {
@@ -17,7 +18,8 @@ public static class GameMain
 			typeof(jDialogueManager), typeof(jFadeIOManager), typeof(jFishAndMaterialData),
 			typeof(jQuestManager), typeof(jAchievementManager), typeof(jCouponQuizManager),
 			typeof(BecomeInappManager), typeof(BecomeOfferwallAds), typeof(BecomeVideoAds),
-			typeof(TnkHandler), typeof(NasHandler), typeof(TapjoyHandler), typeof(AdpopcornHandler));
+			typeof(TapjoyHandler), typeof(AdpopcornHandler))
+			.Root("TnkHandler", null, typeof(TnkHandler)).Root("NasHandler", null, typeof(NasHandler));
 		Player.Scene("scStart").Root("scStart", "SCENE", typeof(jStartManager));
 		Player.Scene("scMain").Root("scMain", "SCENE",
 			typeof(jMainManager), typeof(jTutorialManager), typeof(jTimeEventManager), typeof(jRankingManager));
@@ -55,6 +57,33 @@ public static class GameMain
 		Player.ArrayLength(typeof(jItemBagManager), "potions_Icon", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemBagItems", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemSpecialMaterial", jUserData.SpecialMaterial_Index_Max * 2);
+		Player.ArrayLength(typeof(jEventManager), "object_Tab", 7);
+		Player.ArrayLength(typeof(jEventManager), "object_Button", 7);
+		Player.ArrayLength(typeof(jPremiumItemManager), "object_TabButtons", 4);
+		Player.ArrayLength(typeof(jPremiumItemManager), "object_TabObjects", 4);
+
+		// Pets, potions and bag slots 1 to 4; the event shop's items, named as the player taps them.
+		string[] petNames = { "돌핑", "후르티", "러버덕", "인어공주" };
+		for (int i = 1; i <= 4; i++) {
+			Player.Part("object_Pet" + i, typeof(jPet), "petIndex=" + i);
+			Player.Part("potions_Icon" + (i - 1), typeof(jPosion), "posionIndex=" + i + " addTime=30");
+			Player.Part("itemBagItems" + (i - 1), typeof(jItemBagItem), "itemIndex=" + i);
+			Player.Part("object_Pet_Items" + (i - 1), typeof(jEventPetItem), "itemIndex=" + i + " petName=" + petNames[i - 1]);
+		}
+		for (int i = 1; i <= 8; i++)
+			Player.Part("Item_Posion" + i, typeof(jEventPremiumItem), "itemIndex=" + i + (i <= 4 ? " itemPrice=30 itemReward=1" : " itemPrice=300 itemReward=11"));
+		for (int i = 1; i <= 3; i++) {
+			Player.Part("object_Captain_Items" + (i - 1), typeof(jEventPremiumItem), "itemIndex=" + i + " itemPrice=1120");
+			Player.Part("Item_Berry" + i, typeof(jEventGoldItem), "itemIndex=" + i + " itemPrice=" + (i * i * 10) + " berryRatio=" + (i * i * 10) + " berryBonus=" + (i - 1) * 10);
+		}
+		for (int i = 1; i <= jUserData.IAP_KEY_JEWEL.Length; i++)
+			Player.Part("Item_Jewel" + i, typeof(jEventPremiumItem), "itemIndex=" + i);
+		Player.Part("object_Fisherman_MasterItem", typeof(jEventMasterItem), "itemIndex=5");
+		// The analytics token of each product (the scene's list; the Adjust stand-in only records it).
+		string products = string.Join(",", string.Join(",", jUserData.IAP_KEY_JEWEL), string.Join(",", jUserData.IAP_KEY_PREMIUM_SPECIAL),
+			string.Join(",", jUserData.IAP_KEY_PREMIUM_PET), string.Join(",", jUserData.IAP_KEY_PREMIUM_CAPTAIN),
+			string.Join(",", jUserData.IAP_KEY_PREMIUM_GOSU), jUserData.IAP_KEY_SUPER);
+		Player.Part("scCommon", typeof(BecomeOfferwallAds), "adjustKey_AOS=" + products + " adjustTokenValue_AOS=" + products);
 
 		Player.Prefab("CommonScene/Object_CouponQuiz", typeof(jCouponQuizPopupManager));
 		Player.Prefab("MainScene/Object_Review", typeof(jReviewManager));

@@ -1,7 +1,9 @@
 // Stand-in for the scenes and prefabs that are not written: a game script added to a placeholder object gets
-// its empty serialized fields of engine-object types filled, as if the scene had set them (see DESIGN.md).
+// its empty serialized fields of engine-object types filled, as if the scene had set them (see DESIGN.md); an
+// object that the player's table names (Player.Part) carries the scripts and values the table gives it.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 
 namespace UnityEngine {
@@ -12,6 +14,8 @@ namespace UnityEngine {
 		internal static bool IsGameType(Type t) { return t.Assembly != stubs; }
 
 		internal static void Fill(Component c) {
+			foreach (KeyValuePair<Type, string> p in Player.PartsOf(c.gameObject.name))
+				if (p.Key == c.GetType()) SetValues(c, p.Value);
 			if (!IsGameType(c.GetType()) || filling.Count > 12) return;
 			filling.Add(c);
 			try {
@@ -37,6 +41,23 @@ namespace UnityEngine {
 			}
 		}
 
+		// The scripts the player's table gives an object of this name (Player.Part).
+		internal static void AddParts(GameObject go) {
+			foreach (KeyValuePair<Type, string> p in Player.PartsOf(go.name)) go.GetComponent(p.Key);
+		}
+
+		static void SetValues(Component c, string values) {
+			foreach (string pair in values.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) {
+				int eq = pair.IndexOf('=');
+				FieldInfo f = null;
+				for (Type t = c.GetType(); t != null && f == null; t = t.BaseType)
+					f = t.GetField(pair.Substring(0, eq), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				string value = pair.Substring(eq + 1);
+				f.SetValue(c, f.FieldType == typeof(List<string>) ? new List<string>(value.Split(','))
+					: System.Convert.ChangeType(value, f.FieldType, CultureInfo.InvariantCulture));
+			}
+		}
+
 		// Serialized as Unity does: public, or marked [SerializeField]; not static, readonly or [NonSerialized].
 		internal static bool Serialized(FieldInfo f) {
 			return (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsStatic;
@@ -54,7 +75,7 @@ namespace UnityEngine {
 					Component loaded = Loaded(type, go);
 					if (loaded != null) return loaded;
 				}
-				return World.Attach(World.PlaceholderChild(go, name), type, true);
+				return World.PlaceholderChild(go, name).GetComponent(type);
 			}
 			if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
 			Object asset = (Object)Activator.CreateInstance(type);

@@ -269,6 +269,7 @@ namespace UnityEngine {
 			GameObject child = new GameObject(name, parent.asset);
 			child.placeholder = true;
 			child.transform.SetParent(parent.transform, false);
+			Placeholders.AddParts(child);
 			return child;
 		}
 
