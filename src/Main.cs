@@ -44,6 +44,7 @@ public static class GameMain
 		Player.ArrayLength(typeof(jLotteryManager), "sprite_bg", jUserData.SpecialFisherMan_Count);
 		Player.ArrayLength(typeof(jPirateShipManager), "particle_Cards", 3);
 		Player.ArrayLength(typeof(jPirateShipManager), "renderer_Cards", 3);
+		Player.ArrayLength(typeof(jPirateShipManager), "sprite_Cards", 4);
 		Player.ArrayLength(typeof(jRankingManager), "object_TabButton", 3);
 		Player.ArrayLength(typeof(jRankingManager), "sprite_BoxImage", 3);
 		Player.ArrayLength(typeof(jShip), "object_Engine", 4);
@@ -55,6 +56,8 @@ public static class GameMain
 		Player.ArrayLength(typeof(jItemBagManager), "potions_Icon", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemBagItems", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemSpecialMaterial", jUserData.SpecialMaterial_Index_Max * 2);
+		Player.ArrayLength(typeof(jDialogueButton), "object_ButtonType", 2);
+		Player.ArrayLength(typeof(jDialogueButton), "label_Title", 1);
 
 		Player.Prefab("CommonScene/Object_CouponQuiz", typeof(jCouponQuizPopupManager));
 		Player.Prefab("MainScene/Object_Review", typeof(jReviewManager));

@@ -28,6 +28,7 @@ public class jFishBowlMonster : MonoBehaviour
 	{
 		monsterData = data;
 		sprite_Monster.spriteName = "monster" + monsterIndex;
+		button_Gold.gameObject.SetActive(false);
 
 		transform.localPosition = new Vector3( Random.Range(-320.0f, 320.0f), Random.Range(-90.0f, 50.0f) );
 
