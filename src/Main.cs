@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The start: the game's scenes as the engine stand-in builds them (the scenes themselves are not
-/// written), the lengths of the serialized arrays the code indexes, the root components of the
-/// prefabs the code instantiates without asking for them, then the console player from scLogo.
+/// written), the lengths of the serialized arrays the code indexes, the scene objects that start
+/// hidden or carry a script, the root components of the prefabs the code instantiates without
+/// asking for them, then the console player from scLogo.
 /// </summary>
 public static class GameMain
 {
@@ -55,6 +56,12 @@ public static class GameMain
 		Player.ArrayLength(typeof(jItemBagManager), "potions_Icon", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemBagItems", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemSpecialMaterial", jUserData.SpecialMaterial_Index_Max * 2);
+		Player.ArrayLength(typeof(jLetterManager), "object_Items", jUserData.Spot_Index_Max + 1);
+		Player.ArrayLength(typeof(jPremiumItemManager), "object_TabButtons", 4);
+		Player.ArrayLength(typeof(jPremiumItemManager), "object_TabObjects", 4);
+
+		Player.Field(typeof(jStartManager), "object_DelPopup", false, typeof(DeletePopup));
+		Player.Field(typeof(jDialogueManager), "object_Dialogue", false);
 
 		Player.Prefab("CommonScene/Object_CouponQuiz", typeof(jCouponQuizPopupManager));
 		Player.Prefab("MainScene/Object_Review", typeof(jReviewManager));

@@ -1,5 +1,6 @@
 // Stand-in for the scenes and prefabs that are not written: a game script added to a placeholder object gets
-// its empty serialized fields of engine-object types filled, as if the scene had set them (see DESIGN.md).
+// its empty serialized fields of engine-object types filled, as if the scene had set them (see DESIGN.md),
+// active or not and carrying the scripts that the player's table gives for the field.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -30,6 +31,8 @@ namespace UnityEngine {
 						} else if (typeof(Object).IsAssignableFrom(ft) && (f.GetValue(c) as Object) == null) {
 							Object made = Make(c, ft, f.Name, true);
 							if (made != null) f.SetValue(c, made);
+							GameObject child = made is Component ? ((Component)made).gameObject : made as GameObject;
+							if (child != null && child.transform.parent == c.transform) Player.SetUpField(c.GetType(), t, f.Name, child);
 						}
 					}
 			} finally {
