@@ -1,10 +1,11 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The start: the game's scenes as the engine stand-in builds them (the scenes themselves are not
 /// written), the lengths of the serialized arrays the code indexes, the scene objects that start
-/// hidden or carry a script, the root components of the prefabs the code instantiates without
+/// hidden or carry a script, the settings the scene holds, the root components of the prefabs the code instantiates without
 /// asking for them, then the console player from scLogo.
 /// </summary>
 public static class GameMain
@@ -18,7 +19,8 @@ public static class GameMain
 			typeof(jDialogueManager), typeof(jFadeIOManager), typeof(jFishAndMaterialData),
 			typeof(jQuestManager), typeof(jAchievementManager), typeof(jCouponQuizManager),
 			typeof(BecomeInappManager), typeof(BecomeOfferwallAds), typeof(BecomeVideoAds),
-			typeof(TnkHandler), typeof(NasHandler), typeof(TapjoyHandler), typeof(AdpopcornHandler));
+			typeof(TapjoyHandler), typeof(AdpopcornHandler))
+			.Root("TnkHandler", null, typeof(TnkHandler)).Root("NasHandler", null, typeof(NasHandler));
 		Player.Scene("scStart").Root("scStart", "SCENE", typeof(jStartManager));
 		Player.Scene("scMain").Root("scMain", "SCENE",
 			typeof(jMainManager), typeof(jTutorialManager), typeof(jTimeEventManager), typeof(jRankingManager));
@@ -62,6 +64,16 @@ public static class GameMain
 
 		Player.Field(typeof(jStartManager), "object_DelPopup", false, typeof(DeletePopup));
 		Player.Field(typeof(jDialogueManager), "object_Dialogue", false);
+
+		// The scene's analytics settings: an event token for each product sold.
+		List<string> products = new List<string>(jUserData.IAP_KEY_JEWEL);
+		products.AddRange(jUserData.IAP_KEY_PREMIUM_SPECIAL);
+		products.AddRange(jUserData.IAP_KEY_PREMIUM_PET);
+		products.AddRange(jUserData.IAP_KEY_PREMIUM_CAPTAIN);
+		products.AddRange(jUserData.IAP_KEY_PREMIUM_GOSU);
+		products.Add(jUserData.IAP_KEY_SUPER);
+		Player.Value(typeof(BecomeOfferwallAds), "adjustKey_AOS", products);
+		Player.Value(typeof(BecomeOfferwallAds), "adjustTokenValue_AOS", products);
 
 		Player.Prefab("CommonScene/Object_CouponQuiz", typeof(jCouponQuizPopupManager));
 		Player.Prefab("MainScene/Object_Review", typeof(jReviewManager));

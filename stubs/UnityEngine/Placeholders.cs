@@ -1,6 +1,6 @@
 // Stand-in for the scenes and prefabs that are not written: a game script added to a placeholder object gets
 // its empty serialized fields of engine-object types filled, as if the scene had set them (see DESIGN.md),
-// active or not and carrying the scripts that the player's table gives for the field.
+// active or not and carrying the scripts that the player's table gives for the field, or the value it gives.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -19,6 +19,8 @@ namespace UnityEngine {
 				for (Type t = c.GetType(); t != null && IsGameType(t); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 						if (!Serialized(f) || c.destroyed) continue;
+						object value;
+						if (Player.ValueOf(t, f.Name, out value)) { f.SetValue(c, value); continue; }
 						Type ft = f.FieldType;
 						if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType())) {
 							Array old = f.GetValue(c) as Array;
