@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The start: the game's scenes as the engine stand-in builds them (the scenes themselves are not
-/// written), the lengths of the serialized arrays the code indexes, the root components of the
-/// prefabs the code instantiates without asking for them, then the console player from scLogo.
+/// written), the lengths of the serialized arrays the code indexes, the rows a scene list held, the
+/// objects a scene held hidden, the root components of the prefabs the code instantiates without
+/// asking for them, then the console player from scLogo.
 /// </summary>
 public static class GameMain
 {
@@ -20,7 +21,8 @@ public static class GameMain
 			typeof(TnkHandler), typeof(NasHandler), typeof(TapjoyHandler), typeof(AdpopcornHandler));
 		Player.Scene("scStart").Root("scStart", "SCENE", typeof(jStartManager));
 		Player.Scene("scMain").Root("scMain", "SCENE",
-			typeof(jMainManager), typeof(jTutorialManager), typeof(jTimeEventManager), typeof(jRankingManager));
+			typeof(jMainManager), typeof(jTutorialManager), typeof(jTimeEventManager))
+			.Root("scMain/Ranking", null, typeof(jRankingManager));
 		Player.Scene("scIntro").Root("scIntro", "SCENE", typeof(jIntroManager));
 
 		Player.ArrayLength(typeof(jStartManager), "button_OnOff", 4);
@@ -50,11 +52,32 @@ public static class GameMain
 		Player.ArrayLength(typeof(jShip), "object_Sail", jUserData.FishBoat_Level_Max);
 		Player.ArrayLength(typeof(jShip), "object_Oar", 4);
 		Player.ArrayLength(typeof(jFishMapManager), "object_Points", jUserData.Spot_Index_Max + 3);
+		Player.ArrayLength(typeof(jFishMapManager), "object_SpecialPoints", 5);
+		Player.ArrayLength(typeof(jFishMapManager), "object_SpecialPointsClear", 5);
+		Player.ArrayLength(typeof(jOfficeManager), "label_ItemLevel", 12);
+		Player.ArrayLength(typeof(jOfficeManager), "object_FishingRod", 4);
+		Player.ArrayLength(typeof(jOfficeManager), "object_Trophy", 3);
+		Player.ArrayLength(typeof(jOfficeManager), "object_Knife", 3);
+		Player.ArrayLength(typeof(jOfficeManager), "object_MaterialBox", 12);
 		Player.ArrayLength(typeof(jEventManager), "object_Captain_Items", 3);
 		Player.ArrayLength(typeof(jEventManager), "object_Pet_Items", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "potions_Icon", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemBagItems", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemSpecialMaterial", jUserData.SpecialMaterial_Index_Max * 2);
+
+		Player.Rows(typeof(jRankingManager), "wrapContent_Rank", 7, typeof(jRankingItem));
+
+		Player.Hidden(typeof(jDialogueManager), "object_Dialogue");
+		Player.Hidden(typeof(jRankingManager), "object_Ranking");
+		Player.Hidden(typeof(jPopupMenuManager), "object_PopupMenu");
+		Player.Hidden(typeof(jPopupMenuManager), "object_Map");
+		Player.Hidden(typeof(jPopupMenuManager), "object_Fishery");
+		Player.Hidden(typeof(jPopupMenuManager), "object_FishBoat");
+		Player.Hidden(typeof(jPopupMenuManager), "object_Fishing");
+		Player.Hidden(typeof(jPopupMenuManager), "object_MatTransformer");
+		Player.Hidden(typeof(jOfficeManager), "object_Upgrade");
+		Player.Hidden(typeof(jOfficeManager), "object_Info");
+		Player.Hidden(typeof(jOfficeManager), "object_InfoBox");
 
 		Player.Prefab("CommonScene/Object_CouponQuiz", typeof(jCouponQuizPopupManager));
 		Player.Prefab("MainScene/Object_Review", typeof(jReviewManager));

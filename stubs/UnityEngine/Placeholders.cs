@@ -30,11 +30,23 @@ namespace UnityEngine {
 						} else if (typeof(Object).IsAssignableFrom(ft) && (f.GetValue(c) as Object) == null) {
 							Object made = Make(c, ft, f.Name, true);
 							if (made != null) f.SetValue(c, made);
+							GameObject go = made is Component ? ((Component)made).gameObject : made as GameObject;
+							if (go != null && go.transform.parent == c.transform) Arrange(c, t, f.Name, go);
 						}
 					}
 			} finally {
 				filling.Remove(c);
 			}
+		}
+
+		// As the start's table says the scene held the object made for a field: hidden, or with rows under it.
+		static void Arrange(Component owner, Type declaring, string field, GameObject go) {
+			KeyValuePair<int, Type[]> rows = Player.RowsOf(owner.GetType(), declaring, field);
+			for (int i = 0; i < rows.Key; i++) {
+				GameObject row = World.PlaceholderChild(go, field + "_Row" + i);
+				foreach (Type t in rows.Value) World.Attach(row, t, true);
+			}
+			if (Player.IsHidden(owner.GetType(), declaring, field)) go.SetActive(false);
 		}
 
 		// Serialized as Unity does: public, or marked [SerializeField]; not static, readonly or [NonSerialized].

@@ -45,10 +45,14 @@ namespace UnityEngine {
 			World.BeginBatch();
 			try {
 				List<Component> made = new List<Component>();
+				Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
 				foreach (Root r in roots) {
-					GameObject go = new GameObject(r.name);
+					int slash = r.name.LastIndexOf('/');
+					GameObject go = new GameObject(r.name.Substring(slash + 1));
 					go.placeholder = true;
 					go.scene = name;
+					if (slash > 0) go.transform.SetParent(named[r.name.Substring(0, slash)].transform, false);
+					named[r.name] = go;
 					if (r.tag != null) go.tag = r.tag;
 					foreach (Type t in r.components) made.Add(World.Attach(go, t, false));
 				}
