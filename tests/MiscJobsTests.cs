@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net.Http;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -248,6 +249,28 @@ public class MiscJobsTests : GameTest
 	}
 
 	[Fact]
+	public void RankingStaysClosedForAReturningPlayerUntilOpened()
+	{
+		Voyage("Alpha");
+		Run("wait 2");
+		Restart();
+		StringWriter errors = new StringWriter();
+		TextWriter console = Console.Error;
+		Console.SetError(errors);
+		string screen;
+		try {
+			screen = Run("tap jStartManager.clickedButton_Start", "wait 6", "show");
+		} finally {
+			Console.SetError(console);
+		}
+		Assert.DoesNotContain("Exception", errors.ToString());
+		Assert.DoesNotContain("label_MyRanking", screen);
+		Assert.Contains("label_MyRanking: 1위", Run("tap jRankingManager.showRanking", "wait 1", "show"));
+	}
+
+	// ---- 39 map and seas (cont.)
+
+	[Fact]
 	public void SeaMoveButtonsComeOnlyFromBoatLevelFifteen()
 	{
 		Voyage();
@@ -278,10 +301,14 @@ public class MiscJobsTests : GameTest
 	}
 
 	[Fact]
-	public void BackPopupOpensOnceAndItsCancelStaysOnTheMainScreen()
+	public void BackKeyWaitsForAnOpenDialogueThenOpensThePopupOnceAndItsCancelStays()
 	{
 		Voyage();
-		string screen = Run("key escape", "key escape", "show");
+		string screen = Run("tap jMainManager.showMysteryIsland", "key escape", "show");
+		Assert.Contains("신비로운 기운이 감도는 섬을 발견했다.", screen);
+		Assert.DoesNotContain("Object_BackButtonPopup", screen);
+
+		screen = Run("tap jDialogueManager.clickedButton_Skip", "tap jDialogueManager.clickedButton_Button2", "key escape", "key escape", "show");
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen, "Object_BackButtonPopup"));
 
 		screen = Run("tap jBackButtonPopupManager.ClickedButton_X", "show");
