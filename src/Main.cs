@@ -1,10 +1,11 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The start: the game's scenes as the engine stand-in builds them (the scenes themselves are not
-/// written), the lengths of the serialized arrays the code indexes, the rows a scene list held, the
-/// objects a scene held hidden, the root components of the prefabs the code instantiates without
+/// written), the lengths of the serialized arrays the code indexes, the scene objects that start
+/// hidden or carry a script, the rows of a scene list, the settings the scene holds, the root components of the prefabs the code instantiates without
 /// asking for them, then the console player from scLogo.
 /// </summary>
 public static class GameMain
@@ -18,7 +19,8 @@ public static class GameMain
 			typeof(jDialogueManager), typeof(jFadeIOManager), typeof(jFishAndMaterialData),
 			typeof(jQuestManager), typeof(jAchievementManager), typeof(jCouponQuizManager),
 			typeof(BecomeInappManager), typeof(BecomeOfferwallAds), typeof(BecomeVideoAds),
-			typeof(TnkHandler), typeof(NasHandler), typeof(TapjoyHandler), typeof(AdpopcornHandler));
+			typeof(TapjoyHandler), typeof(AdpopcornHandler))
+			.Root("TnkHandler", null, typeof(TnkHandler)).Root("NasHandler", null, typeof(NasHandler));
 		Player.Scene("scStart").Root("scStart", "SCENE", typeof(jStartManager));
 		Player.Scene("scMain").Root("scMain", "SCENE",
 			typeof(jMainManager), typeof(jTutorialManager), typeof(jTimeEventManager))
@@ -64,20 +66,33 @@ public static class GameMain
 		Player.ArrayLength(typeof(jItemBagManager), "potions_Icon", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemBagItems", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "itemSpecialMaterial", jUserData.SpecialMaterial_Index_Max * 2);
+		Player.ArrayLength(typeof(jLetterManager), "object_Items", jUserData.Spot_Index_Max + 1);
+		Player.ArrayLength(typeof(jPremiumItemManager), "object_TabButtons", 4);
+		Player.ArrayLength(typeof(jPremiumItemManager), "object_TabObjects", 4);
 
+		Player.Field(typeof(jStartManager), "object_DelPopup", false, typeof(DeletePopup));
+		Player.Field(typeof(jDialogueManager), "object_Dialogue", false);
+		Player.Field(typeof(jRankingManager), "object_Ranking", false);
+		Player.Field(typeof(jPopupMenuManager), "object_PopupMenu", false);
+		Player.Field(typeof(jPopupMenuManager), "object_Map", false);
+		Player.Field(typeof(jPopupMenuManager), "object_Fishery", false);
+		Player.Field(typeof(jPopupMenuManager), "object_FishBoat", false);
+		Player.Field(typeof(jPopupMenuManager), "object_Fishing", false);
+		Player.Field(typeof(jPopupMenuManager), "object_MatTransformer", false);
+		Player.Field(typeof(jOfficeManager), "object_Upgrade", false);
+		Player.Field(typeof(jOfficeManager), "object_Info", false);
+		Player.Field(typeof(jOfficeManager), "object_InfoBox", false);
 		Player.Rows(typeof(jRankingManager), "wrapContent_Rank", 7, typeof(jRankingItem));
 
-		Player.Hidden(typeof(jDialogueManager), "object_Dialogue");
-		Player.Hidden(typeof(jRankingManager), "object_Ranking");
-		Player.Hidden(typeof(jPopupMenuManager), "object_PopupMenu");
-		Player.Hidden(typeof(jPopupMenuManager), "object_Map");
-		Player.Hidden(typeof(jPopupMenuManager), "object_Fishery");
-		Player.Hidden(typeof(jPopupMenuManager), "object_FishBoat");
-		Player.Hidden(typeof(jPopupMenuManager), "object_Fishing");
-		Player.Hidden(typeof(jPopupMenuManager), "object_MatTransformer");
-		Player.Hidden(typeof(jOfficeManager), "object_Upgrade");
-		Player.Hidden(typeof(jOfficeManager), "object_Info");
-		Player.Hidden(typeof(jOfficeManager), "object_InfoBox");
+		// The scene's analytics settings: an event token for each product sold.
+		List<string> products = new List<string>(jUserData.IAP_KEY_JEWEL);
+		products.AddRange(jUserData.IAP_KEY_PREMIUM_SPECIAL);
+		products.AddRange(jUserData.IAP_KEY_PREMIUM_PET);
+		products.AddRange(jUserData.IAP_KEY_PREMIUM_CAPTAIN);
+		products.AddRange(jUserData.IAP_KEY_PREMIUM_GOSU);
+		products.Add(jUserData.IAP_KEY_SUPER);
+		Player.Value(typeof(BecomeOfferwallAds), "adjustKey_AOS", products);
+		Player.Value(typeof(BecomeOfferwallAds), "adjustTokenValue_AOS", products);
 
 		Player.Prefab("CommonScene/Object_CouponQuiz", typeof(jCouponQuizPopupManager));
 		Player.Prefab("MainScene/Object_Review", typeof(jReviewManager));

@@ -1,5 +1,6 @@
 // Stand-in for the scenes and prefabs that are not written: a game script added to a placeholder object gets
-// its empty serialized fields of engine-object types filled, as if the scene had set them (see DESIGN.md).
+// its empty serialized fields of engine-object types filled, as if the scene had set them (see DESIGN.md),
+// active or not and carrying the scripts that the player's table gives for the field, or the value it gives.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -18,6 +19,8 @@ namespace UnityEngine {
 				for (Type t = c.GetType(); t != null && IsGameType(t); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 						if (!Serialized(f) || c.destroyed) continue;
+						object value;
+						if (Player.ValueOf(t, f.Name, out value)) { f.SetValue(c, value); continue; }
 						Type ft = f.FieldType;
 						if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType())) {
 							Array old = f.GetValue(c) as Array;
@@ -30,23 +33,13 @@ namespace UnityEngine {
 						} else if (typeof(Object).IsAssignableFrom(ft) && (f.GetValue(c) as Object) == null) {
 							Object made = Make(c, ft, f.Name, true);
 							if (made != null) f.SetValue(c, made);
-							GameObject go = made is Component ? ((Component)made).gameObject : made as GameObject;
-							if (go != null && go.transform.parent == c.transform) Arrange(c, t, f.Name, go);
+							GameObject child = made is Component ? ((Component)made).gameObject : made as GameObject;
+							if (child != null && child.transform.parent == c.transform) Player.SetUpField(c.GetType(), t, f.Name, child);
 						}
 					}
 			} finally {
 				filling.Remove(c);
 			}
-		}
-
-		// As the start's table says the scene held the object made for a field: hidden, or with rows under it.
-		static void Arrange(Component owner, Type declaring, string field, GameObject go) {
-			KeyValuePair<int, Type[]> rows = Player.RowsOf(owner.GetType(), declaring, field);
-			for (int i = 0; i < rows.Key; i++) {
-				GameObject row = World.PlaceholderChild(go, field + "_Row" + i);
-				foreach (Type t in rows.Value) World.Attach(row, t, true);
-			}
-			if (Player.IsHidden(owner.GetType(), declaring, field)) go.SetActive(false);
 		}
 
 		// Serialized as Unity does: public, or marked [SerializeField]; not static, readonly or [NonSerialized].
