@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The start: the game's scenes as the engine stand-in builds them (the scenes themselves are not
 /// written), the lengths of the serialized arrays the code indexes, the scene objects that start
-/// hidden or carry a script, the settings the scene holds, the root components of the prefabs the code instantiates without
+/// hidden or carry a script, the rows of a scene list, the settings the scene holds, the root components of the prefabs the code instantiates without
 /// asking for them, then the console player from scLogo.
 /// </summary>
 public static class GameMain
@@ -23,7 +23,8 @@ public static class GameMain
 			.Root("TnkHandler", null, typeof(TnkHandler)).Root("NasHandler", null, typeof(NasHandler));
 		Player.Scene("scStart").Root("scStart", "SCENE", typeof(jStartManager));
 		Player.Scene("scMain").Root("scMain", "SCENE",
-			typeof(jMainManager), typeof(jTutorialManager), typeof(jTimeEventManager), typeof(jRankingManager));
+			typeof(jMainManager), typeof(jTutorialManager), typeof(jTimeEventManager))
+			.Root("scMain/Ranking", null, typeof(jRankingManager));
 		Player.Scene("scIntro").Root("scIntro", "SCENE", typeof(jIntroManager));
 
 		Player.ArrayLength(typeof(jStartManager), "button_OnOff", 4);
@@ -54,6 +55,13 @@ public static class GameMain
 		Player.ArrayLength(typeof(jShip), "object_Sail", jUserData.FishBoat_Level_Max);
 		Player.ArrayLength(typeof(jShip), "object_Oar", 4);
 		Player.ArrayLength(typeof(jFishMapManager), "object_Points", jUserData.Spot_Index_Max + 3);
+		Player.ArrayLength(typeof(jFishMapManager), "object_SpecialPoints", 5);
+		Player.ArrayLength(typeof(jFishMapManager), "object_SpecialPointsClear", 5);
+		Player.ArrayLength(typeof(jOfficeManager), "label_ItemLevel", 12);
+		Player.ArrayLength(typeof(jOfficeManager), "object_FishingRod", 4);
+		Player.ArrayLength(typeof(jOfficeManager), "object_Trophy", 3);
+		Player.ArrayLength(typeof(jOfficeManager), "object_Knife", 3);
+		Player.ArrayLength(typeof(jOfficeManager), "object_MaterialBox", 12);
 		Player.ArrayLength(typeof(jEventManager), "object_Captain_Items", 3);
 		Player.ArrayLength(typeof(jEventManager), "object_Pet_Items", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "potions_Icon", 4);
@@ -68,6 +76,17 @@ public static class GameMain
 		Player.Field(typeof(jStartManager), "object_DelPopup", false, typeof(DeletePopup));
 		Player.Field(typeof(jDialogueManager), "object_Dialogue", false);
 		Player.Field(typeof(jFishBowlMonster), "button_Gold", false);
+		Player.Field(typeof(jRankingManager), "object_Ranking", false);
+		Player.Field(typeof(jPopupMenuManager), "object_PopupMenu", false);
+		Player.Field(typeof(jPopupMenuManager), "object_Map", false);
+		Player.Field(typeof(jPopupMenuManager), "object_Fishery", false);
+		Player.Field(typeof(jPopupMenuManager), "object_FishBoat", false);
+		Player.Field(typeof(jPopupMenuManager), "object_Fishing", false);
+		Player.Field(typeof(jPopupMenuManager), "object_MatTransformer", false);
+		Player.Field(typeof(jOfficeManager), "object_Upgrade", false);
+		Player.Field(typeof(jOfficeManager), "object_Info", false);
+		Player.Field(typeof(jOfficeManager), "object_InfoBox", false);
+		Player.Rows(typeof(jRankingManager), "wrapContent_Rank", 7, typeof(jRankingItem));
 
 		// The scene's analytics settings: an event token for each product sold.
 		List<string> products = new List<string>(jUserData.IAP_KEY_JEWEL);
