@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The start: the game's scenes as the engine stand-in builds them (the scenes themselves are not
-/// written), the lengths of the serialized arrays the code indexes, the scripts and values the
-/// scenes give some objects, the root components of the prefabs the code instantiates without
+/// written), the lengths of the serialized arrays the code indexes, the scene objects that start
+/// hidden or carry a script, the rows of a scene list, the settings the scene holds, the scripts and
+/// values the scenes give some named objects, the root components of the prefabs the code instantiates without
 /// asking for them, then the console player from scLogo.
 /// </summary>
 public static class GameMain
@@ -22,7 +24,8 @@ public static class GameMain
 			.Root("TnkHandler", null, typeof(TnkHandler)).Root("NasHandler", null, typeof(NasHandler));
 		Player.Scene("scStart").Root("scStart", "SCENE", typeof(jStartManager));
 		Player.Scene("scMain").Root("scMain", "SCENE",
-			typeof(jMainManager), typeof(jTutorialManager), typeof(jTimeEventManager), typeof(jRankingManager));
+			typeof(jMainManager), typeof(jTutorialManager), typeof(jTimeEventManager))
+			.Root("scMain/Ranking", null, typeof(jRankingManager));
 		Player.Scene("scIntro").Root("scIntro", "SCENE", typeof(jIntroManager));
 
 		Player.ArrayLength(typeof(jStartManager), "button_OnOff", 4);
@@ -46,12 +49,20 @@ public static class GameMain
 		Player.ArrayLength(typeof(jLotteryManager), "sprite_bg", jUserData.SpecialFisherMan_Count);
 		Player.ArrayLength(typeof(jPirateShipManager), "particle_Cards", 3);
 		Player.ArrayLength(typeof(jPirateShipManager), "renderer_Cards", 3);
+		Player.ArrayLength(typeof(jPirateShipManager), "sprite_Cards", 4);
 		Player.ArrayLength(typeof(jRankingManager), "object_TabButton", 3);
 		Player.ArrayLength(typeof(jRankingManager), "sprite_BoxImage", 3);
 		Player.ArrayLength(typeof(jShip), "object_Engine", 4);
 		Player.ArrayLength(typeof(jShip), "object_Sail", jUserData.FishBoat_Level_Max);
 		Player.ArrayLength(typeof(jShip), "object_Oar", 4);
 		Player.ArrayLength(typeof(jFishMapManager), "object_Points", jUserData.Spot_Index_Max + 3);
+		Player.ArrayLength(typeof(jFishMapManager), "object_SpecialPoints", 5);
+		Player.ArrayLength(typeof(jFishMapManager), "object_SpecialPointsClear", 5);
+		Player.ArrayLength(typeof(jOfficeManager), "label_ItemLevel", 12);
+		Player.ArrayLength(typeof(jOfficeManager), "object_FishingRod", 4);
+		Player.ArrayLength(typeof(jOfficeManager), "object_Trophy", 3);
+		Player.ArrayLength(typeof(jOfficeManager), "object_Knife", 3);
+		Player.ArrayLength(typeof(jOfficeManager), "object_MaterialBox", 12);
 		Player.ArrayLength(typeof(jEventManager), "object_Captain_Items", 3);
 		Player.ArrayLength(typeof(jEventManager), "object_Pet_Items", 4);
 		Player.ArrayLength(typeof(jItemBagManager), "potions_Icon", 4);
@@ -59,8 +70,36 @@ public static class GameMain
 		Player.ArrayLength(typeof(jItemBagManager), "itemSpecialMaterial", jUserData.SpecialMaterial_Index_Max * 2);
 		Player.ArrayLength(typeof(jEventManager), "object_Tab", 7);
 		Player.ArrayLength(typeof(jEventManager), "object_Button", 7);
+		Player.ArrayLength(typeof(jDialogueButton), "object_ButtonType", 2);
+		Player.ArrayLength(typeof(jDialogueButton), "label_Title", 1);
+		Player.ArrayLength(typeof(jLetterManager), "object_Items", jUserData.Spot_Index_Max + 1);
 		Player.ArrayLength(typeof(jPremiumItemManager), "object_TabButtons", 4);
 		Player.ArrayLength(typeof(jPremiumItemManager), "object_TabObjects", 4);
+
+		Player.Field(typeof(jStartManager), "object_DelPopup", false, typeof(DeletePopup));
+		Player.Field(typeof(jDialogueManager), "object_Dialogue", false);
+		Player.Field(typeof(jFishBowlMonster), "button_Gold", false);
+		Player.Field(typeof(jRankingManager), "object_Ranking", false);
+		Player.Field(typeof(jPopupMenuManager), "object_PopupMenu", false);
+		Player.Field(typeof(jPopupMenuManager), "object_Map", false);
+		Player.Field(typeof(jPopupMenuManager), "object_Fishery", false);
+		Player.Field(typeof(jPopupMenuManager), "object_FishBoat", false);
+		Player.Field(typeof(jPopupMenuManager), "object_Fishing", false);
+		Player.Field(typeof(jPopupMenuManager), "object_MatTransformer", false);
+		Player.Field(typeof(jOfficeManager), "object_Upgrade", false);
+		Player.Field(typeof(jOfficeManager), "object_Info", false);
+		Player.Field(typeof(jOfficeManager), "object_InfoBox", false);
+		Player.Rows(typeof(jRankingManager), "wrapContent_Rank", 7, typeof(jRankingItem));
+
+		// The scene's analytics settings: an event token for each product sold.
+		List<string> products = new List<string>(jUserData.IAP_KEY_JEWEL);
+		products.AddRange(jUserData.IAP_KEY_PREMIUM_SPECIAL);
+		products.AddRange(jUserData.IAP_KEY_PREMIUM_PET);
+		products.AddRange(jUserData.IAP_KEY_PREMIUM_CAPTAIN);
+		products.AddRange(jUserData.IAP_KEY_PREMIUM_GOSU);
+		products.Add(jUserData.IAP_KEY_SUPER);
+		Player.Value(typeof(BecomeOfferwallAds), "adjustKey_AOS", products);
+		Player.Value(typeof(BecomeOfferwallAds), "adjustTokenValue_AOS", products);
 
 		// Pets, potions and bag slots 1 to 4; the event shop's items, named as the player taps them.
 		string[] petNames = { "돌핑", "후르티", "러버덕", "인어공주" };
@@ -79,11 +118,6 @@ public static class GameMain
 		for (int i = 1; i <= jUserData.IAP_KEY_JEWEL.Length; i++)
 			Player.Part("Item_Jewel" + i, typeof(jEventPremiumItem), "itemIndex=" + i);
 		Player.Part("object_Fisherman_MasterItem", typeof(jEventMasterItem), "itemIndex=5");
-		// The analytics token of each product (the scene's list; the Adjust stand-in only records it).
-		string products = string.Join(",", string.Join(",", jUserData.IAP_KEY_JEWEL), string.Join(",", jUserData.IAP_KEY_PREMIUM_SPECIAL),
-			string.Join(",", jUserData.IAP_KEY_PREMIUM_PET), string.Join(",", jUserData.IAP_KEY_PREMIUM_CAPTAIN),
-			string.Join(",", jUserData.IAP_KEY_PREMIUM_GOSU), jUserData.IAP_KEY_SUPER);
-		Player.Part("scCommon", typeof(BecomeOfferwallAds), "adjustKey_AOS=" + products + " adjustTokenValue_AOS=" + products);
 
 		Player.Prefab("CommonScene/Object_CouponQuiz", typeof(jCouponQuizPopupManager));
 		Player.Prefab("MainScene/Object_Review", typeof(jReviewManager));

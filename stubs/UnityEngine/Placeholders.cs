@@ -1,6 +1,7 @@
 // Stand-in for the scenes and prefabs that are not written: a game script added to a placeholder object gets
-// its empty serialized fields of engine-object types filled, as if the scene had set them (see DESIGN.md); an
-// object that the player's table names (Player.Part) carries the scripts and values the table gives it.
+// its empty serialized fields of engine-object types filled, as if the scene had set them (see DESIGN.md),
+// active or not and carrying the scripts that the player's table gives for the field, or the value it gives;
+// an object that the table names (Player.Part) carries the scripts and values the table gives it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,6 +23,8 @@ namespace UnityEngine {
 				for (Type t = c.GetType(); t != null && IsGameType(t); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 						if (!Serialized(f) || c.destroyed) continue;
+						object value;
+						if (Player.ValueOf(t, f.Name, out value)) { f.SetValue(c, value); continue; }
 						Type ft = f.FieldType;
 						if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType())) {
 							Array old = f.GetValue(c) as Array;
@@ -34,6 +37,8 @@ namespace UnityEngine {
 						} else if (typeof(Object).IsAssignableFrom(ft) && (f.GetValue(c) as Object) == null) {
 							Object made = Make(c, ft, f.Name, true);
 							if (made != null) f.SetValue(c, made);
+							GameObject child = made is Component ? ((Component)made).gameObject : made as GameObject;
+							if (child != null && child.transform.parent == c.transform) Player.SetUpField(c.GetType(), t, f.Name, child);
 						}
 					}
 			} finally {
@@ -52,9 +57,7 @@ namespace UnityEngine {
 				FieldInfo f = null;
 				for (Type t = c.GetType(); t != null && f == null; t = t.BaseType)
 					f = t.GetField(pair.Substring(0, eq), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				string value = pair.Substring(eq + 1);
-				f.SetValue(c, f.FieldType == typeof(List<string>) ? new List<string>(value.Split(','))
-					: System.Convert.ChangeType(value, f.FieldType, CultureInfo.InvariantCulture));
+				f.SetValue(c, System.Convert.ChangeType(pair.Substring(eq + 1), f.FieldType, CultureInfo.InvariantCulture));
 			}
 		}
 
