@@ -24,7 +24,7 @@ public class ProgressJobsTests : GameTest
 	/// <summary>The tutorial's steps, from its first hint on the main screen; returns the screen.</summary>
 	string PlayTutorial()
 	{
-		return Run("wait 2", "tap jFisherMan.clickedButton_Bubble", "wait 3", "tap jFisherMan.clickedButton_Bubble", "wait 2",
+		return Run("wait 2", "tap defaultFisherMan/jFisherMan.clickedButton_Bubble", "wait 3", "tap defaultFisherMan/jFisherMan.clickedButton_Bubble", "wait 2",
 			"tap jMainManager.clickedButton_Fishery", "wait 2", "tap jFisheryManager.clickedButton_saleAll", "wait 2",
 			"tap jFisheryManager.clickedButton_Upgrade", "wait 2", "tap jFisheryManager.clickedButton_Upgrade_Gold", "wait 2",
 			"tap jFisheryManager.clickedButton_Upgrade_Material", "wait 2", "tap jPopupMenuManager.clickedButton_ClosePopupMenu", "wait 10",

@@ -1,7 +1,10 @@
 // Stand-in for the scenes and prefabs that are not written: a game script added to a placeholder object gets
-// its empty serialized fields of engine-object types filled, as if the scene had set them (see DESIGN.md).
+// its empty serialized fields of engine-object types filled, as if the scene had set them (see DESIGN.md),
+// active or not and carrying the scripts that the player's table gives for the field, or the value it gives;
+// an object that the table names (Player.Part) carries the scripts and values the table gives it.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 
 namespace UnityEngine {
@@ -12,12 +15,16 @@ namespace UnityEngine {
 		internal static bool IsGameType(Type t) { return t.Assembly != stubs; }
 
 		internal static void Fill(Component c) {
+			foreach (KeyValuePair<Type, string> p in Player.PartsOf(c.gameObject.name))
+				if (p.Key == c.GetType()) SetValues(c, p.Value);
 			if (!IsGameType(c.GetType()) || filling.Count > 12) return;
 			filling.Add(c);
 			try {
 				for (Type t = c.GetType(); t != null && IsGameType(t); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 						if (!Serialized(f) || c.destroyed) continue;
+						object value;
+						if (Player.ValueOf(t, f.Name, out value)) { f.SetValue(c, value); continue; }
 						Type ft = f.FieldType;
 						if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType())) {
 							Array old = f.GetValue(c) as Array;
@@ -27,17 +34,30 @@ namespace UnityEngine {
 							Array arr = Array.CreateInstance(et, n);
 							for (int i = 0; i < n; i++) arr.SetValue(Make(c, et, f.Name + i, false), i);
 							f.SetValue(c, arr);
-							object rows = Player.SceneFact("rows", c.GetType(), t, f.Name);
-							if (rows != null) Number(arr, (KeyValuePair<string, int>)rows);
 						} else if (typeof(Object).IsAssignableFrom(ft) && (f.GetValue(c) as Object) == null) {
-							object same = Player.SceneFact("same", c.GetType(), t, f.Name);
-							Object made = same != null ? Element(c, ft, (KeyValuePair<string, int>)same) : Make(c, ft, f.Name, true);
+							Object made = Make(c, ft, f.Name, true);
 							if (made != null) f.SetValue(c, made);
-							if (made is GameObject && Player.SceneFact("hidden", c.GetType(), t, f.Name) != null) ((GameObject)made).SetActive(false);
+							GameObject child = made is Component ? ((Component)made).gameObject : made as GameObject;
+							if (child != null && child.transform.parent == c.transform) Player.SetUpField(c.GetType(), t, f.Name, child);
 						}
 					}
 			} finally {
 				filling.Remove(c);
+			}
+		}
+
+		// The scripts the player's table gives an object of this name (Player.Part).
+		internal static void AddParts(GameObject go) {
+			foreach (KeyValuePair<Type, string> p in Player.PartsOf(go.name)) go.GetComponent(p.Key);
+		}
+
+		static void SetValues(Component c, string values) {
+			foreach (string pair in values.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) {
+				int eq = pair.IndexOf('=');
+				FieldInfo f = null;
+				for (Type t = c.GetType(); t != null && f == null; t = t.BaseType)
+					f = t.GetField(pair.Substring(0, eq), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				f.SetValue(c, System.Convert.ChangeType(pair.Substring(eq + 1), f.FieldType, CultureInfo.InvariantCulture));
 			}
 		}
 
@@ -58,33 +78,12 @@ namespace UnityEngine {
 					Component loaded = Loaded(type, go);
 					if (loaded != null) return loaded;
 				}
-				return World.Attach(World.PlaceholderChild(go, name), type, true);
+				return World.PlaceholderChild(go, name).GetComponent(type);
 			}
 			if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
 			Object asset = (Object)Activator.CreateInstance(type);
 			asset.name = name;
 			return asset;
-		}
-
-		// The object of an array element filled before (an array field declared earlier), as type.
-		static Object Element(Component owner, Type type, KeyValuePair<string, int> at) {
-			FieldInfo f = null;
-			for (Type t = owner.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(at.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			Array arr = f == null ? null : f.GetValue(owner) as Array;
-			Object e = arr == null || at.Value >= arr.Length ? null : arr.GetValue(at.Value) as Object;
-			GameObject go = e is GameObject ? (GameObject)e : e is Component ? ((Component)e).gameObject : null;
-			if (go == null) return Make(owner, type, at.Key + at.Value, true);
-			if (type == typeof(GameObject)) return go;
-			return go.GetComponent(type) ?? World.Attach(go, type, true);
-		}
-
-		// Sets the int field named at.Key of each element's script to at.Value + its index.
-		static void Number(Array arr, KeyValuePair<string, int> at) {
-			for (int i = 0; i < arr.Length; i++) {
-				object e = arr.GetValue(i);
-				FieldInfo f = e == null ? null : e.GetType().GetField(at.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (f != null) f.SetValue(e, at.Value + i);
-			}
 		}
 
 		// A live one (or, while a prefab is filled, one being filled), not among the placeholders this object made.
