@@ -7,7 +7,6 @@ public class jMatTransformerManager : MonoBehaviour {
 	public void refreshTransformer() {
 		
 		for( int i = 0; i < transformerItems.Length; i++ ) {
-			transformerItems[i].itemIndex = i + 1;		// rows are materials 1 to 14 in order, as the scene set them
 			transformerItems[i].refreshMaterialCount();
 		}
 
