@@ -95,12 +95,15 @@ public class ProgressJobsTests : GameTest
 	public void Job22_GoldTurtleOnTheThirdCatchStartsFeverTime()
 	{
 		Voyage();
+		GameObject turtle = Find<jMainManager>().object_Button_GoldTurtle;
+		Assert.False(turtle.activeSelf);
 		Run("wait 40");
-		Assert.True(Find<jMainManager>().object_Button_GoldTurtle.activeSelf);
+		Assert.True(turtle.activeSelf);
 
 		string fever = Run("tap jMainManager.clickedButton_GoldTurtle", "wait 8", "show");
 
 		Assert.Contains("Object_FeverTime(Clone) [jFeverTimeManager]", fever);
+		Assert.DoesNotContain("label_Count: 0\n", fever);		// fish caught in the fever
 		Assert.Equal(1.8f, Time.timeScale);
 		string after = Run("wait 20", "show");
 		Assert.DoesNotContain("Object_FeverTime", after);
