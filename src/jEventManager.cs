@@ -427,7 +427,8 @@ public class jEventManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Unsubscribe first, so one ad grants only one reward.
+	/// Unsubscribe first, so one ad grants only one reward, even if the button subscribed this
+	/// handler more than once.
 	/// </summary>
 	private void videoAdFinished()
 	{
@@ -445,7 +446,6 @@ public class jEventManager : MonoBehaviour {
 	
 	public void clickedButton_FreePosion()
 	{
-		BecomeVideoAds.BecomeVideoAdsFinished -= videoAdFinished;
 		BecomeVideoAds.BecomeVideoAdsFinished += videoAdFinished;
 		BecomeVideoAds.Instance.showUnityAd();
 	}

@@ -754,7 +754,6 @@ public class jLotteryManager : MonoBehaviour
 
         // The handler is added just before the ad and removes itself when it runs, so one finished
         // ad gives exactly one retry.
-        BecomeVideoAds.BecomeVideoAdsFinished -= becomeVideoAdsFinished;
         BecomeVideoAds.BecomeVideoAdsFinished += becomeVideoAdsFinished;
         BecomeVideoAds.Instance.showUnityAd();
     }
