@@ -84,6 +84,7 @@ public static class GameMain
 
 		Player.Field(typeof(jStartManager), "object_DelPopup", false, typeof(DeletePopup));
 		Player.Field(typeof(jDialogueManager), "object_Dialogue", false);
+		Player.Field(typeof(jDialogueManager), "object_InputBerry", false);
 		Player.Field(typeof(jFishBowlMonster), "button_Gold", false);
 		Player.Field(typeof(jRankingManager), "object_Ranking", false);
 		Player.Field(typeof(jPopupMenuManager), "object_PopupMenu", false);
