@@ -13,10 +13,7 @@ public class EventJobsTests : GameTest
 	/// <summary>A new player who has already seen the first voyage's tutorial enters the main screen.</summary>
 	string Sail()
 	{
-		Boot();
-		MonoSingleton<jUserData>.inst.setShownTutorial(true);
-		return Run("type jStartManager.Input_Name Sailor", "tap jStartManager.nameFieldChanged",
-			"tap jStartManager.clickedButton_Start", "wait 6", "show");
+		return EnterMainTutorialSeen("Sailor", 6);
 	}
 
 	static long Gold() { return MonoSingleton<jUserData>.inst.getGold(); }

@@ -8,24 +8,6 @@ using Xunit;
 /// </summary>
 public class FishingJobsTests : GameTest
 {
-	// The first voyage's tutorial as its fingers ask: the fish and the material bubble of the first
-	// fisherman, the fishery (sell all, upgrade, gold, material, close), steps 9 and 10 pass by
-	// themselves, the transformer (row 1, close), then step 14 ends it and starts the game (the
-	// connection event's popup comes and goes).
-	static readonly string[] TutorialSteps = {
-		"tap defaultFisherMan/jFisherMan.clickedButton_Bubble",
-		"wait 3", "tap defaultFisherMan/jFisherMan.clickedButton_Bubble",
-		"wait 3", "tap jMainManager.clickedButton_Fishery",
-		"wait 2", "tap jFisheryManager.clickedButton_saleAll",
-		"wait 2", "tap jFisheryManager.clickedButton_Upgrade",
-		"wait 2", "tap jFisheryManager.clickedButton_Upgrade_Gold",
-		"wait 2", "tap jFisheryManager.clickedButton_Upgrade_Material",
-		"wait 2", "tap jPopupMenuManager.clickedButton_ClosePopupMenu",
-		"wait 10", "tap jMainManager.clickedButton_MatTransformer",
-		"wait 2", "tap jMatTransformerItem.clickedButton_Transform",
-		"wait 2", "tap jPopupMenuManager.clickedButton_ClosePopupMenu",
-		"wait 10", "show" };
-
 	/// <summary>
 	/// A new player enters the main screen and plays the first voyage's tutorial through to the
 	/// playable main screen (menus enabled, fishermen fishing); returns the screen.
@@ -33,7 +15,7 @@ public class FishingJobsTests : GameTest
 	protected string EnterMainPastTutorial()
 	{
 		EnterMain();
-		return Run(TutorialSteps);
+		return PlayTutorial();
 	}
 
 	static jUserData User { get { return MonoSingleton<jUserData>.inst; } }
@@ -42,19 +24,15 @@ public class FishingJobsTests : GameTest
 	string EnterCalmMainPastTutorial()
 	{
 		Boot();
-		Run("tap jStartManager.clickedButton_Event EventButton", "type jStartManager.Input_Name Tester",
-			"tap jStartManager.nameFieldChanged", "tap jStartManager.clickedButton_Start", "wait 4");
-		return Run(TutorialSteps);
+		Run("tap jStartManager.clickedButton_Event button_Event");
+		StartVoyage("Tester", 4);
+		return PlayTutorial();
 	}
 
 	/// <summary>A player whose tutorial is done (the game's own mark), sea events off, with what arrange saves, enters main.</summary>
 	string EnterCalmMainAs(Action<jUserData> arrange)
 	{
-		Boot();
-		User.setShownTutorial(true);
-		arrange(User);
-		return Run("tap jStartManager.clickedButton_Event EventButton", "type jStartManager.Input_Name Tester",
-			"tap jStartManager.nameFieldChanged", "tap jStartManager.clickedButton_Start", "wait 10", "show");
+		return EnterMainTutorialSeen("Tester", 10, true, () => arrange(User));
 	}
 
 	/// <summary>Waits until a fisherman shows a bubble whose picture matches; returns that fisherman's object name.</summary>

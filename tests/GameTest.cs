@@ -89,8 +89,50 @@ public abstract class GameTest : IDisposable
 	protected string EnterMain(string name = "Tester")
 	{
 		Boot();
+		return StartVoyage(name, 4);
+	}
+
+	/// <summary>Types and registers the nickname on the start screen; the main screen that many seconds later.</summary>
+	protected string StartVoyage(string name, float wait)
+	{
 		return Run("type jStartManager.Input_Name " + name, "tap jStartManager.nameFieldChanged",
-			"tap jStartManager.clickedButton_Start", "wait 4", "show");
+			"tap jStartManager.clickedButton_Start", "wait " + wait, "show");
+	}
+
+	/// <summary>
+	/// A new player who has seen the first voyage's tutorial (the game's own mark; the tutorial keeps
+	/// the menus off), with what arrange saves and, when asked, sea events switched off on the start
+	/// screen, enters the main screen.
+	/// </summary>
+	protected string EnterMainTutorialSeen(string name, float wait, bool seaEventsOff = false, Action arrange = null)
+	{
+		Boot();
+		MonoSingleton<jUserData>.inst.setShownTutorial(true);
+		if (arrange != null) arrange();
+		if (seaEventsOff) Run("tap jStartManager.clickedButton_Event button_Event");
+		return StartVoyage(name, wait);
+	}
+
+	/// <summary>
+	/// The first voyage's tutorial, from its first hint, as its fingers ask: the fish and the material
+	/// bubble of the first fisherman, the fishery (sell all, upgrade, gold, material, close), steps 9
+	/// and 10 pass by themselves, the transformer (row 1, close), then step 14 ends it and starts the
+	/// game (the connection event's popup comes and goes). Returns the screen.
+	/// </summary>
+	protected string PlayTutorial()
+	{
+		return Run("tap defaultFisherMan/jFisherMan.clickedButton_Bubble",
+			"wait 3", "tap defaultFisherMan/jFisherMan.clickedButton_Bubble",
+			"wait 3", "tap jMainManager.clickedButton_Fishery",
+			"wait 2", "tap jFisheryManager.clickedButton_saleAll",
+			"wait 2", "tap jFisheryManager.clickedButton_Upgrade",
+			"wait 2", "tap jFisheryManager.clickedButton_Upgrade_Gold",
+			"wait 2", "tap jFisheryManager.clickedButton_Upgrade_Material",
+			"wait 2", "tap jPopupMenuManager.clickedButton_ClosePopupMenu",
+			"wait 10", "tap jMainManager.clickedButton_MatTransformer",
+			"wait 2", "tap jMatTransformerItem.clickedButton_Transform",
+			"wait 2", "tap jPopupMenuManager.clickedButton_ClosePopupMenu",
+			"wait 10", "show");
 	}
 
 	/// <summary>Quits (the game saves) and launches again on the same data folder.</summary>

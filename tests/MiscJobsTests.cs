@@ -13,11 +13,7 @@ public class MiscJobsTests : GameTest
 	/// tutorial seen, registers the nickname and enters the main screen once its buttons are on.</summary>
 	string Voyage(string name = "Tester", Action arrange = null)
 	{
-		Boot();
-		MonoSingleton<jUserData>.inst.setShownTutorial(true);
-		if (arrange != null) arrange();
-		return Run("type jStartManager.Input_Name " + name, "tap jStartManager.nameFieldChanged",
-			"tap jStartManager.clickedButton_Start", "wait 6", "show");
+		return EnterMainTutorialSeen(name, 6, false, arrange);
 	}
 
 	static jUserData User { get { return MonoSingleton<jUserData>.inst; } }

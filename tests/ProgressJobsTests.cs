@@ -15,21 +15,10 @@ public class ProgressJobsTests : GameTest
 	{
 		Boot();
 		foreach (string t in toggles) Run("tap jStartManager.clickedButton_" + t + " button_" + t);
-		Run("type jStartManager.Input_Name Tester", "tap jStartManager.nameFieldChanged", "tap jStartManager.clickedButton_Start", "wait 4");
+		StartVoyage("Tester", 4);
 		string screen = PlayTutorial();
 		Run("tap jSimplePopupManager.clickedButton_Ok");
 		return screen;
-	}
-
-	/// <summary>The tutorial's steps, from its first hint on the main screen; returns the screen.</summary>
-	string PlayTutorial()
-	{
-		return Run("wait 2", "tap defaultFisherMan/jFisherMan.clickedButton_Bubble", "wait 3", "tap defaultFisherMan/jFisherMan.clickedButton_Bubble", "wait 2",
-			"tap jMainManager.clickedButton_Fishery", "wait 2", "tap jFisheryManager.clickedButton_saleAll", "wait 2",
-			"tap jFisheryManager.clickedButton_Upgrade", "wait 2", "tap jFisheryManager.clickedButton_Upgrade_Gold", "wait 2",
-			"tap jFisheryManager.clickedButton_Upgrade_Material", "wait 2", "tap jPopupMenuManager.clickedButton_ClosePopupMenu", "wait 10",
-			"tap jMainManager.clickedButton_MatTransformer", "wait 2", "tap jMatTransformerItem.clickedButton_Transform", "wait 2",
-			"tap jPopupMenuManager.clickedButton_ClosePopupMenu", "wait 10", "show");
 	}
 
 	/// <summary>Builds the next boat with jewels from the boat list; returns the screen.</summary>

@@ -17,11 +17,7 @@ public class ShopJobsTests : GameTest
 	/// </summary>
 	string Main(int jewels = 0)
 	{
-		Boot();
-		User.setShownTutorial(true);
-		User.addJewel(jewels, false);
-		return Run("tap jStartManager.clickedButton_Event Button_Event", "type jStartManager.Input_Name Tester", "tap jStartManager.nameFieldChanged",
-			"tap jStartManager.clickedButton_Start", "wait 9", "show");
+		return EnterMainTutorialSeen("Tester", 9, true, () => User.addJewel(jewels, false));
 	}
 
 	/// <summary>A later launch: the start screen, then the main screen.</summary>
