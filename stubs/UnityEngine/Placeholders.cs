@@ -54,9 +54,7 @@ namespace UnityEngine {
 		static void SetValues(Component c, string values) {
 			foreach (string pair in values.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) {
 				int eq = pair.IndexOf('=');
-				FieldInfo f = null;
-				for (Type t = c.GetType(); t != null && f == null; t = t.BaseType)
-					f = t.GetField(pair.Substring(0, eq), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				FieldInfo f = Player.FindField(c.GetType(), pair.Substring(0, eq));
 				f.SetValue(c, System.Convert.ChangeType(pair.Substring(eq + 1), f.FieldType, CultureInfo.InvariantCulture));
 			}
 		}
