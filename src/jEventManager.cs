@@ -532,17 +532,17 @@ public class jEventManager : MonoBehaviour {
 		switch( index )
 		{
 			case 0:
-				// Case 0 reads and zeroes the gem balance under the PlayerPrefs location, shows
-				// the amount, then switches back to File and adds it there. The order matters:
+				// Case 0 reads and zeroes the gem balance under the File location, shows
+				// the amount, then switches back to PlayerPrefs and adds it there. The order matters:
 				// setJewel(0) has to run before the location changes back.
-				ES2GlobalSettings.defaultSaveLocation = ES2Settings.SaveLocation.PlayerPrefs;
+				ES2GlobalSettings.defaultSaveLocation = ES2Settings.SaveLocation.File;
             
 		        int currentValue_Jewel = MonoSingleton<jUserData>.inst.getJewel();
 		        MonoSingleton<jUserData>.inst.setJewel(0);
             
                 MonoSingleton<jCommonManager>.inst.showSimplePopup("못받은 보석 : " + currentValue_Jewel, 2f);
             
-				ES2GlobalSettings.defaultSaveLocation = ES2Settings.SaveLocation.File;
+				ES2GlobalSettings.defaultSaveLocation = ES2Settings.SaveLocation.PlayerPrefs;
 				
 				MonoSingleton<jUserData>.inst.addJewel(currentValue_Jewel);
 				

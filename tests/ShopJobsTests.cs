@@ -272,6 +272,8 @@ public class ShopJobsTests : GameTest
 
 		Run("tap jEventManager.clickedButton_FreeCharge FreeCharge0", "tap jEventManager.clickedButton_FreeCharge FreeCharge3");
 		Assert.Equal(210, User.getJewel());
+		Restart();
+		Assert.Equal(210, User.getJewel());
 	}
 
 	[Fact]
