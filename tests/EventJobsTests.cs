@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>
 /// Boats, the fish bowl and the sea events (jobs 15, 17-21, 37). The events come from
 /// jMainManager's roll every 60 s; a test forces the roll into an event's band with
-/// `tap jMainManager.showSeaEvent N` (pirate below 15, mystery island 15-59, disaster 60-104,
+/// the game's own call showSeaEvent(N) (pirate below 15, mystery island 15-59, disaster 60-104,
 /// sea monster 105 and up), then plays the dialogue buttons as a player taps them.
 /// </summary>
 public class EventJobsTests : GameTest
@@ -37,7 +37,11 @@ public class EventJobsTests : GameTest
 	static long Number(string text) { return long.Parse(Regex.Match(text, @"[\d,]+").Value.Replace(",", "")); }
 
 	/// <summary>The warning, then the monster's card and the choice to flee or fight.</summary>
-	string MeetMonster() { return Run("tap jMainManager.showSeaEvent 120", "wait 7", "show"); }
+	string MeetMonster()
+	{
+		Call<jMainManager>("showSeaEvent", 120);
+		return Run("wait 7", "show");
+	}
 
 	/// <summary>Fights and wins, one harpoon hit per hit point; the result shows 3 s after the kill.</summary>
 	string FightAndWin()
@@ -52,7 +56,8 @@ public class EventJobsTests : GameTest
 	string MeetCostlyDisaster()
 	{
 		for (int i = 0; i < 20; i++) {
-			string screen = Run("tap jMainManager.showSeaEvent 70", "wait 1", "tap jDialogueManager.clickedButton_Next",
+			Call<jMainManager>("showSeaEvent", 70);
+			string screen = Run("wait 1", "tap jDialogueManager.clickedButton_Next",
 				"tap jDialogueManager.clickedButton_Next", "show");
 			if (screen.Contains("베리가 손실되었습니다")) return screen;
 			Run("tap jDialogueManager.clickedButton_Button2");
@@ -63,7 +68,8 @@ public class EventJobsTests : GameTest
 	/// <summary>The pirate's offer accepted, the bet typed and confirmed.</summary>
 	string Bet(string berries)
 	{
-		Run("tap jMainManager.showSeaEvent 5", "tap jDialogueManager.clickedButton_Next", "tap jDialogueManager.clickedButton_Next",
+		Call<jMainManager>("showSeaEvent", 5);
+		Run("tap jDialogueManager.clickedButton_Next", "tap jDialogueManager.clickedButton_Next",
 			"tap jDialogueManager.clickedButton_Next", "tap jDialogueManager.clickedButton_Button2");
 		return Run("type jDialogueManager.object_InputBerry " + berries, "tap jDialogueManager.clickedButton_Button2", "show");
 	}
@@ -169,7 +175,7 @@ public class EventJobsTests : GameTest
 	{
 		Sail();
 		CameraShake shake = Find<jMainManager>().camShake;
-		Run("tap jMainManager.showSeaEvent 120");
+		Call<jMainManager>("showSeaEvent", 120);
 		Assert.True(shake.enabled && shake.shake > 0);
 
 		string card = Run("wait 7", "show");
@@ -254,7 +260,8 @@ public class EventJobsTests : GameTest
 	public void Job19_MysteryIslandTellsItsStoryAndGivesGold()
 	{
 		Sail();
-		string screen = Run("tap jMainManager.showSeaEvent 30", "show");
+		Call<jMainManager>("showSeaEvent", 30);
+		string screen = Run("show");
 		Assert.Contains("신비로운 기운이 감도는 섬을 발견했다.", Ment(screen));
 		for (int i = 0; i < 5 && !screen.Contains("베리를 획득하였습니다"); i++)
 			screen = Run("wait 0.6", "tap jDialogueManager.clickedButton_Next", "show");
@@ -271,7 +278,9 @@ public class EventJobsTests : GameTest
 	public void NoSeaEventStartsWhileOneIsPlayingAndTheIslandStoryCanBeSkipped()
 	{
 		Sail();
-		Run("tap jMainManager.showSeaEvent 30", "tap jMainManager.showSeaEvent 120", "wait 4");
+		Call<jMainManager>("showSeaEvent", 30);
+		Call<jMainManager>("showSeaEvent", 120);
+		Run("wait 4");
 		Assert.Null(Find<jSeaMonsterManager>());
 
 		string result = Run("tap jDialogueManager.clickedButton_Skip", "show");
@@ -375,7 +384,7 @@ public class EventJobsTests : GameTest
 	{
 		Sail();
 		MonoSingleton<jUserData>.inst.addGold(-9500);
-		Run("tap jMainManager.showSeaEvent 5");
+		Call<jMainManager>("showSeaEvent", 5);
 		Assert.False(jUserDefine.isPlayingEvent);
 
 		MonoSingleton<jUserData>.inst.addGold(4500);
@@ -393,7 +402,8 @@ public class EventJobsTests : GameTest
 	public void Job37_TreasureBoxAndTunaAuctionPay()
 	{
 		Sail();
-		string box = Run("tap jMainManager.showTreasure", "show");
+		Call<jMainManager>("showTreasure", jTreasureManager.TreasureMode.TreasureMode_TreasureBox, 0);
+		string box = Run("show");
 		Assert.Contains("label_Title: 보물상자", box);
 		string prize = Label(box, "label_Reward1");
 		if (prize.StartsWith("보석")) Assert.Equal(10 + Number(prize), Jewel());

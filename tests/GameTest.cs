@@ -135,6 +135,13 @@ public abstract class GameTest : IDisposable
 			"wait 10", "show");
 	}
 
+	/// <summary>The game's own code calling method (a private one too) on the active T, then a frame as after a tap: what no touch reaches.</summary>
+	protected void Call<T>(string method, params object[] args) where T : Component
+	{
+		typeof(T).GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(Find<T>(), args);
+		Run("wait 0");
+	}
+
 	/// <summary>Quits (the game saves) and launches again on the same data folder.</summary>
 	protected string Restart()
 	{

@@ -104,7 +104,7 @@ public class ProgressJobsTests : GameTest
 	{
 		Voyage();
 		jMainManager main = Find<jMainManager>();
-		Run("tap jMainManager.showGoldTurtle 110");
+		Call<jMainManager>("showGoldTurtle", 110);
 		Assert.True(main.object_Button_SpecialCharacter.activeSelf);
 		Assert.True(main.object_SpecialCharacter[0].activeSelf);
 
@@ -149,7 +149,8 @@ public class ProgressJobsTests : GameTest
 		Assert.Contains("Visit the mystery island 1 times.", Run("tap jMainManager.clickedButton_Quest2", "tap jDialogueManager.clickedButton_Next", "show"));
 		Run("tap jDialogueManager.clickedButton_Button2");
 
-		Run("tap jMainManager.showSeaEvent 30", "tap jDialogueManager.clickedButton_Skip", "tap jDialogueManager.clickedButton_Button2");
+		Call<jMainManager>("showSeaEvent", 30);
+		Run("tap jDialogueManager.clickedButton_Skip", "tap jDialogueManager.clickedButton_Button2");
 
 		Assert.Equal(jQuestManager.QuestState.QuestState_1_Done, MonoSingleton<jQuestManager>.inst.currentQuestState[1]);
 		long gold = User.getGold();

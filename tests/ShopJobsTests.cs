@@ -68,12 +68,27 @@ public class ShopJobsTests : GameTest
 		Assert.Contains("label_Jewel: 10", screen);
 		Assert.Empty(AndroidInAppPurchaseManager.Instance.Inventory.Purchases);
 
-		AndroidInAppPurchaseManager.TestPays = true;
+		AndroidInAppPurchaseManager.TestPays = server.TestAccepts = true;
 		Run("tap jEventManager.clickedButton_PurchaseJewel Item_Jewel2", "wait 3");
 		screen = Run("tap jEventManager.clickedButton_PurchaseJewel Item_Jewel1", "wait 3", "show");
 
 		Assert.Contains("label_Jewel: 280", screen);
 		Assert.Empty(AndroidInAppPurchaseManager.Instance.Inventory.Purchases);
+	}
+
+	[Fact]
+	public void Job27_NoConsoleTapNorUnverifiedPurchaseGivesJewels()
+	{
+		Main();
+		Func<string> save = () => { string all = ""; foreach (string f in Directory.GetFiles(dataDir, "*", SearchOption.AllDirectories)) all += f + File.ReadAllText(f); return all; };
+		string before = save();
+		Run("tap jUserData.addJewel 5000 false", "tap BecomeInappManager.PurchaseVerification {\"productId\":\"gem_100000\"} gem_100000",
+			"tap jCommonManager.purchaseSucceed gem_3000", "tap TnkHandler.onReturnQueryPoint 500");
+		Assert.Equal(before, save());
+
+		AndroidInAppPurchaseManager.TestPays = true;
+		Run("tap jMainManager.clickedButton_Jewel", "tap jEventManager.clickedButton_PurchaseJewel Item_Jewel1", "wait 5");
+		Assert.Equal(10, User.getJewel());
 	}
 
 	[Fact]
@@ -125,7 +140,7 @@ public class ShopJobsTests : GameTest
 	public void Job28_PaidPremiumTabGivesTheFishermanAndJewelsAndOffersTheNext()
 	{
 		Main();
-		AndroidInAppPurchaseManager.TestPays = true;
+		AndroidInAppPurchaseManager.TestPays = server.TestAccepts = true;
 		Run("tap jMainManager.clickedButton_Premium", "tap jPremiumItemManager.clickedButton_PurchaseTab_1 Buy1", "wait 3");
 		string screen = Run("tap jMainManager.clickedButton_Premium", "show");
 

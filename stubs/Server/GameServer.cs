@@ -2,7 +2,7 @@
 // event, the server time, ranking, billing, account backup): one HTTP listener on 127.0.0.1 that
 // routes by path only and answers JSON computed from the request's query and form fields and from
 // what it keeps in memory. The event and the product list come from event.json and products.json
-// beside it.
+// beside it. Purchase verification refuses every purchase until a test sets TestAccepts.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -36,6 +36,8 @@ public class GameServer
 	public TimeSpan ClockOffset = TimeSpan.Zero;
 	public string EventFile = Path.Combine(AppContext.BaseDirectory, "event.json");
 	public string ProductFile = Path.Combine(AppContext.BaseDirectory, "products.json");
+	/// <summary>Test hook: while true, purchase verification accepts a well-formed purchase. Nothing but a test sets it.</summary>
+	public bool TestAccepts = false;
 
 	readonly HttpListener listener = new HttpListener();
 	readonly Dictionary<string, Func<NameValueCollection, JsonNode>> routes;
@@ -266,10 +268,11 @@ public class GameServer
 		return products == null ? Billing("20000", new JsonArray()) : Billing("10000", products.DeepClone().AsArray());
 	}
 
-	// A well-formed purchase: the store's purchase JSON, purchased (state 0 when given), of a
-	// product on sale in its package (in any package when the JSON names none).
+	// Once a test set TestAccepts, a well-formed purchase: the store's purchase JSON, purchased (state 0
+	// when given), of a product on sale in its package (in any package when the JSON names none).
 	JsonNode PurchaseVerification(NameValueCollection fields)
 	{
+		if (!TestAccepts) return Billing("20000");
 		JsonObject purchase;
 		try { purchase = JsonNode.Parse(Field(fields, "json")) as JsonObject; } catch (JsonException) { return Billing("20000"); }
 		if (purchase == null || purchase["productId"] == null) return Billing("20000");
