@@ -73,7 +73,7 @@ public class EventJobsTests : GameTest
 	{
 		Sail();
 		string list = Run("tap jMainManager.clickedButton_FishBoat", "show");
-		Assert.Contains("label_Name: Lv.2 Boat 2", list);
+		Assert.Contains("label_Name: Lv.2 어선", list);
 		Assert.Contains("label_Button: 제작", list);
 
 		Run("tap jFishBoatManager.clikcedButton_Manufacture Button_FishBoat02", "tap jFishBoatManager.clikcedButton_ManufactureOk");
@@ -134,7 +134,7 @@ public class EventJobsTests : GameTest
 
 		Run("tap jFishBowlManager.clickedButton_FishBowlUpgrade", "tap jFishBowlManager.clickedButton_FishBowlUpgrade_Jewel");
 		string upgraded = Run("tap jSimplePopupManager.clickedButton_Ok", "show");
-		Assert.Contains("label_FishBowlTitle: Fish Bowl 2", upgraded);
+		Assert.Contains("label_FishBowlTitle: 2단계 어항", upgraded);
 		Assert.Contains("label_FishCount: (1/4)", upgraded);
 		Assert.Equal(0, Jewel());
 
@@ -175,7 +175,7 @@ public class EventJobsTests : GameTest
 		string card = Run("wait 7", "show");
 		Assert.False(shake.enabled);
 		Assert.Equal(Vector3.zero, shake.transform.localPosition);
-		Assert.Contains("rises from the deep!", Ment(card));
+		Assert.Contains("깊은 바다에서", Ment(card));
 		Assert.Contains("label_Title0: 전투시작", card);
 		long hp = Number(Label(card, "label_Hp"));
 
@@ -232,7 +232,7 @@ public class EventJobsTests : GameTest
 		string[] outcomes = { "tap jDialogueManager.clickedButton_Button1|tap jDialogueManager.clickedButton_Button2|tap jDialogueManager.clickedButton_Button2",
 			"tap jDialogueManager.clickedButton_Button2|tap jDialogueManager.clickedButton_Button2",
 			"tap jDialogueManager.clickedButton_Button3|tap jTreasureManager.clickedButton_Ok" };
-		string[] tasks = { "Sell 1 sea monsters.", "Keep 1 sea monsters in the fish bowl.", "Turn 1 sea monsters into materials." };
+		string[] tasks = { "바다괴물 1마리를 파세요.", "바다괴물 1마리를 어항에 두세요.", "바다괴물 1마리를 재료로 분해하세요." };
 		for (int stage = 0; stage < 3; stage++) {
 			Run("tap jMainManager.clickedButton_Quest3");
 			Assert.Contains(tasks[stage], Ment(Run("tap jDialogueManager.clickedButton_Next", "show")));
@@ -241,7 +241,7 @@ public class EventJobsTests : GameTest
 			FightAndWin();
 			Run(outcomes[stage].Split('|'));
 
-			Assert.Contains("You are a true hunter!", Ment(Run("tap jMainManager.clickedButton_Quest3", "show")));
+			Assert.Contains("자네야말로 진정한 사냥꾼이군!", Ment(Run("tap jMainManager.clickedButton_Quest3", "show")));
 			long gold = Gold();
 			Run("tap jDialogueManager.clickedButton_Next", "tap jDialogueManager.clickedButton_Button2");
 			Assert.True(Gold() > gold);

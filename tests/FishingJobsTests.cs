@@ -155,7 +155,7 @@ public class FishingJobsTests : GameTest
 		string letter = Run("tap jAppellationManager.clickedButton_StoryBottle", "wait 1", "show");
 		Assert.True(Find<jAppellationManager>().object_Story.activeSelf);
 		Assert.Contains("label_Title: 1번째 편지", letter);
-		Assert.Contains("label_Story: Letter 1.", letter);
+		Assert.Contains("label_Story: 1번째 섬에", letter);
 		string after = Run("tap jAppellationManager.clickedButton_Confirm", "tap jAppellationManager.clickedButton_RewardBox",
 			"tap jAppellationManager.clickedButton_Confirm", "wait 1", "show");
 		Assert.Contains("label_Map_Level: Lv.2", after);
@@ -176,7 +176,7 @@ public class FishingJobsTests : GameTest
 		User.addFishCount(2, 5);
 		string screen = Run("tap jMainManager.clickedButton_Fishery", "show");
 		Assert.Contains("label_FisheryCurrent: 현재 포획량 : " + CatchCount(), screen);
-		Assert.Contains("label_name: [45360b]Sardine [ff0000]" + User.getFishCount(2) + "[-]마리[-]", screen);
+		Assert.Contains("label_name: [45360b]정어리 [ff0000]" + User.getFishCount(2) + "[-]마리[-]", screen);
 
 		long gold = User.getGold();
 		long price = long.Parse(GameObject.Find("Fishery_Fish_02").GetComponent<jFisheryItem>().label_price.text,
@@ -240,7 +240,7 @@ public class FishingJobsTests : GameTest
 
 		User.addJewel(15);
 		string screen = Run("tap jFisheryManager.clickedButton_Upgrade_Jewel", "show");
-		Assert.Contains("Fishery 2을 구매하시겠습니까?", screen);
+		Assert.Contains("어장을 구매하시겠습니까?", screen);
 		Assert.Equal(1, User.getFisheryLevel());
 		Run("tap jSimplePopupManager.clickedButton_Ok");
 		Assert.Equal(2, User.getFisheryLevel());
@@ -258,7 +258,7 @@ public class FishingJobsTests : GameTest
 		long gold = User.getGold();
 		int shells = User.getMaterialCount(1);
 		string screen = Run("tap jMainManager.clickedButton_Fishing", "show");
-		Assert.Contains("label_TabName0: Fisherman 1", screen);
+		Assert.Contains("label_TabName0: 어부", screen);
 
 		screen = Run("tap jFishingManager.clikcedButton_Manufacture Button1", "tap jFishingManager.clikcedButton_Gold", "show");
 		Assert.Equal(2, User.getFisherManLevel());
@@ -331,8 +331,8 @@ public class FishingJobsTests : GameTest
 		User.addGold(-User.getGold());
 		User.addMaterialCount(1, 5);
 		string screen = Run("tap jMainManager.clickedButton_MatTransformer", "show");
-		Assert.Contains("label_desc: Shell 5개와 100베리를 사용해서\\nSeaweed 1개를 얻을 수 있습니다.", screen);
-		Assert.Contains("label_desc: Sapphire 5개와 1,300베리를 사용해서\\nRuby 1개를 얻을 수 있습니다.", screen);
+		Assert.Contains("label_desc: 조개 껍대기 5개와 100베리를 사용해서\\n미역 1개를 얻을 수 있습니다.", screen);
+		Assert.Contains("label_desc: 사파이어 5개와 1,300베리를 사용해서\\n루비 1개를 얻을 수 있습니다.", screen);
 
 		Run("tap transformerItems0/jMatTransformerItem.clickedButton_Transform");
 		Assert.Equal(5, User.getMaterialCount(1));

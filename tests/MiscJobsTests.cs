@@ -28,7 +28,7 @@ public class MiscJobsTests : GameTest
 		int jewels = User.getJewel();
 
 		string screen = Run("tap jMainManager.clickedButton_Office", "tap jOfficeManager.clickedButton_OfficeItem Button_Office03", "show");
-		Assert.Contains("label_Name_Next: Lv1. Mermaid Choir", screen);
+		Assert.Contains("label_Name_Next: Lv1. 인어 합창단", screen);
 		Assert.Contains("label_UpgradeJewel: 50", screen);
 
 		screen = Run("tap jOfficeManager.clickedButton_Upgrade", "tap jOfficeManager.clickedButton_Close", "show");
@@ -113,7 +113,7 @@ public class MiscJobsTests : GameTest
 		Assert.Contains("label_Reached: 달성 1/24", screen);
 
 		screen = Run("tap item_Achievement_01", "show");
-		Assert.Contains("label_Desc: Hold 100,000 berries 달성!", screen);
+		Assert.Contains("label_Desc: 베리 100,000 보유 달성!", screen);
 
 		Restart();
 		screen = Run("tap jStartManager.clickedButton_Start", "wait 6", "tap jMainManager.clickedButton_Achievement", "show");

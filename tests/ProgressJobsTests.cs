@@ -122,7 +122,7 @@ public class ProgressJobsTests : GameTest
 		Voyage("Event");
 		jQuestManager quests = MonoSingleton<jQuestManager>.inst;
 		Assert.True(quests.questButtons[0].object_ExclamationMark.activeSelf);
-		Assert.Contains("label_Name: Old Fisher", Run("tap jMainManager.clickedButton_Quest1", "show"));
+		Assert.Contains("label_Name: 늙은 어부", Run("tap jMainManager.clickedButton_Quest1", "show"));
 		Run("tap jDialogueManager.clickedButton_Next", "tap jDialogueManager.clickedButton_Button2");
 		int fish = quests.getRequestIndex(), had = User.getFishCount(fish);
 		Assert.Contains("마리\\n(" + had + "/10)", Run("tap jMainManager.clickedButton_Quest1", "show"));
@@ -131,7 +131,7 @@ public class ProgressJobsTests : GameTest
 		User.addFishCount(fish, 10);		// ten more of them, caught
 		Assert.True(quests.questButtons[0].object_QuestionMark.activeSelf);
 		long gold = User.getGold();
-		Assert.Contains("Thank you, these are fine fish!", Run("tap jMainManager.clickedButton_Quest1", "show"));
+		Assert.Contains("고맙네, 좋은 물고기로군!", Run("tap jMainManager.clickedButton_Quest1", "show"));
 		string result = Run("tap jDialogueManager.clickedButton_Next", "show");
 
 		Assert.Contains("보상으로 [ffff00]" + (User.getGold() - gold).ToString("N0") + "[-]베리를 획득하였습니다!", result);
@@ -146,7 +146,7 @@ public class ProgressJobsTests : GameTest
 	public void QuestLineTwoAdvancesOnAMysteryIslandVisit()
 	{
 		Voyage();
-		Assert.Contains("Visit the mystery island 1 times.", Run("tap jMainManager.clickedButton_Quest2", "tap jDialogueManager.clickedButton_Next", "show"));
+		Assert.Contains("신비의 섬을 1번 방문하세요.", Run("tap jMainManager.clickedButton_Quest2", "tap jDialogueManager.clickedButton_Next", "show"));
 		Run("tap jDialogueManager.clickedButton_Button2");
 
 		Run("tap jMainManager.showSeaEvent 30", "tap jDialogueManager.clickedButton_Skip", "tap jDialogueManager.clickedButton_Button2");

@@ -108,7 +108,7 @@ public class ShopJobsTests : GameTest
 		Main();
 		string screen = Run("tap jMainManager.clickedButton_Premium", "tap jPremiumItemManager.clickedButton_PurchaseTab_1 Buy1",
 			"tap jPremiumItemManager.clickedButton_TabButton Tab2", "tap jPremiumItemManager.clickedButton_PurchaseTab_2 Buy1", "wait 3", "show");
-		Assert.Contains("label_Tab1_FishermanName: Pingping", screen);
+		Assert.Contains("label_Tab1_FishermanName: 핑핑이", screen);
 
 		screen = Run("tap jMainManager.showPurchasePopup", "show");
 		Assert.Contains("jPurchasePopupManager", screen);
@@ -131,7 +131,7 @@ public class ShopJobsTests : GameTest
 
 		Assert.True(User.getSpecialFisherman_All()[0]);
 		Assert.Contains("label_Jewel: 30", screen);
-		Assert.Contains("label_Tab1_FishermanName: Bunny", screen);
+		Assert.Contains("label_Tab1_FishermanName: 바니바니", screen);
 	}
 
 	[Fact]

@@ -75,7 +75,7 @@ public class StartJobsTests : GameTest
 		Assert.Contains("label_Title: 2번째 편지", box);
 		Assert.DoesNotContain("3번째 편지", box);
 
-		Assert.Contains("label_Story: Letter 2. We reached island 2", Run("tap jLetterManager.clickedButton_Letter object_Items2", "show"));
+		Assert.Contains("label_Story: 2번째 섬에 닿았다.", Run("tap jLetterManager.clickedButton_Letter object_Items2", "show"));
 		Assert.Contains("scenes: scBase, scCommon, scIntro", Run("tap jLetterManager.clickedButton_Letter object_Items0", "wait 1", "show"));
 	}
 
@@ -98,17 +98,17 @@ public class StartJobsTests : GameTest
 	{
 		Boot();
 		string screen = Run("tap jStartManager.clickedButton_Encyclopedia", "show");
-		Assert.Contains("label_title: Fishery", screen);
-		Assert.Contains("label_Desc: Caught fish and materials wait here", screen);
+		Assert.Contains("label_title: 어장", screen);
+		Assert.Contains("label_Desc: 잡은 물고기와 재료는", screen);
 
-		Assert.Contains("label_Desc: Each fisherman fishes on his own", Run("tap jEncyclopediaManager.clickedButton_Down", "show"));
+		Assert.Contains("label_Desc: 어부는 각자 낚시를 해요.", Run("tap jEncyclopediaManager.clickedButton_Down", "show"));
 		Run("tap item_Encyclopedia_05", "tap jEncyclopediaManager.clickedButton_Up");
 		Assert.Equal("dictionary4", Find<jEncyclopediaManager>().sprite_ItemImage.spriteName);
 		Assert.DoesNotContain("Object_Encyclopedia", Run("tap jEncyclopediaManager.clickedButton_Close", "show"));
 
 		User.setShownTutorial(true);
 		Run("type jStartManager.Input_Name Ann", "tap jStartManager.nameFieldChanged", "tap jStartManager.clickedButton_Start", "wait 4");
-		Assert.Contains("label_title: Fishery", Run("tap jMainManager.clickedButton_Encyclopedia", "show"));
+		Assert.Contains("label_title: 어장", Run("tap jMainManager.clickedButton_Encyclopedia", "show"));
 	}
 
 	[Fact]
@@ -118,7 +118,7 @@ public class StartJobsTests : GameTest
 		int jewels = User.getJewel();
 
 		Assert.Contains("Object_CouponQuiz(Clone) [jCouponQuizPopupManager]", Run("tap jStartManager.clickedButton_Coupon", "show"));
-		string screen = Run("type jCouponQuizPopupManager.input_Answer Gold Turtle", "tap jCouponQuizPopupManager.clickedButton_Ok", "show");
+		string screen = Run("type jCouponQuizPopupManager.input_Answer 황금 거북", "tap jCouponQuizPopupManager.clickedButton_Ok", "show");
 
 		Assert.Contains("label_Ment_Normal: 정답입니다! 보석 5개를 획득하였습니다.", screen);
 		Assert.DoesNotContain("Object_CouponQuiz", screen);
@@ -230,13 +230,13 @@ public class StartJobsTests : GameTest
 
 		Run("type jStartManager.Input_Name Ann", "tap jStartManager.nameFieldChanged", "tap jStartManager.clickedButton_Start", "wait 4");
 		Restart();
-		Run("tap jStartManager.clickedButton_Coupon", "type jCouponQuizPopupManager.input_Answer tuna", "tap jCouponQuizPopupManager.clickedButton_Ok", "wait 2");
+		Run("tap jStartManager.clickedButton_Coupon", "type jCouponQuizPopupManager.input_Answer 참치", "tap jCouponQuizPopupManager.clickedButton_Ok", "wait 2");
 		int jewels = User.getJewel();
 
-		string screen = Run("tap jStartManager.clickedButton_Coupon", "type jCouponQuizPopupManager.input_Answer tuna", "tap jCouponQuizPopupManager.clickedButton_Ok", "show");
+		string screen = Run("tap jStartManager.clickedButton_Coupon", "type jCouponQuizPopupManager.input_Answer 참치", "tap jCouponQuizPopupManager.clickedButton_Ok", "show");
 		Assert.Contains("label_Ment_Normal: 이미 사용한 쿠폰입니다.", screen);
 		Assert.Contains("Object_CouponQuiz(Clone)", screen);
-		screen = Run("wait 2", "type jCouponQuizPopupManager.input_Answer sardine", "tap jCouponQuizPopupManager.clickedButton_Ok", "show");
+		screen = Run("wait 2", "type jCouponQuizPopupManager.input_Answer 정어리", "tap jCouponQuizPopupManager.clickedButton_Ok", "show");
 		Assert.Contains("label_Ment_Normal: 정답이 아닙니다.", screen);
 		Assert.Equal(jewels, User.getJewel());
 	}
