@@ -21,8 +21,6 @@ public class UIButtonColor : MonoBehaviour {
 		set { Init(); mDefaultColor = value; SetState(mState, true); }
 	}
 
-	public State state { get { return mState; } set { SetState(value, false); } }
-
 	void Init() {
 		if (mInitDone) return;
 		mInitDone = true;

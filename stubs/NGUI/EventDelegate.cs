@@ -1,6 +1,6 @@
 // Stand-in for NGUI's EventDelegate: a call to a named method of a MonoBehaviour (private ones too,
-// found by reflection, with the parameters' obj values as arguments) or to a plain callback, and
-// the static helpers that add, set and run a list of them (a button's onClick, an input's onChange).
+// found by reflection, with the parameters' obj values as arguments), and the static helpers that
+// add and run a list of them (a button's onClick, an input's onChange).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -8,8 +8,6 @@ using System.Runtime.ExceptionServices;
 using UnityEngine;
 
 public class EventDelegate {
-	public delegate void Callback();
-
 	public class Parameter {
 		public UnityEngine.Object obj;
 		public Type expectedType = typeof(void);
@@ -19,17 +17,10 @@ public class EventDelegate {
 
 	MonoBehaviour mTarget;
 	string mMethodName;
-	Callback mCallback;
 	MethodInfo mMethod;
 	Parameter[] mParameters;
 
-	public EventDelegate() { }
-	public EventDelegate(Callback call) { mCallback = call; }
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
-
-	public MonoBehaviour target { get { return mTarget; } set { mTarget = value; mMethod = null; mParameters = null; } }
-	public string methodName { get { return mMethodName; } set { mMethodName = value; mMethod = null; mParameters = null; } }
-	public bool isValid { get { return mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); } }
 
 	/// <summary>One Parameter per argument of the named method, to be filled in by the caller.</summary>
 	public Parameter[] parameters {
@@ -57,9 +48,8 @@ public class EventDelegate {
 		}
 	}
 
-	/// <summary>Runs the callback or the named method; false when there is nothing to call (e.g. the target was destroyed).</summary>
+	/// <summary>Runs the named method; false when there is nothing to call (e.g. the target was destroyed).</summary>
 	public bool Execute() {
-		if (mCallback != null) { mCallback(); return true; }
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
 		Cache();
 		if (mMethod == null) return false;
@@ -74,7 +64,6 @@ public class EventDelegate {
 	}
 
 	bool Same(EventDelegate other) {
-		if (mCallback != null || other.mCallback != null) return mCallback == other.mCallback;
 		return mTarget == other.mTarget && mMethodName == other.mMethodName;
 	}
 
@@ -92,28 +81,10 @@ public class EventDelegate {
 		}
 	}
 
-	/// <summary>Adds the delegate unless one with the same target and method (or callback) is already there, as NGUI does.</summary>
+	/// <summary>Adds the delegate unless one with the same target and method is already there, as NGUI does.</summary>
 	public static void Add(List<EventDelegate> list, EventDelegate ev) {
 		if (list == null || ev == null) return;
 		foreach (EventDelegate del in list) if (del != null && del.Same(ev)) return;
 		list.Add(ev);
-	}
-
-	public static EventDelegate Add(List<EventDelegate> list, Callback callback) {
-		EventDelegate ev = new EventDelegate(callback);
-		Add(list, ev);
-		return ev;
-	}
-
-	public static void Set(List<EventDelegate> list, EventDelegate del) {
-		if (list == null) return;
-		list.Clear();
-		list.Add(del);
-	}
-
-	public static EventDelegate Set(List<EventDelegate> list, Callback callback) {
-		EventDelegate ev = new EventDelegate(callback);
-		Set(list, ev);
-		return ev;
 	}
 }

@@ -38,7 +38,6 @@ public class BillingResult {
 		template = purchase;
 	}
 
-	public int response { get { return code; } }
 	public string message { get { return text; } }
 	public GooglePurchaseTemplate purchase { get { return template; } }
 	public bool isSuccess { get { return code == AndroidInAppPurchaseManager.BILLING_RESPONSE_RESULT_OK; } }
@@ -53,7 +52,6 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 	public const int BILLING_RESPONSE_RESULT_OK = 0;
 	public const int BILLING_RESPONSE_RESULT_USER_CANCELED = 1;
 	public const int BILLING_RESPONSE_RESULT_ERROR = 6;
-	public const int BILLING_RESPONSE_RESULT_ITEM_NOT_OWNED = 8;
 
 	// Test hook: while true, purchases are paid. Nothing but a test sets it.
 	public static bool TestPays = false;

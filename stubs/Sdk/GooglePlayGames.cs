@@ -2,7 +2,5 @@
 // GooglePlayGames.BasicApi, GooglePlayGames.BasicApi.Events) and calls nothing in them, so one
 // interface from the events API is enough to make them exist.
 namespace GooglePlayGames.BasicApi.Events {
-	public interface IEvent {
-		string Id { get; }
-	}
+	public interface IEvent { }
 }

@@ -61,7 +61,6 @@ public class GameServer
 			{ "/ProductList", ProductList },
 			{ "/PurchaseVerification", PurchaseVerification },
 			{ "/becomeFisherman/backup/excuteRegUser.ctv", RegisterAccount },
-			{ "/becomeFisherman/backup/excuteLogin.ctv", Login },
 			{ "/becomeFisherman/backup/excuteBackup.ctv", Backup },
 			{ "/becomeFisherman/backup/excuteRestore.ctv", Restore },
 			{ "/becomeFisherman/backup/excuteLogout.ctv", Logout },
@@ -280,8 +279,8 @@ public class GameServer
 		return Billing(onSale ? "10000" : "20000");
 	}
 
-	// Account backup: register (logs in), log in, back up while logged in, restore with the
-	// password (logs in), log out.
+	// Account backup: register (logs in), back up while logged in, restore with the password
+	// (logs in), log out.
 	Account Find(NameValueCollection fields, bool checkPassword)
 	{
 		Account account;
@@ -296,14 +295,6 @@ public class GameServer
 		if (accounts.ContainsKey(id)) return Reply("N", "이미 사용중인 아이디입니다.");
 		accounts[id] = new Account { Password = password, LoggedIn = true };
 		return Reply("Y", "가입되었습니다.");
-	}
-
-	JsonNode Login(NameValueCollection fields)
-	{
-		Account account = Find(fields, true);
-		if (account == null) return Reply("N", "아이디 또는 비밀번호가 올바르지 않습니다.");
-		account.LoggedIn = true;
-		return Reply("Y", "로그인되었습니다.");
 	}
 
 	// Keeps every posted field but the ID; a field holding a JSON object is kept as that object.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animation, AnimationState, AnimationClip, ParticleSystem, AudioSource, AudioClip,
+// Stand-in for Unity's Animation, AnimationState, AnimationClip, ParticleSystem, AudioSource,
 // Renderer, SpriteRenderer, Sprite and BoxCollider2D: they hold their values. No art exists, so every
 // animation clip is blank (length 0): a clip ends as soon as it is played.
 using System.Collections;
@@ -57,29 +57,20 @@ namespace UnityEngine {
 	public sealed class ParticleSystem : Component {
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public sealed class AudioSource : Behaviour {
-		public AudioClip clip { get; set; }
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
-	public sealed class AudioClip : Object { }
-
-	public class Renderer : Component {
-		public bool enabled { get; set; } = true;
-	}
+	public class Renderer : Component { }
 
 	public sealed class SpriteRenderer : Renderer {
 		public Sprite sprite { get; set; }
 	}
 
-	public sealed class Sprite : Object {
-		public Sprite() { }
-	}
+	public sealed class Sprite : Object { }
 
 	public sealed class BoxCollider2D : Behaviour { }
 }

@@ -36,9 +36,6 @@ namespace UnityEngine {
 
 	public class AsyncOperation : YieldInstruction {
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 
 	internal static class Coroutines {
@@ -130,24 +127,23 @@ namespace UnityEngine {
 	}
 
 	internal static class Invokes {
-		class Call { public MonoBehaviour owner; public string method; public double at; public float repeat; }
+		class Call { public MonoBehaviour owner; public string method; public double at; }
 		static readonly List<Call> pending = new List<Call>();
 
-		internal static void Add(MonoBehaviour owner, string method, float delay, float repeat) {
-			pending.Add(new Call { owner = owner, method = method, at = Time.timeD + delay, repeat = repeat });
+		internal static void Add(MonoBehaviour owner, string method, float delay) {
+			pending.Add(new Call { owner = owner, method = method, at = Time.timeD + delay });
 		}
 		internal static void Cancel(MonoBehaviour owner, string method) {
-			pending.RemoveAll(c => c.owner == (object)owner && (method == null || c.method == method));
+			pending.RemoveAll(c => c.owner == (object)owner && c.method == method);
 		}
 		internal static bool Has(MonoBehaviour owner, string method) {
-			return pending.Exists(c => c.owner == (object)owner && (method == null || c.method == method));
+			return pending.Exists(c => c.owner == (object)owner && c.method == method);
 		}
 		internal static void Run() {
 			foreach (Call c in pending.ToArray()) {
 				if (!pending.Contains(c) || Time.timeD + 1e-6 < c.at) continue;
-				if (c.owner.destroyed) { pending.Remove(c); continue; }
-				if (c.repeat > 0) c.at += c.repeat; else pending.Remove(c);
-				World.Call(c.owner, c.method, null, true);
+				pending.Remove(c);
+				if (!c.owner.destroyed) World.Call(c.owner, c.method, null, true);
 			}
 		}
 		internal static void Forget(MonoBehaviour owner) { pending.RemoveAll(c => c.owner == (object)owner); }

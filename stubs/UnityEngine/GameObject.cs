@@ -14,9 +14,6 @@ namespace UnityEngine {
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false) {
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool asset) {
 			this.name = name;
 			this.asset = asset;
@@ -31,7 +28,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; }
 		public int layer { get; set; }
-		public bool CompareTag(string tag) { return this.tag == tag; }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy {
 			get {
@@ -50,40 +46,22 @@ namespace UnityEngine {
 			return World.AddMissing(this, type);
 		}
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 		public Component GetComponentInChildren(Type type, bool includeInactive) {
 			foreach (Component c in World.InHierarchy(this, type, includeInactive)) return c;
 			return activeInHierarchy || includeInactive ? World.AddMissing(this, type) : null;
 		}
 		public T[] GetComponents<T>() { return Cast<T>(World.OnObject(this, typeof(T))); }
-		public Component[] GetComponents(Type type) { return new List<Component>(World.OnObject(this, type)).ToArray(); }
 		public T[] GetComponentsInChildren<T>() { return Cast<T>(World.InHierarchy(this, typeof(T), false)); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Cast<T>(World.InHierarchy(this, typeof(T), includeInactive)); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) {
-			return new List<Component>(World.InHierarchy(this, type, includeInactive)).ToArray();
-		}
 		static T[] Cast<T>(IEnumerable<Component> found) {
 			List<T> list = new List<T>();
 			foreach (Component c in found) list.Add((T)(object)c);
 			return list.ToArray();
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-		public void SendMessage(string methodName, object value) {
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed) World.Call(c, methodName, value == null ? null : new object[] { value });
-		}
-
 		public static GameObject Find(string name) {
 			foreach (GameObject go in World.LiveObjects()) if (go.name == name && go.activeInHierarchy) return go;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) {
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) {
 			List<GameObject> found = new List<GameObject>();
 			foreach (GameObject go in World.LiveObjects()) if (go.tag == tag && go.activeInHierarchy) found.Add(go);

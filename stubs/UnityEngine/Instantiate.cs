@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine {
 	internal static class Cloner {
-		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation, Transform parent) {
+		internal static Object Instantiate(Object original) {
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			Component comp = original as Component;
 			GameObject src = comp != null ? comp.gameObject : original as GameObject;
@@ -26,9 +26,6 @@ namespace UnityEngine {
 				root.fromPrefab = src.asset;
 				foreach (KeyValuePair<Component, Component> pair in made)
 					CopyFields(pair.Key, pair.Value, map, !Placeholders.IsGameType(pair.Key.GetType()));
-				if (parent != null) root.transform.SetParent(parent, false);
-				if (position.HasValue) root.transform.position = position.Value;
-				if (rotation.HasValue) root.transform.rotation = rotation.Value;
 				return comp != null ? map[comp] : root;
 			} finally {
 				World.EndBatch();

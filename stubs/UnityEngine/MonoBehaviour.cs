@@ -18,18 +18,9 @@ namespace UnityEngine {
 			return Coroutines.Start(this, routine, methodName);
 		}
 		public void StopCoroutine(string methodName) { Coroutines.Stop(this, co => co.method == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, co => co.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, co => co == routine); }
-		public void StopAllCoroutines() { Coroutines.Stop(this, co => true); }
 
-		public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Invokes.Add(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Invokes.Cancel(this, null); }
+		public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time); }
 		public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
-		public bool IsInvoking() { return Invokes.Has(this, null); }
 		public bool IsInvoking(string methodName) { return Invokes.Has(this, methodName); }
-
-		public bool useGUILayout { get; set; }
-		public static void print(object message) { Console.Error.WriteLine(message); }
 	}
 }

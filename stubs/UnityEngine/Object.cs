@@ -14,7 +14,6 @@ namespace UnityEngine {
 			get { Component c = this as Component; return c != null && c.gameObject != null ? c.gameObject.name : objectName; }
 			set { Component c = this as Component; if (c != null && c.gameObject != null) c.gameObject.name = value; else objectName = value; }
 		}
-		public int GetInstanceID() { return id; }
 
 		public static bool operator ==(Object a, Object b) {
 			bool an = (object)a == null || a.destroyed, bn = (object)b == null || b.destroyed;
@@ -28,28 +27,20 @@ namespace UnityEngine {
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static void Destroy(Object obj) { World.Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { World.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { World.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target) { World.KeepOnLoad(target); }
 
 		public static Object FindObjectOfType(Type type) {
 			foreach (Component c in World.LiveComponents(type, false)) return c;
 			return null;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return FindObjectOfType(typeof(T)) as T; }
-		public static Object[] FindObjectsOfType(Type type) { return new List<Component>(World.LiveComponents(type, false)).ToArray(); }
 		public static T[] FindObjectsOfType<T>() where T : Object {
 			List<T> found = new List<T>();
 			foreach (Component c in World.LiveComponents(typeof(T), false)) found.Add(c as T);
 			return found.ToArray();
 		}
 
-		public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, position, rotation, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, null, null, parent); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, null, null, null); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Instantiate(original, position, rotation, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Instantiate(original, null, null, parent); }
+		public static Object Instantiate(Object original) { return Cloner.Instantiate(original); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -1,19 +1,16 @@
-// Stand-in for Unity's PlayerPrefs: int, float and string settings by key, kept in PlayerPrefs.json in
+// Stand-in for Unity's PlayerPrefs: int and string settings by key, kept in PlayerPrefs.json in
 // Application.persistentDataPath (read when first needed, written at each change).
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 
 namespace UnityEngine {
 	public class PlayerPrefs {
 		class Store {
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
-		static readonly JsonSerializerOptions options = new JsonSerializerOptions { NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals };
 		static Store store;
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
@@ -22,7 +19,7 @@ namespace UnityEngine {
 			get {
 				if (store == null) {
 					string path = FilePath;
-					store = File.Exists(path) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(path), options) : new Store();
+					store = File.Exists(path) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(path)) : new Store();
 				}
 				return store;
 			}
@@ -33,28 +30,23 @@ namespace UnityEngine {
 
 		static void Write() {
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(FilePath, JsonSerializer.Serialize(Data, options));
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(Data));
 		}
 
 		// A key holds one value of one type, as in Unity.
 		static void Remove(string key) {
 			Data.ints.Remove(key);
-			Data.floats.Remove(key);
 			Data.strings.Remove(key);
 		}
 
 		public static void SetInt(string key, int value) { Remove(key); Data.ints[key] = value; Write(); }
-		public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; Write(); }
 		public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value ?? ""; Write(); }
 
 		public static int GetInt(string key, int defaultValue) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static float GetFloat(string key, float defaultValue) { float v; return Data.floats.TryGetValue(key, out v) ? v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static string GetString(string key, string defaultValue) { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 
-		public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
+		public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.strings.ContainsKey(key); }
 		public static void DeleteKey(string key) { Remove(key); Write(); }
 		public static void DeleteAll() { store = new Store(); Write(); }
 		public static void Save() { Write(); }

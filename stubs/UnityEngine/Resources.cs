@@ -1,22 +1,18 @@
 // Stand-in for Unity's Resources and TextAsset: data files from src/Resources, blank placeholder prefabs and sprites.
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine {
 	public class TextAsset : Object {
 		readonly string content;
-		public TextAsset() : this("") { }
 		public TextAsset(string text) { content = text ?? ""; }
 		public string text { get { return content; } }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(content); } }
 		public override string ToString() { return content; }
 	}
 
 	public static class Resources {
 		static readonly string[] extensions = { ".xml", ".txt", ".json", ".bytes", ".csv" };
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static Object Load(string path, Type systemTypeInstance) {
@@ -27,7 +23,7 @@ namespace UnityEngine {
 				return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = last };
 			}
 			if (type == typeof(GameObject)) return World.MakePrefab(path, last);
-			// Any other asset (a Sprite, an AudioClip...) is a blank one named after the path.
+			// Any other asset (a Sprite...) is a blank one named after the path.
 			if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
 			Object asset = (Object)Activator.CreateInstance(type);
 			asset.name = last;

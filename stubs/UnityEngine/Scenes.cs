@@ -7,7 +7,6 @@ namespace UnityEngine {
 		internal class Root { public string name, tag; public Type[] components; }
 		internal static readonly Dictionary<string, List<Root>> table = new Dictionary<string, List<Root>>();
 		internal static readonly List<string> loaded = new List<string>();
-		internal static string lastLoaded = "";
 		static readonly List<KeyValuePair<AsyncOperation, string>> pending = new List<KeyValuePair<AsyncOperation, string>>();
 		static readonly List<AsyncOperation> additive = new List<AsyncOperation>();
 
@@ -38,8 +37,6 @@ namespace UnityEngine {
 			if (!isAdditive) {
 				World.DestroyLoaded();
 				loaded.Clear();
-				lastLoaded = name;
-				Time.levelLoadTime = Time.timeD;
 			}
 			loaded.Add(name);
 			World.BeginBatch();
@@ -66,7 +63,6 @@ namespace UnityEngine {
 			loaded.Clear();
 			pending.Clear();
 			additive.Clear();
-			lastLoaded = "";
 		}
 	}
 }

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Transform: parent and children, local position/rotation/scale and a simple world position.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -34,15 +33,6 @@ namespace UnityEngine {
 			for (Transform t = this; t != null; t = t.parentT) if (t == p) return true;
 			return false;
 		}
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
-		public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
-		public void SetSiblingIndex(int index) {
-			if (parentT == null) return;
-			parentT.children.Remove(this);
-			parentT.children.Insert(Math.Clamp(index, 0, parentT.children.Count), this);
-		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		// Finds a child by name or path ("a/b"); on a placeholder the missing child is made.
 		public Transform Find(string n) {
@@ -58,7 +48,6 @@ namespace UnityEngine {
 			}
 			return t;
 		}
-		public Transform FindChild(string n) { return Find(n); }
 
 		public Vector3 lossyScale {
 			get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); }
@@ -72,26 +61,9 @@ namespace UnityEngine {
 			}
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
-		public Quaternion rotation {
-			get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
-			set {
-				Quaternion p = parentT == null ? Quaternion.identity : parentT.rotation;
-				localRotation = new Quaternion(-p.x, -p.y, -p.z, p.w) * value;
-			}
-		}
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Quaternion rotation { get { return parentT == null ? localRotation : parentT.rotation * localRotation; } }
 
-		// Translate moves along the object's own axes by default, in world units, like Unity.
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo) {
-			if (relativeTo == Space.Self) translation = rotation * translation;
-			position = position + translation;
-		}
-		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+		// Translate moves along the object's own axes, in world units, like Unity.
+		public void Translate(float x, float y, float z) { position = position + rotation * new Vector3(x, y, z); }
 	}
-
-	public enum Space { World, Self }
 }
