@@ -135,6 +135,17 @@ public abstract class GameTest : IDisposable
 			"wait 10", "show");
 	}
 
+	/// <summary>On the main screen: builds the next boat with jewels from the boat list; returns the screen.</summary>
+	protected string BuildBoat()
+	{
+		jUserData user = MonoSingleton<jUserData>.inst;
+		int next = user.getFishBoatLevel() + 1;
+		user.addJewel(next * 10);
+		return Run("tap jMainManager.clickedButton_FishBoat", "tap jFishBoatManager.clikcedButton_Manufacture Button_FishBoat" + next.ToString("00"),
+			"tap jFishBoatManager.clikcedButton_ManufactureOk", "tap jSimplePopupManager.clickedButton_Ok",
+			"tap jPopupMenuManager.clickedButton_ClosePopupMenu", "wait 1", "show");
+	}
+
 	/// <summary>Quits (the game saves) and launches again on the same data folder.</summary>
 	protected string Restart()
 	{

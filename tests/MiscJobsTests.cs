@@ -218,7 +218,12 @@ public class MiscJobsTests : GameTest
 	[Fact]
 	public void Job39_MapSpecialPointAndMovingBetweenTheSeas()
 	{
-		Voyage("Tester", () => User.setFishBoatLevel(15));
+		// The sea move buttons come with the fifteenth boat.
+		Voyage("Tester", () => User.setFishBoatLevel(14));
+		jMainManager main = Find<jMainManager>();
+		Assert.False(main.object_MoveButton.activeSelf);
+		BuildBoat();
+		Assert.True(main.object_MoveButton.activeSelf);
 		User.setPuzzleRewardState(1);
 
 		string screen = Run("tap jMainManager.clickedButton_Map", "show");
@@ -232,7 +237,6 @@ public class MiscJobsTests : GameTest
 		Assert.False(Find<jPopupMenuManager>().object_Map.activeSelf);
 		Assert.Contains("jPuzzleManager", screen);
 
-		jMainManager main = Find<jMainManager>();
 		Run("tap jPuzzleManager.closePuzzle", "tap jMainManager.clickedButton_MoveUp_White");
 		Assert.Equal(jUserDefine.SeaState.SeaState_White, jUserDefine.currentSeaState);
 		Assert.False(main.object_MoveButton.activeSelf);
@@ -262,16 +266,6 @@ public class MiscJobsTests : GameTest
 		Assert.DoesNotContain("Exception", errors.ToString());
 		Assert.DoesNotContain("label_MyRanking", screen);
 		Assert.Contains("label_MyRanking: 1위", Run("tap jRankingManager.showRanking", "wait 1", "show"));
-	}
-
-	// ---- 39 map and seas (cont.)
-
-	[Fact]
-	public void SeaMoveButtonsComeOnlyFromBoatLevelFifteen()
-	{
-		Voyage();
-		Assert.False(Find<jMainManager>().object_MoveButton.activeSelf);
-		Assert.Equal(jUserDefine.SeaState.SeaState_Blue, jUserDefine.currentSeaState);
 	}
 
 	// ---- 40 back key and saves

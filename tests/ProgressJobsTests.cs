@@ -21,16 +21,6 @@ public class ProgressJobsTests : GameTest
 		return screen;
 	}
 
-	/// <summary>Builds the next boat with jewels from the boat list; returns the screen.</summary>
-	string BuildBoat()
-	{
-		int next = User.getFishBoatLevel() + 1;
-		User.addJewel(next * 10);
-		return Run("tap jMainManager.clickedButton_FishBoat", "tap jFishBoatManager.clikcedButton_Manufacture Button_FishBoat" + next.ToString("00"),
-			"tap jFishBoatManager.clikcedButton_ManufactureOk", "tap jSimplePopupManager.clickedButton_Ok",
-			"tap jPopupMenuManager.clickedButton_ClosePopupMenu", "wait 1", "show");
-	}
-
 	// ---- 36: tutorial, beginner guide, review
 
 	[Fact]
@@ -368,7 +358,7 @@ public class ProgressJobsTests : GameTest
 	// ---- 34: mid-check popups
 
 	[Fact]
-	public void Job34_FifthBoatBringsTheFreeChargePopup()
+	public void Job34_FifthBoatBringsTheFreeChargePopupOnTheFirstTwoVoyagesOnly()
 	{
 		Voyage("Event");
 		User.setFishBoatLevel(4);
@@ -379,17 +369,11 @@ public class ProgressJobsTests : GameTest
 		Assert.True(Find<jMidCheckManager>().object_FreeCharge.activeSelf);
 		Assert.DoesNotContain("Object_MidCheck", Run("tap jMidCheckManager.clickedButton_FreeCharge", "show"));
 		Assert.False(jUserDefine.isPlayingEvent);
-	}
 
-	[Fact]
-	public void FreeChargePopupOnlyOnTheFirstTwoVoyages()
-	{
-		// MidCheckType_Offerwall is the free-charge popup: its offerwall rule applies to it
-		Voyage("Event");
+		// Only on the first two voyages (MidCheckType_Offerwall is this popup: its offerwall rule applies).
 		User.addResetCount();
 		User.addResetCount();
 		User.setFishBoatLevel(4);
-
 		Assert.DoesNotContain("Object_MidCheck", BuildBoat());
 	}
 

@@ -135,19 +135,6 @@ public class ShopJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job28_ReturningPlayerSeesThePremiumShopAtTheTitle()
-	{
-		Main();
-		User.setShownIntro(true);
-		Restart();
-		string screen = Run("tap jStartManager.clickedButton_TouchToStart", "tap jStartManager.endLoadingAnimation", "wait 3", "show");
-
-		Assert.Contains("jPremiumItemManager", screen);
-		Assert.Contains("jPremiumItemManager", Run("tap jPremiumItemManager.clickedButton_TabButton Tab4", "show"));
-		Assert.DoesNotContain("jPremiumItemManager", Run("tap jPremiumItemManager.clickedButton_Close", "show"));
-	}
-
-	[Fact]
 	public void Job30_ItemBagUsesAPotionOnServerTimeAndBuysMore()
 	{
 		Main(100);
@@ -200,26 +187,17 @@ public class ShopJobsTests : GameTest
 		Run("wait 7");
 		Assert.Equal(pearls + 1, BlackPearls);
 
+		// None before the server's interval has passed, nor without the server.
+		server.ClockOffset = TimeSpan.FromMinutes(10);
+		Again();
+		Assert.Equal(pearls + 1, BlackPearls);
 		server.ClockOffset = TimeSpan.FromMinutes(21);
 		Again();
 		Assert.Equal(pearls + 2, BlackPearls);
-	}
-
-	[Fact]
-	public void Job31_NoPetRewardBeforeTheServerIntervalOrWithoutTheServer()
-	{
-		Main(100);
-		Buy(3, "clickedButton_PurchasePet_Jewel", "object_Pet_Items2");
-		Run("wait 7");
-		int pearls = BlackPearls;
-
-		server.ClockOffset = TimeSpan.FromMinutes(10);
-		Again();
-		Assert.Equal(pearls, BlackPearls);
 
 		ServerDown();
 		Assert.Contains("펫 보상이 정상적으로 동작하지 않을 수 있습니다", Again());
-		Assert.Equal(pearls, BlackPearls);
+		Assert.Equal(pearls + 2, BlackPearls);
 	}
 
 	[Fact]

@@ -35,6 +35,7 @@ public class StartJobsTests : GameTest
 		Assert.Contains("Object_Premium(Clone) [jPremiumItemManager]", title);
 		Assert.True(Find<jStartManager>().object_Buttons.activeSelf);
 		Assert.NotNull(Find<DeletePopup>());
+		Assert.DoesNotContain("jPremiumItemManager", Run("tap jPremiumItemManager.clickedButton_Close", "show"));
 
 		Run("tap DeletePopup.OnClick");
 		Assert.Null(Find<DeletePopup>());

@@ -4,13 +4,23 @@ using Xunit;
 public class StartScreenTests : GameTest
 {
 	[Fact]
-	public void Job01_BootReachesTheStartScreenAndFetchesTheProducts()
+	public void Job01_BootGoesFromTheLogoToTheStartScreenAndFetchesTheProducts()
 	{
-		string screen = Boot();
+		// Each change of the scenes on screen, frame by frame, up to the start screen.
+		Player.Load("scLogo");
+		string seen = "";
+		for (int frame = 0; frame < 90 && !seen.EndsWith("scStart\n"); frame++, Run("wait 0.03")) {
+			string scenes = Run("show").Split('\n')[0] + "\n";
+			if (!seen.EndsWith(scenes)) seen += scenes;
+		}
+		Assert.Equal("scenes: scLogo\nscenes: scBase\nscenes: scBase, scCommon\nscenes: scBase, scCommon, scStart\n", seen);
 
-		Assert.Contains("scenes: scBase, scCommon, scStart", screen);
-		Assert.Contains("Input_Name: []", screen);
-		Assert.True(SA_Singleton<BecomeInappManager>.Instance.ProductList.Count > 0);
+		BecomeInappManager billing = SA_Singleton<BecomeInappManager>.Instance;
+		Assert.False(billing.IsInited);
+		Assert.Equal("", BecomeOfferwallAds.Instance.GetProductCost(jUserData.IAP_KEY_JEWEL[0]));
+		Run("wait 3");
+		Assert.True(billing.IsInited);
+		Assert.NotEqual("", BecomeOfferwallAds.Instance.GetProductCost(jUserData.IAP_KEY_JEWEL[0]));
 	}
 
 	[Fact]
