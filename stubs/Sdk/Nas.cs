@@ -4,22 +4,8 @@
 using UnityEngine;
 
 namespace Nas {
-	public class Plugin {
-		static Plugin instance;
-		int points;
+	public class Plugin : OfferwallPlugin<Plugin> {
 		string handlerName;
-
-		public static Plugin Instance {
-			get {
-				if (instance == null) instance = new Plugin();
-				return instance;
-			}
-		}
-
-		// Test hook: the user earned points in the offerwall.
-		public static void GrantPoints(int points) { Instance.points += points; }
-
-		internal static void ResetForTests() { instance = null; }
 
 		public void init(bool isTestMode, string userId, string handlerName) {
 			this.handlerName = handlerName;

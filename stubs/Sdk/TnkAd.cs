@@ -5,22 +5,8 @@
 using UnityEngine;
 
 namespace TnkAd {
-	public class Plugin {
-		static Plugin instance;
-		int points;
+	public class Plugin : OfferwallPlugin<Plugin> {
 		long purchases;
-
-		public static Plugin Instance {
-			get {
-				if (instance == null) instance = new Plugin();
-				return instance;
-			}
-		}
-
-		// Test hook: the user earned points in the offerwall.
-		public static void GrantPoints(int points) { Instance.points += points; }
-
-		internal static void ResetForTests() { instance = null; }
 
 		public void initInstance() { Debug.Log("[Tnk] initInstance"); }
 		public void applicationStarted() { Debug.Log("[Tnk] applicationStarted"); }
