@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The start: the game's scenes as the engine stand-in builds them (the scenes themselves are not
 /// written), the lengths of the serialized arrays the code indexes, the scene objects that start
-/// hidden or carry a script, the rows of a scene list, the settings the scene holds, the scripts and
+/// hidden, carry a script or sit in another, the rows of a scene list, the settings the scene holds, the scripts and
 /// values the scenes give some named objects, the root components of the prefabs the code instantiates without
 /// asking for them, then the console player from scLogo.
 /// </summary>
@@ -97,6 +97,12 @@ public static class GameMain
 		Player.Field(typeof(jLotteryManager), "object_Lottery", false);
 		Player.Field(typeof(jMainManager), "object_Button_GoldTurtle", false);
 		Player.Field(typeof(jMainManager), "object_Button_SpecialCharacter", false);
+		// The sea-move buttons: one group per sea, in the move button; the scene starts in the blue sea.
+		foreach (string sea in new[] { "Blue", "White", "Deep" }) {
+			Player.Field(typeof(jMainManager), "object_MoveButton_" + sea, sea == "Blue");
+			Player.Under(typeof(jMainManager), "object_MoveButton_" + sea, "object_MoveButton");
+		}
+		Player.Under(typeof(jFisherMan), "sprite_BubbleItem", "object_Bubble");
 		Player.Field(typeof(jOfficeManager), "object_Upgrade", false);
 		Player.Field(typeof(jOfficeManager), "object_Info", false);
 		Player.Field(typeof(jOfficeManager), "object_InfoBox", false);

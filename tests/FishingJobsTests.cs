@@ -69,8 +69,11 @@ public class FishingJobsTests : GameTest
 		Run("wait 30");
 		int waited = CatchCount();
 		string bubble = WaitForBubble(40, "fish or material", Catch);
+		Assert.Contains("  object_Bubble: (shown)\n  sprite_BubbleItem: " + Fisher(bubble).sprite_BubbleItem.spriteName + "\n", Run("show"));
 		screen = Run("tap " + bubble + "/jFisherMan.clickedButton_Bubble", "show");
 
+		Assert.DoesNotContain("object_Bubble", screen);
+		Assert.DoesNotContain("sprite_BubbleItem", screen);
 		Assert.True(waited > before, "nothing caught in 30 s");
 		Assert.True(CatchCount() > waited, "the tapped fish was not caught");
 		Assert.Contains("label_FisheryPercent: " + CatchCount() * 100 / User.getMaxCatchCount() + "%", screen);

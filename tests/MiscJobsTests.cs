@@ -218,10 +218,13 @@ public class MiscJobsTests : GameTest
 	[Fact]
 	public void Job39_MapSpecialPointAndMovingBetweenTheSeas()
 	{
-		Voyage("Tester", () => User.setFishBoatLevel(15));
+		string screen = Voyage("Tester", () => User.setFishBoatLevel(15));
+		Assert.Contains("  object_MoveButton: (shown)\n  object_MoveButton_Blue: (shown)\n", screen);
+		Assert.DoesNotContain("object_MoveButton_White", screen);
+		Assert.DoesNotContain("object_MoveButton_Deep", screen);
 		User.setPuzzleRewardState(1);
 
-		string screen = Run("tap jMainManager.clickedButton_Map", "show");
+		screen = Run("tap jMainManager.clickedButton_Map", "show");
 		Assert.Contains("label_Title: 항해 지도", screen);
 		Assert.Contains("label_Distance: " + User.getDistance().ToString("N1") + "km", screen);
 		jFishMapManager map = Find<jFishMapManager>();
@@ -236,7 +239,10 @@ public class MiscJobsTests : GameTest
 		Run("tap jPuzzleManager.closePuzzle", "tap jMainManager.clickedButton_MoveUp_White");
 		Assert.Equal(jUserDefine.SeaState.SeaState_White, jUserDefine.currentSeaState);
 		Assert.False(main.object_MoveButton.activeSelf);
-		Run("wait 2.1", "tap jMainManager.clickedButton_MoveDown_Blue", "wait 2.1", "tap jMainManager.clickedButton_MoveDown_Deep", "wait 2.1");
+		screen = Run("wait 2.1", "show");
+		Assert.Contains("  object_MoveButton: (shown)\n  object_MoveButton_White: (shown)\n", screen);
+		Assert.DoesNotContain("object_MoveButton_Blue", screen);
+		Run("tap jMainManager.clickedButton_MoveDown_Blue", "wait 2.1", "tap jMainManager.clickedButton_MoveDown_Deep", "wait 2.1");
 		Assert.Equal(jUserDefine.SeaState.SeaState_Deep, jUserDefine.currentSeaState);
 		Assert.True(main.object_MoveButton.activeSelf && main.object_MoveButton_Deep.activeSelf);
 		Assert.False(main.object_MoveButton_Blue.activeSelf);
@@ -269,7 +275,7 @@ public class MiscJobsTests : GameTest
 	[Fact]
 	public void SeaMoveButtonsComeOnlyFromBoatLevelFifteen()
 	{
-		Voyage();
+		Assert.DoesNotContain("object_MoveButton", Voyage());
 		Assert.False(Find<jMainManager>().object_MoveButton.activeSelf);
 		Assert.Equal(jUserDefine.SeaState.SeaState_Blue, jUserDefine.currentSeaState);
 	}

@@ -86,8 +86,7 @@ public class ProgressJobsTests : GameTest
 		Voyage();
 		GameObject turtle = Find<jMainManager>().object_Button_GoldTurtle;
 		Assert.False(turtle.activeSelf);
-		Run("wait 40");
-		Assert.True(turtle.activeSelf);
+		Assert.Contains("object_Button_GoldTurtle: (shown)", Run("wait 40", "show"));
 
 		string fever = Run("tap jMainManager.clickedButton_GoldTurtle", "wait 8", "show");
 

@@ -47,13 +47,15 @@ public class StartJobsTests : GameTest
 	[Fact]
 	public void Job04_SoundEventAndGuideTogglesSwitchOffAndOn()
 	{
-		Boot();
+		Assert.Contains("sound: music Start;", Boot());
 		jStartManager start = Find<jStartManager>();
 		Assert.True(MonoSingleton<jAudioManager>.inst.isPlaying("Start"));
 
-		Run("tap jStartManager.clickedButton_Bgm button_OnOff0", "tap jStartManager.clickedButton_Sfx button_OnOff1",
-			"tap jStartManager.clickedButton_Event button_OnOff2", "tap jStartManager.clickedButton_Guide button_OnOff3");
+		string off = Run("tap jStartManager.clickedButton_Bgm button_OnOff0", "tap jStartManager.clickedButton_Sfx button_OnOff1",
+			"tap jStartManager.clickedButton_Event button_OnOff2", "tap jStartManager.clickedButton_Guide button_OnOff3", "show");
 		Assert.False(MonoSingleton<jAudioManager>.inst.isPlaying("Start"));
+		Assert.Contains("sound: music -;", off);
+		Assert.Contains("button_OnOff0: btn_main_sound_off", off);
 		Assert.False(jUserDefine.isUsableSound_Sfx || jUserDefine.isUsableEvent || jUserDefine.isUsableGuide);
 		Assert.Equal("btn_main_sound_off", start.button_OnOff[0].normalSprite);
 		Assert.Equal("btn_main_event_off", start.button_OnOff[3].normalSprite);

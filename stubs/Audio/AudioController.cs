@@ -5,8 +5,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class AudioController : SingletonMonoBehaviour<AudioController> {
-	string music;
-	readonly HashSet<string> effects = new HashSet<string>();
+	internal string music;
+	internal readonly HashSet<string> effects = new HashSet<string>();
 
 	public static bool IsValidAudioID(string audioID) { return !string.IsNullOrEmpty(audioID); }
 

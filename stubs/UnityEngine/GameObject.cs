@@ -11,6 +11,7 @@ namespace UnityEngine {
 		internal bool keepOnLoad;    // DontDestroyOnLoad
 		internal bool fromPrefab;    // an instantiated clone of a Resources prefab
 		internal string scene;       // the scene whose root this is, or null
+		internal bool toggled;       // SetActive was called on it (by the code or the start table): show lists it
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
@@ -39,7 +40,7 @@ namespace UnityEngine {
 				return true;
 			}
 		}
-		public void SetActive(bool value) { World.SetActive(this, value); }
+		public void SetActive(bool value) { toggled = true; World.SetActive(this, value); }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type componentType) { return World.AddComponent(this, componentType); }
