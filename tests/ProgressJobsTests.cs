@@ -70,12 +70,12 @@ public class ProgressJobsTests : GameTest
 		string screen = BuildBoat();
 		Assert.Contains("Object_Review(Clone) [jReviewManager]", screen);
 
-		Run("tap jReviewManager.ClickedButton_reviewOk");
+		// The store page opens; the player comes back to the game and the prompt is done.
+		Assert.DoesNotContain("Object_Review", Run("tap jReviewManager.ClickedButton_reviewOk", "show"));
 
 		Assert.Contains(Player.OpenedUrls, u => u.Contains("play.google.com/store/apps/details"));
-		Run("tap jReviewManager.ClickedButton_reviewCancel");
-		Assert.DoesNotContain("Object_Review", Run("show"));
-		Assert.False(User.getShownReview());
+		Assert.True(User.getShownReview());
+		Assert.DoesNotContain("Object_Review", BuildBoat());
 	}
 
 	// ---- 22: gold turtle, fever time, special fisherman

@@ -1,4 +1,5 @@
-// Stand-in for Unity's Application: scene loading from the player's table, quitting, URLs and the data folder.
+// Stand-in for Unity's Application: scene loading from the player's table, quitting, URLs (the game leaves
+// for the page and comes back) and the data folder.
 using System;
 using System.IO;
 
@@ -14,6 +15,7 @@ namespace UnityEngine {
 		public static void OpenURL(string url) {
 			Console.Error.WriteLine("OpenURL: " + url);
 			Player.OpenedUrls.Add(url);
+			Player.Leave();
 		}
 
 		// The data folder: GAME_DATA_DIR, else ../data from the working directory; created when missing.
