@@ -218,15 +218,17 @@ public class MiscJobsTests : GameTest
 	[Fact]
 	public void Job39_MapSpecialPointAndMovingBetweenTheSeas()
 	{
-		// The sea move buttons come with the fifteenth boat.
-		Voyage("Tester", () => User.setFishBoatLevel(14));
+		// The sea move buttons come with the fifteenth boat, the blue sea's group alone.
+		string screen = Voyage("Tester", () => User.setFishBoatLevel(14));
+		Assert.DoesNotContain("object_MoveButton", screen);
 		jMainManager main = Find<jMainManager>();
-		Assert.False(main.object_MoveButton.activeSelf);
-		BuildBoat();
-		Assert.True(main.object_MoveButton.activeSelf);
+		screen = BuildBoat();
+		Assert.Contains("  object_MoveButton: (shown)\n  object_MoveButton_Blue: (shown)\n", screen);
+		Assert.DoesNotContain("object_MoveButton_White", screen);
+		Assert.DoesNotContain("object_MoveButton_Deep", screen);
 		User.setPuzzleRewardState(1);
 
-		string screen = Run("tap jMainManager.clickedButton_Map", "show");
+		screen = Run("tap jMainManager.clickedButton_Map", "show");
 		Assert.Contains("label_Title: 항해 지도", screen);
 		Assert.Contains("label_Distance: " + User.getDistance().ToString("N1") + "km", screen);
 		jFishMapManager map = Find<jFishMapManager>();
@@ -240,7 +242,10 @@ public class MiscJobsTests : GameTest
 		Run("tap jPuzzleManager.closePuzzle", "tap jMainManager.clickedButton_MoveUp_White");
 		Assert.Equal(jUserDefine.SeaState.SeaState_White, jUserDefine.currentSeaState);
 		Assert.False(main.object_MoveButton.activeSelf);
-		Run("wait 2.1", "tap jMainManager.clickedButton_MoveDown_Blue", "wait 2.1", "tap jMainManager.clickedButton_MoveDown_Deep", "wait 2.1");
+		screen = Run("wait 2.1", "show");
+		Assert.Contains("  object_MoveButton: (shown)\n  object_MoveButton_White: (shown)\n", screen);
+		Assert.DoesNotContain("object_MoveButton_Blue", screen);
+		Run("tap jMainManager.clickedButton_MoveDown_Blue", "wait 2.1", "tap jMainManager.clickedButton_MoveDown_Deep", "wait 2.1");
 		Assert.Equal(jUserDefine.SeaState.SeaState_Deep, jUserDefine.currentSeaState);
 		Assert.True(main.object_MoveButton.activeSelf && main.object_MoveButton_Deep.activeSelf);
 		Assert.False(main.object_MoveButton_Blue.activeSelf);
