@@ -37,9 +37,9 @@ public class AdpopcornHandler : MonoBehaviour
 			return;
 		}
 		
-		oldRewardKey = rewardkey;
-
+        // The key counts as handled only once the points were given.
         if(amout > 0 && BecomeOfferwallAds.Instance.GivePointForUser(amout)) {
+            oldRewardKey = rewardkey;
             BecomeOfferwallAds.Instance.sendRetention("AdPopcorn", strQuantity);
             IgaworksUnityPluginAOS.Common.didGiveRewardItem(cv, rewardkey);
         }

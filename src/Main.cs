@@ -61,7 +61,7 @@ public static class GameMain
 		Player.ArrayLength(typeof(jShip), "object_Engine", 4);
 		Player.ArrayLength(typeof(jShip), "object_Sail", jUserData.FishBoat_Level_Max);
 		Player.ArrayLength(typeof(jShip), "object_Oar", 4);
-		Player.ArrayLength(typeof(jFishMapManager), "object_Points", jUserData.Spot_Index_Max + 3);
+		Player.ArrayLength(typeof(jFishMapManager), "object_Points", jUserData.Spot_Index_Max + 6);
 		Player.ArrayLength(typeof(jFishMapManager), "object_SpecialPoints", 5);
 		Player.ArrayLength(typeof(jFishMapManager), "object_SpecialPointsClear", 5);
 		Player.ArrayLength(typeof(jOfficeManager), "label_ItemLevel", 12);

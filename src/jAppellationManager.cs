@@ -40,6 +40,8 @@ public class jAppellationManager : MonoBehaviour {
 	public UILabel label_Title;
 	
 	List<StoryData> Data_Story = null;
+	// Whether this arrival gave a puzzle, for the puzzle screen after the reward.
+	bool isGivenPuzzle = false;
 
 	/// <summary>
 	/// Called on reaching an island. A puzzle treasure is given only the first time a boat level is
@@ -48,7 +50,8 @@ public class jAppellationManager : MonoBehaviour {
 	public void showAppellationReward(AppellationType type, AppellationData data = null) {
 		int currentLevel = jUserData.inst.getLevel();
 		// 퍼즐지급
-		if(currentLevel - 1 > jUserData.inst.getPuzzle()) {
+		isGivenPuzzle = currentLevel - 1 > jUserData.inst.getPuzzle();
+		if(isGivenPuzzle) {
 			// 해당 어선을 처음 타는 경우에만
 			jUserData.inst.addPuzzle();
 			
@@ -190,9 +193,9 @@ public class jAppellationManager : MonoBehaviour {
 			
 			int currentLevel = jUserData.inst.getLevel();
 			
-			// The level is compared directly here, not level - 1, because the puzzle count was
-			// already raised in showAppellationReward.
-			if(currentLevel > jUserData.inst.getPuzzle()) {
+			// The puzzle screen follows only when this arrival gave a puzzle in
+			// showAppellationReward.
+			if(isGivenPuzzle) {
 				if(currentLevel > 1) {
 					int typeIndex = (currentLevel-2) / 10 + 1;
 					int rankIndex = (currentLevel-2) % 10 + 1;

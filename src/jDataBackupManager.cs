@@ -259,7 +259,7 @@ public class jDataBackupManager : MonoBehaviour
 		WWWForm form = new WWWForm();
 		form.AddField( "id", getLoginID() );
 		form.AddField( "userData_Name", user.getName() );
-		form.AddField( "userData_Distance", user.getDistance().ToString() );
+		form.AddField( "userData_Distance", user.getDistance().ToString( System.Globalization.CultureInfo.InvariantCulture ) );
 		form.AddField( "userData_DistanceLevel", user.getLevel().ToString() );
 		form.AddField( "userData_Level_Fishery", user.getFisheryLevel().ToString() );
 		form.AddField( "userData_Level_Fishboat", user.getFishBoatLevel().ToString() );
@@ -538,7 +538,7 @@ public class jDataBackupManager : MonoBehaviour
 			MonoSingleton<jUserData>.inst.setName( userData_Name );
 
 			MonoSingleton<jUserData>.inst.setLevel( int.Parse( userData_DistanceLevel ) );
-			MonoSingleton<jUserData>.inst.setDistance( float.Parse( userData_Distance ) );
+			MonoSingleton<jUserData>.inst.setDistance( float.Parse( userData_Distance, System.Globalization.CultureInfo.InvariantCulture ) );
 
 			MonoSingleton<jUserData>.inst.setFisheryLevel( int.Parse( userData_Level_Fishery ) );
 			MonoSingleton<jUserData>.inst.setFishBoatLevel( int.Parse( userData_Level_Fishboat ) );

@@ -68,10 +68,11 @@ public class jDialogueManager : MonoSingleton<jDialogueManager>
 			{
 				foreach( Transform child in transform_MainCharacter_NPC )
 				{
-					// Destroy is deferred to end of frame, so the old child still exists while the
-					// new clone is added below.
 					Destroy( child.gameObject );
 				}
+				// Destroy is deferred to end of frame, so the old children are detached at once,
+				// or the next check in this frame would still match them.
+				transform_MainCharacter_NPC.DetachChildren();
 			}
 		}
 		
@@ -116,6 +117,7 @@ public class jDialogueManager : MonoSingleton<jDialogueManager>
 				{
 					Destroy( child.gameObject );
 				}
+				transform_MainCharacter_NPC.DetachChildren();
 			}
 		}
 		
@@ -150,6 +152,7 @@ public class jDialogueManager : MonoSingleton<jDialogueManager>
 			{
 				Destroy( child.gameObject );
 			}
+			transform_MainCharacter_NPC.DetachChildren();
 		}
 		
 		sprite_MainCharacter_Monster.gameObject.SetActive( true );
@@ -217,7 +220,7 @@ public class jDialogueManager : MonoSingleton<jDialogueManager>
 	{
 		buttonCallBack_Next = buttonCallBack;
 		// Invoke by name with a delay; the callback is assigned at once, so a click on the Next
-		// button before it appears would still use it.
+		// button before it appears would still use it. hideDialogue cancels a pending one.
 		Invoke( "showNextButton", delay );
 	}
 	
@@ -339,11 +342,14 @@ public class jDialogueManager : MonoSingleton<jDialogueManager>
 	
 	public void hideDialogue()
 	{
-		// Spawned characters are destroyed, so the next show call always loads a fresh instance.
+		// Spawned characters are destroyed and detached, so the next show call always loads a fresh
+		// instance, even within this frame.
 		foreach( Transform child in transform_MainCharacter_NPC )
 		{
 			Destroy( child.gameObject );
 		}
+		transform_MainCharacter_NPC.DetachChildren();
+		CancelInvoke( "showNextButton" );
 		
 		object_Dialogue.SetActive( false );
 		

@@ -427,8 +427,7 @@ public class jEventManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Unsubscribe first, so one ad grants only one reward, even if the button subscribed this
-	/// handler more than once.
+	/// Unsubscribe first, so one ad grants only one reward.
 	/// </summary>
 	private void videoAdFinished()
 	{
@@ -446,6 +445,8 @@ public class jEventManager : MonoBehaviour {
 	
 	public void clickedButton_FreePosion()
 	{
+		// Subscribed once however often the button is tapped before the ad ends.
+		BecomeVideoAds.BecomeVideoAdsFinished -= videoAdFinished;
 		BecomeVideoAds.BecomeVideoAdsFinished += videoAdFinished;
 		BecomeVideoAds.Instance.showUnityAd();
 	}

@@ -27,8 +27,8 @@ public class jEventGoldItem : jEventPremiumItem
 	void OnEnable()
 	{
 		long value = (long)MonoSingleton<jUserData>.inst.getCurrentHighestFishPrice() * (long)berryRatio;
-		// The bonus is computed in float and then truncated, so large values can lose precision.
-		long bonus = (long)(value * berryBonus / 100.0f);
+		// The bonus is truncated to whole berries.
+		long bonus = value * berryBonus / 100;
 		
 		label_Berry.text = (value+bonus).ToString("N0");
 		// The reward is recomputed every time the item is shown. The purchase uses this cached

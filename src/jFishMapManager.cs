@@ -16,9 +16,10 @@ public class jFishMapManager : MonoBehaviour
 			Data_Appellation    = XmlParser.Read<AppellationData>("AppellationData");
 
 		float	distance		= MonoSingleton<jUserData>.inst.getDistance();
-		int		locationCount	= 0;
-		int		pointCount		= 0;
-		float	moveRatio		= 0.0f;
+		// Past the last leg the ship rests on the last point.
+		int		locationCount	= Data_Appellation.Count - 1;
+		int		pointCount		= 5;
+		float	moveRatio		= 1.0f;
 
 		int		level			= MonoSingleton<jUserData>.inst.getLevel();
 		// Each appellation covers five levels, so the search starts there: level 1-5 gives 1,
@@ -104,8 +105,7 @@ public class jFishMapManager : MonoBehaviour
 			object_SpecialPointsClear[i].SetActive(MonoSingleton<jUserData>.inst.getPuzzleRewardState(i+1));
 		}
 
-		// The ship sits between the last reached point and the next one. If no leg matched, both
-		// counts stay 0 and index -1 is read.
+		// The ship sits between the last reached point and the next one.
 		Vector3	pos1 = object_Points[locationCount*5+pointCount-1].transform.localPosition;
 		Vector3	pos2 = object_Points[locationCount*5+pointCount].transform.localPosition;
 		object_Ship.transform.localPosition = pos1 + (pos2 - pos1)*moveRatio;

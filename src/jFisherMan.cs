@@ -415,9 +415,10 @@ public class jFisherMan : MonoBehaviour {
 			
 			switch( bubbleItemType ){
 			case Item_Type.Item_Type_Tuna :
-				// On a tap, the tuna auction opens. On a timeout, the catch is lost and the Miss
-				// animation plays.
+				// On a tap, the tuna auction opens and the timeout is cancelled. On a timeout, the
+				// catch is lost and the Miss animation plays.
 				if( IsInvoking( "clickedButton_Bubble" ) ){
+					CancelInvoke( "clickedButton_Bubble" );
 					MonoSingleton<jMainManager>.inst.showTunaAuction();
 
 					if( !jUserDefine.isPlayingEvent ){
@@ -433,6 +434,7 @@ public class jFisherMan : MonoBehaviour {
 				break;
 			case Item_Type.Item_Type_Treasure :
 				if( IsInvoking( "clickedButton_Bubble" ) ){
+					CancelInvoke( "clickedButton_Bubble" );
 					MonoSingleton<jMainManager>.inst.showTreasure( jTreasureManager.TreasureMode.TreasureMode_TreasureBox, 0 );
 					
 					if( !jUserDefine.isPlayingEvent ){

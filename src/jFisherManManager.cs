@@ -45,7 +45,8 @@ public class jFisherManManager : MonoBehaviour {
 	}
 
 	public void setFishingFever(){
-		// Fever pins the interval at 1 second; endFishingFever restores it from the boat level.
+		// Fever pins the interval at 1 second; endFishingFever restores it from the boat level and
+		// the green potion.
 		fishingSpeed = 1f;
 
 		int count = MonoSingleton<jUserData>.inst.getFisherManLevel();
@@ -80,6 +81,11 @@ public class jFisherManManager : MonoBehaviour {
 			if( isEquipped[i] ){
 				fisherMan_Special[i].GetComponent<jFisherMan>().endFishingFever();
 			}
+		}
+
+		// The green potion's speed-up outlasts the fever.
+		if (MonoSingleton<jMainManager>.inst.itemBagManager.isUsingItem(3)) {
+			setGreenPosionEffect(true);
 		}
 	}
 

@@ -70,7 +70,7 @@ public class jFisheryItem : MonoBehaviour
 		long	temp_price;
 
 		if(fisheryItemType == 3)
-			temp_price = fisheryItemCount;
+			temp_price = fisheryItemCount * (long)fisheryData.price;
 		else
 			temp_price = fisheryItemCount * (long)(fisheryData.price * marketPriceRatio * jUserDefine.ghostShopItemValue_Fishery);
 

@@ -167,7 +167,7 @@ public class jFisheryManager : MonoBehaviour {
 				int tempValue = MonoSingleton<jUserData>.inst.getGhostShopItemValue( 10 );
 				Debug.Log( "어장 업그레이드 골드 : " + tempValue + "%감소" );
 				// Gold is truncated, not rounded: 999 at 10% off gives 899.1, shown as 899.
-				tempGold = (long)( tempGold * ( 100 - tempValue ) / 100.0f );
+				tempGold = tempGold * ( 100 - tempValue ) / 100;
 			}
 
 			// The discounted gold is read back from this label when the purchase is made, so label
@@ -624,9 +624,13 @@ public class jFisheryManager : MonoBehaviour {
 
 		MonoSingleton<jAudioManager>.inst.playButtonSfx();
 		
-		// Gold was checked on the previous step but not here, so the balance may have changed
-		// since.
+		// Gold was checked on the previous step and is checked again here, since the balance may
+		// have changed since.
 		long require = long.Parse( label_FisheryUpgradeGold.text, System.Globalization.NumberStyles.AllowThousands );
+		if( require > MonoSingleton<jUserData>.inst.getGold() ) {
+			MonoSingleton<jAudioManager>.inst.playSfx( "lack" );
+			return;
+		}
 		MonoSingleton<jUserData>.inst.addGold( -1 * require, true );
 
 		// Deducts the discounted count cached at the last refresh.

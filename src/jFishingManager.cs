@@ -231,10 +231,10 @@ public class jFishingManager : MonoBehaviour
 			long num2 = this.currentData.requireGold;
 			int ghostShopItemValue = MonoSingleton<jUserData>.inst.getGhostShopItemValue(10);
 			// Gold is reduced by the percentage of shop item 10. For example, 10000 gold at 15%
-			// becomes 8500, and the float product is truncated. The same formula is repeated in
+			// becomes 8500, and the product is truncated. The same formula is repeated in
 			// clikcedButton_Gold and clikcedButton_Material, so the shown and charged prices only
 			// match while all copies agree.
-			num2 = (long)((float)num2 * (float)(100 - ghostShopItemValue) / 100f);
+			num2 = num2 * (100 - ghostShopItemValue) / 100;
 			Debug.Log("어업 업그레이드 골드 : " + ghostShopItemValue + "%감소");
 			this.label_UpgradeGold.text = num2.ToString("N0");
 		}
@@ -261,7 +261,7 @@ public class jFishingManager : MonoBehaviour
 			this.currentData = this.upgradeData_FishNet[fishNetLevel];
 			long num3 = this.currentData.requireGold;
 			int ghostShopItemValue = MonoSingleton<jUserData>.inst.getGhostShopItemValue(10);
-			num3 = (long)((float)num3 * (float)(100 - ghostShopItemValue) / 100f);
+			num3 = num3 * (100 - ghostShopItemValue) / 100;
 			Debug.Log("어업 업그레이드 골드 : " + ghostShopItemValue + "%감소");
 			this.label_UpgradeGold.text = num3.ToString("N0");
 			int num4 = this.currentData.materialCount;
@@ -306,7 +306,7 @@ public class jFishingManager : MonoBehaviour
 			this.currentData = this.upgradeData_Bait[baitLevel];
 			long num5 = this.currentData.requireGold;
 			int ghostShopItemValue = MonoSingleton<jUserData>.inst.getGhostShopItemValue(10);
-			num5 = (long)((float)num5 * (float)(100 - ghostShopItemValue) / 100f);
+			num5 = num5 * (100 - ghostShopItemValue) / 100;
 			Debug.Log("어업 업그레이드 골드 : " + ghostShopItemValue + "%감소");
 			this.label_UpgradeGold.text = num5.ToString("N0");
 			int num6 = this.currentData.materialCount;
@@ -359,7 +359,7 @@ public class jFishingManager : MonoBehaviour
 		long num = this.currentData.requireGold;
 		long gold = MonoSingleton<jUserData>.inst.getGold();
 		int ghostShopItemValue = MonoSingleton<jUserData>.inst.getGhostShopItemValue(10);
-		num = (long)((float)num * (float)(100 - ghostShopItemValue) / 100f);
+		num = num * (100 - ghostShopItemValue) / 100;
 		if (num > gold)
 		{
 			MonoSingleton<jAudioManager>.inst.playSfx("lack");
@@ -414,9 +414,9 @@ public class jFishingManager : MonoBehaviour
 		if (this.currentUpgrade_Index == 1)
 		{
 			int fisherManLevel = MonoSingleton<jUserData>.inst.getFisherManLevel();
-			// The question depends on the level before purchase: up to 8 it asks to add a
-			// fisherman, and above that to upgrade.
-			if (fisherManLevel > 8)
+			// The question depends on the level before purchase: below 8 it asks to add a
+			// fisherman, and from 8 on to upgrade, as the header does.
+			if (fisherManLevel >= 8)
 			{
 				@string = "어부를 업그레이드 하시겠습니까?";
 			}
@@ -500,7 +500,7 @@ public class jFishingManager : MonoBehaviour
 		MonoSingleton<jAudioManager>.inst.playButtonSfx();
 		long num = this.currentData.requireGold;
 		int ghostShopItemValue = MonoSingleton<jUserData>.inst.getGhostShopItemValue(10);
-		num = (long)((float)num * (float)(100 - ghostShopItemValue) / 100f);
+		num = num * (100 - ghostShopItemValue) / 100;
 		MonoSingleton<jUserData>.inst.addGold(-1L * num, true);
 		// The material cost is recomputed with the same rounding as the label, so the amount
 		// deducted equals the amount shown.

@@ -1079,7 +1079,7 @@ public class jMainManager : MonoSingleton<jMainManager>
     {
         if (Data_Material == null)
         {
-            Data_Material = MonoSingleton<jFishAndMaterialData>.inst.getFishData();
+            Data_Material = MonoSingleton<jFishAndMaterialData>.inst.getMaterialData();
         }
 
         return Data_Material;
@@ -1094,7 +1094,7 @@ public class jMainManager : MonoSingleton<jMainManager>
 
         if (Data_Material == null)
         {
-            Data_Material = MonoSingleton<jFishAndMaterialData>.inst.getFishData();
+            Data_Material = MonoSingleton<jFishAndMaterialData>.inst.getMaterialData();
         }
 
         Debug.Log("index " + Data_Material.Count);

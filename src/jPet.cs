@@ -114,10 +114,10 @@ public class jPet : MonoBehaviour {
 		if (IsInvoking("refreshTimer")) {
 			CancelInvoke("refreshTimer");
 		}
-		refreshTimer();
-		// Set after the first refresh, so a tap yields one immediate update plus three more at
+		// Set before the first refresh, so a tap yields one immediate update plus three more at
 		// one-second steps.
 		fakeCount = 3;
+		refreshTimer();
 	}
 
 	void refreshTimer() {
@@ -210,8 +210,11 @@ public class jPet : MonoBehaviour {
 	}
 
 	public void clickedButton_Pet() {
-		// Clearing the flag first stops a tap on the info button from claiming again while the
-		// save request is pending.
+		// Only a shown bubble is claimed. Clearing the flag first stops a second tap, or a tap on
+		// the info button, from claiming again while the save request is pending.
+		if (!isActiveReward) {
+			return;
+		}
 		isActiveReward = false;
 		if (IsInvoking("clickedButton_Pet")) {
 			CancelInvoke("clickedButton_Pet");

@@ -140,8 +140,8 @@ public class jPirateShipManager : MonoBehaviour
 			lastResult = 1;
 			winCount++;
 			// The payout is the stake times 3 raised to the number of wins in a row. A 1,000 stake
-			// after two wins shows 9,000. The float math can round very large stakes.
-			MonoSingleton<jDialogueManager>.inst.showWinBerry((long)((float)jUserDefine.currentGambleBerry * Mathf.Pow(3f, winCount)));
+			// after two wins shows 9,000.
+			MonoSingleton<jDialogueManager>.inst.showWinBerry(jUserDefine.currentGambleBerry * (long)Mathf.Pow(3f, winCount));
 			MonoSingleton<jDialogueManager>.inst.showDialogue("트위스트 훼이크", "쳇.. 운이 좋군 약속대로 3배로 보상하지..\n그대로 걸고 한 게임 더 하지!");
 			MonoSingleton<jDialogueManager>.inst.showButton1("안한다", Color.white, clikcedButton_NoThanks);
 			MonoSingleton<jDialogueManager>.inst.showButton2("한다", Color.magenta, clickedButton_Retry);
@@ -167,6 +167,12 @@ public class jPirateShipManager : MonoBehaviour
 
 	private void clickedButton_Retry(object obj)
 	{
+		// Without the gold for the same stake no new deal is made, so the cards stay closed and
+		// the win stays on screen.
+		if (MonoSingleton<jDialogueManager>.inst.getInputFieldValue() > MonoSingleton<jUserData>.inst.getGold())
+		{
+			return;
+		}
 		MonoSingleton<jDialogueManager>.inst.hideWinBerry();
 		MonoSingleton<jDialogueManager>.inst.hideLoseBerry();
 		// A retry charges the same stake again, because currentGambleBerry is re-read from the
@@ -193,9 +199,8 @@ public class jPirateShipManager : MonoBehaviour
 		string message = string.Empty;
 		if (lastResult == 1)
 		{
-			// This must match the amount credited in hidePirateShip, although that method
-			// multiplies using long instead of float.
-			message = "도박으로 " + ((long)((float)jUserDefine.currentGambleBerry * Mathf.Pow(3f, winCount))).ToString("N0") + "베리를 얻었습니다.";
+			// This must match the amount credited in hidePirateShip.
+			message = "도박으로 " + (jUserDefine.currentGambleBerry * (long)Mathf.Pow(3f, winCount)).ToString("N0") + "베리를 얻었습니다.";
 		}
 		else if (lastResult == 2)
 		{

@@ -18,6 +18,8 @@ public class jRankingManager : MonoBehaviour
 	public	UIWrapContent				wrapContent_Rank;
 	public	UIScrollView				scrollView_Rank;
 	private	int							currentTabIndex;
+	// The last list page asked for, so a page is requested once.
+	private	int							requestedPage;
 	public	UILabel						label_MyRanking;
 	public	GameObject					object_MyRanking;
 
@@ -59,7 +61,7 @@ public class jRankingManager : MonoBehaviour
 		if (Data_Appellation		== null)	Data_Appellation	= XmlParser.Read<AppellationData>("AppellationData");
 
 		float	reviseDistance		= 0f;
-		int		indexGroup			= 0;
+		int		indexGroup			= Data_Appellation.Count - 1;
 		int		indexMent			= 0;
 
 		for (int i=0; i<Data_Appellation.Count; i++){
@@ -111,7 +113,8 @@ public class jRankingManager : MonoBehaviour
 			}
 		}
 
-		if (rankingData.Count == rankIndex && rankIndex % 100 == 0){
+		if (rankingData.Count == rankIndex && rankIndex % 100 == 0 && (rankIndex/100) + 1 > requestedPage){
+			requestedPage			= (rankIndex/100) + 1;
 			StartCoroutine("rankListUserVerification", (rankIndex/100) + 1);
 		}
 	}
@@ -209,7 +212,7 @@ public class jRankingManager : MonoBehaviour
 		Debug.LogError("regUserCallBack : " + packet);
 		JSONObject		response	= new JSONObject(packet,-2,false,false);
 
-		if (response == null){
+		if (response == null || response.GetField("code") == null){
 			object_Indicator.SetActive(false);
 			Debug.LogError("Failed Result:" + packet);
 			return;
@@ -284,7 +287,7 @@ public class jRankingManager : MonoBehaviour
 
 		JSONObject		response	= new JSONObject(packet,-2,false,false);
 
-		if (response == null){
+		if (response == null || response.GetField("code") == null){
 			object_Indicator.SetActive(false);
 
 			Debug.LogError("Failed Result:" + packet);
@@ -309,6 +312,8 @@ public class jRankingManager : MonoBehaviour
 			int tempIndex		= currentTabIndex;
 			currentTabIndex		= 0;
 			showTab(tempIndex);
+		}else{
+			object_Indicator.SetActive(false);
 		}
 	}
 	
@@ -351,7 +356,7 @@ public class jRankingManager : MonoBehaviour
 
 		JSONObject		response	= new JSONObject(packet,-2,false,false);
 
-		if (response == null){
+		if (response == null || response.GetField("code") == null){
 			object_Indicator.SetActive(false);
 			Debug.LogError("Failed Result:" + packet);
 			return;
@@ -416,7 +421,7 @@ public class jRankingManager : MonoBehaviour
 
 		JSONObject		response	= new JSONObject(packet,-2,false,false);
 
-		if (response == null){
+		if (response == null || response.GetField("code") == null){
 			object_Indicator.SetActive(false);
 
 			Debug.LogError("Failed Result:" + packet);
@@ -434,6 +439,7 @@ public class jRankingManager : MonoBehaviour
 
 			if ((int)pageNoJson.n == 1){
 				rankingData.Clear();
+				requestedPage			= 1;
 			}
 
 			Debug.Log("List Count : " + resultJson.Count);
@@ -502,7 +508,7 @@ public class jRankingManager : MonoBehaviour
 
 		JSONObject		response	= new JSONObject(packet,-2,false,false);
 
-		if (response == null){
+		if (response == null || response.GetField("code") == null){
 			object_Indicator.SetActive(false);
 
 			Debug.LogError("Failed Result:" + packet);

@@ -252,8 +252,9 @@ public class jStartManager : MonoSingleton<jStartManager> {
 		
 		JSONObject subject = new JSONObject(packet);
 		
-		if(subject == null) {
+		if(subject == null || subject.GetField("code") == null) {
 			Debug.LogError("Failed Result:" + packet);
+			object_StartButton.GetComponent<BoxCollider2D>().enabled = true;
 			return;
 		} else {
 			string code = subject.GetField("code").str;

@@ -115,7 +115,7 @@ public class jUpgradeBadgeManager : MonoBehaviour
         {
             // Gold is truncated toward zero after the discount while the material count is
             // rounded, so 7 materials at 10 percent off gives 6.3, rounded to 6.
-            long price = (long)(req_Data[0].requireGold * (100 - discountRate) / 100f);
+            long price = req_Data[0].requireGold * (100 - discountRate) / 100;
             int price2 = Mathf.RoundToInt(req_Data[0].materialCount * (100 - discountRate2) / 100f);
 
             if (price > MonoSingleton<jUserData>.inst.getGold()
@@ -141,7 +141,7 @@ public class jUpgradeBadgeManager : MonoBehaviour
         }
         else
         {
-            long price = (long)(req_Data[1].requireGold * (100 - discountRate) / 100f);
+            long price = req_Data[1].requireGold * (100 - discountRate) / 100;
             int price2 = Mathf.RoundToInt(req_Data[1].materialCount * (100 - discountRate2) / 100f);
 
             if (price > MonoSingleton<jUserData>.inst.getGold()
@@ -167,7 +167,7 @@ public class jUpgradeBadgeManager : MonoBehaviour
         }
         else
         {
-            long price = (long)(req_Data[2].requireGold * (100 - discountRate) / 100f);
+            long price = req_Data[2].requireGold * (100 - discountRate) / 100;
             int price2 = Mathf.RoundToInt(req_Data[2].materialCount * (100 - discountRate2) / 100f);
 
             if (price > MonoSingleton<jUserData>.inst.getGold()
@@ -185,7 +185,7 @@ public class jUpgradeBadgeManager : MonoBehaviour
         }
         else
         {
-            long price = (long)(req_Data[3].requireGold * (100 - discountRate) / 100f);
+            long price = req_Data[3].requireGold * (100 - discountRate) / 100;
             int price2 = Mathf.RoundToInt(req_Data[3].materialCount * (100 - discountRate2) / 100f);
 
             if (price > MonoSingleton<jUserData>.inst.getGold()
@@ -204,7 +204,7 @@ public class jUpgradeBadgeManager : MonoBehaviour
         }
         else
         {
-            long price = (long)(req_Data[4].requireGold * (100 - discountRate) / 100f);
+            long price = req_Data[4].requireGold * (100 - discountRate) / 100;
             int price2 = Mathf.RoundToInt(req_Data[4].materialCount * (100 - discountRate2) / 100f);
 
             if (price > MonoSingleton<jUserData>.inst.getGold()

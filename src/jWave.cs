@@ -18,7 +18,7 @@ public class jWave : MonoBehaviour
         Vector3 pos = transform.localPosition;
         if(pos.x <= minX)
         {
-            transform.localPosition = new Vector3(originX, transform.localPosition.y);
+            transform.localPosition = new Vector3(originX, transform.localPosition.y, transform.localPosition.z);
         }
     }
 }

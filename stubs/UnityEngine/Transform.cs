@@ -25,6 +25,7 @@ namespace UnityEngine {
 			World.ParentChanged(this);
 		}
 
+		public void DetachChildren() { foreach (Transform c in new List<Transform>(children)) c.SetParent(null); }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
