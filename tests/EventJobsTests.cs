@@ -275,6 +275,20 @@ public class EventJobsTests : GameTest
 	}
 
 	[Fact]
+	public void ADialogueCharacterHiddenAndShownAgainInOneFrameStays()
+	{
+		Sail();
+		jDialogueManager dialogue = MonoSingleton<jDialogueManager>.inst;
+		dialogue.showMainCharacter_Supporter("Character_Captain");
+		Run("wait 0");
+		// An event's end and the next event's start in the same frame.
+		dialogue.hideDialogue();
+		dialogue.showMainCharacter_Supporter("Character_Captain");
+		Run("wait 0");
+		Assert.Equal(1, dialogue.transform_MainCharacter_NPC.childCount);
+	}
+
+	[Fact]
 	public void NoSeaEventStartsWhileOneIsPlayingAndTheIslandStoryCanBeSkipped()
 	{
 		Sail();
@@ -377,6 +391,25 @@ public class EventJobsTests : GameTest
 		Run(won ? "tap jDialogueManager.clickedButton_Button1" : "tap jDialogueManager.clickedButton_Next",
 			"tap jDialogueManager.clickedButton_Next", "tap jDialogueManager.clickedButton_Button2");
 		Assert.Equal(won ? gold + 1000 * (long)System.Math.Pow(3, wins + 1) : gold, Gold());
+	}
+
+	[Fact]
+	public void PirateRetryWithoutTheStakeDealsNothingAndTheWinIsStillTaken()
+	{
+		Sail();
+		string result = null;
+		for (int visit = 0; visit < 10 && (result == null || !result.Contains("label_Title0: 한다")); visit++) {
+			if (result != null) Run("tap jDialogueManager.clickedButton_Next", "tap jDialogueManager.clickedButton_Next", "tap jDialogueManager.clickedButton_Button2");
+			Bet("1000");
+			result = Run("tap jPirateShipManager.clickedButton_Card Card1", "wait 2", "show");
+		}
+		MonoSingleton<jUserData>.inst.setGold(500);
+		result = Run("tap jDialogueManager.clickedButton_Button2", "tap jPirateShipManager.clickedButton_Card Card2", "wait 2", "show");
+		Assert.Equal(500, Gold());
+		Assert.Equal("3,000", Label(result, "label_WinBerry"));
+
+		Run("tap jDialogueManager.clickedButton_Button1", "tap jDialogueManager.clickedButton_Next", "tap jDialogueManager.clickedButton_Button2");
+		Assert.Equal(3500, Gold());
 	}
 
 	[Fact]

@@ -113,7 +113,10 @@ public class FishingJobsTests : GameTest
 		Assert.Equal(1, User.getFishCount(index));
 
 		fisher = WaitForBubble(60, "tuna", p => p == "fish22");
-		string screen = Run("tap " + fisher + "/jFisherMan.clickedButton_Bubble", "wait 1", "show");
+		Run("tap " + fisher + "/jFisherMan.clickedButton_Bubble");
+		// Its five-second timeout goes with the tap, and cannot resolve the next bubble.
+		Assert.False(Fisher(fisher).IsInvoking("clickedButton_Bubble"));
+		string screen = Run("wait 1", "show");
 		Assert.Contains("[jTunaAuctionManager]", screen);
 	}
 

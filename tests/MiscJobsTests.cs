@@ -251,6 +251,12 @@ public class MiscJobsTests : GameTest
 		Assert.False(main.object_MoveButton_Blue.activeSelf);
 		Run("tap jMainManager.clickedButton_MoveUp_Blue");
 		Assert.Equal(jUserDefine.SeaState.SeaState_Blue, jUserDefine.currentSeaState);
+
+		// Past the last leg the ship rests on the last point (the scene lays the points out in a row).
+		for (int i = 0; i < map.object_Points.Length; i++) map.object_Points[i].transform.localPosition = new Vector3(i, 0);
+		User.setDistance(6000000);
+		map.refreshMap();
+		Assert.Equal(map.object_Points.Length - 1, map.object_Ship.transform.localPosition.x);
 	}
 
 	[Fact]

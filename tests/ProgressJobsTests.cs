@@ -77,15 +77,22 @@ public class ProgressJobsTests : GameTest
 		GameObject turtle = Find<jMainManager>().object_Button_GoldTurtle;
 		Assert.False(turtle.activeSelf);
 		Assert.Contains("object_Button_GoldTurtle: (shown)", Run("wait 40", "show"));
+		// The green potion's faster fishing outlasts the fever.
+		User.addPosion(3, 1);
+		Run("tap jMainManager.clickedButton_ItemBag", "tap itemBagItems2/jItemBagItem.clickedButton_UseItem", "wait 1", "tap jItemBagManager.clickedButton_CloseItemBag");
+		jFisherManManager fishermen = Find<jFisherManManager>();
+		float potionSpeed = fishermen.fishingSpeed;
 
 		string fever = Run("tap jMainManager.clickedButton_GoldTurtle", "wait 8", "show");
 
 		Assert.Contains("Object_FeverTime(Clone) [jFeverTimeManager]", fever);
-		Assert.DoesNotContain("label_Count: 0\n", fever);		// fish caught in the fever
+		Assert.DoesNotContain("label_Count: 0\n", fever.Substring(fever.IndexOf("Object_FeverTime")));		// fish caught in the fever
 		Assert.Equal(1.8f, Time.timeScale);
 		string after = Run("wait 20", "show");
 		Assert.DoesNotContain("Object_FeverTime", after);
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(potionSpeed, fishermen.fishingSpeed);
+		Assert.True(MonoSingleton<jMainManager>.inst.itemBagManager.isUsingItem(3));
 	}
 
 	[Fact]
@@ -162,6 +169,18 @@ public class ProgressJobsTests : GameTest
 		Assert.Contains("label_RewardState: 퍼즐 10% 완료", puzzle);
 		Assert.True(Find<jPuzzleManager>().object_Blind.activeSelf);
 		Assert.Equal(1, User.getPuzzleCount(1));
+	}
+
+	[Fact]
+	public void AnIslandReachedAgainGivesATicketButNoPuzzle()
+	{
+		Voyage("Event");
+		User.setPuzzle(1);		// the first island's puzzle came on an earlier voyage
+		Assert.Contains("label_Desc1: 복권 1장을 획득하였습니다!", Run("wait 180", "show"));
+
+		string screen = Run("tap jAppellationManager.clickedButton_RewardBox", "tap jAppellationManager.clickedButton_Confirm", "show");
+		Assert.DoesNotContain("jPuzzleManager", screen);
+		Assert.Equal(1, User.getPuzzle());
 	}
 
 	[Fact]

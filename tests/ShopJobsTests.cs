@@ -194,7 +194,7 @@ public class ShopJobsTests : GameTest
 		Main(200);
 		Buy(3, "clickedButton_PurchasePet_Jewel", "object_Pet_Items0");
 		int shells = jUserData_Material.getMaterialCount(1);
-		Run("tap jPet.clickedButton_Pet");
+		Run("tap jPet.clickedButton_Pet", "tap jPet.clickedButton_Pet", "wait 1");
 		Assert.Equal(shells + 1, jUserData_Material.getMaterialCount(1));
 
 		Buy(3, "clickedButton_PurchasePet_Jewel", "object_Pet_Items2");
