@@ -115,7 +115,7 @@ public class jRankingManager : MonoBehaviour
 
 		if (rankingData.Count == rankIndex && rankIndex % 100 == 0 && (rankIndex/100) + 1 > requestedPage){
 			requestedPage			= (rankIndex/100) + 1;
-			StartCoroutine("rankListUserVerification", (rankIndex/100) + 1);
+			StartCoroutine("rankListUserVerification", requestedPage);
 		}
 	}
 
